@@ -1,0 +1,9 @@
+namespace MelraFen.Common
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    public class PlaceholderClass
+    {
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+
+namespace MelraFen.Model.ProtocolModel
+{
+    #region cs
+
+    /// <summary>
+    /// The agreements come back under ROOT as a flat run of SFXYXXLIST elements, one per agreement.
+    /// </summary>
+    [Serializable]
+    [System.Xml.Serialization.XmlRootAttribute("ROOT")]
+    public class SBF_SFXY_QUERY_Response
+    {
+
+        /// <summary>
+        /// If the reply has no SFXYXXLIST elements, this stays null rather than becoming an empty
+        /// array.
+        /// </summary>
+        [System.Xml.Serialization.XmlElementAttribute("SFXYXXLIST")]
+        public AgreementInfo[] AgreementList { get; set; }
+    }
+
+    [Serializable]
+    public class AgreementInfo
+    {
+
+        /// <summary>
+        /// Properties without an attribute, like this one, are bound to elements named exactly as
+        /// the property. The renamed ones take their names from XmlElement.
+        /// </summary>
+        public string DJXH { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute("SFXYDJUUID")]
+        public string AgreementRegistrationId { get; set; }
+
+        public string SKSSSWJG_DM { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute("SFXYH")]
+        public string AgreementNo { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute("YHHB_DM")]
+        public string BankCurrencyCode { get; set; }
+
+        public string YHYYWD_DM { get; set; }
+
+        public string XZQHSZ_DM { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute("QSYHHH")]
+        public string BankBranchNo { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute("KHYHHH")]
+        public string AccountBankNo { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute("JKZH")]
+        public string PaymentAccount { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute("JKZHMC")]
+        public string PaymentAccountName { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute("SFXYZT_DM")]
+        public string AgreementStatusCode { get; set; }
+
+        public string PKBZ { get; set; }
+
+        public string SFXYYZXX { get; set; }
+
+        /// <summary>
+        /// This stays a raw string, with no date parsing during deserialization. A malformed value
+        /// therefore reaches callers unchanged.
+        /// </summary>
+        [System.Xml.Serialization.XmlElementAttribute("SFXYYZTG_RQ")]
+        public string AgreementApprovalDate { get; set; }
+    }
+
+
+
+
+    #endregion  
+}

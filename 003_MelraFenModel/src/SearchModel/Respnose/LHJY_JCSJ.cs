@@ -1,0 +1,27 @@
+using System;
+using System.Xml.Serialization;
+
+namespace MelraFen.Model.SearchModel.Respnose
+{
+    /// <summary>
+    /// LHJY_JCSJ
+    /// </summary>
+    [Serializable]
+    public class LHJY_JCSJ
+    {
+        /// <summary>
+        /// With XmlElement("HDXX"), repeated HDXX elements go straight into the array, with no
+        /// wrapper.
+        /// </summary>
+        private HoldingRecord[] _hDXX;
+        /// <summary>
+        /// HDXX
+        /// </summary>
+        [XmlElement("HDXX")]
+        public HoldingRecord[] HDXX
+        {
+            get { return _hDXX; }
+            set { _hDXX = value; }
+        }
+    }
+}
