@@ -157,7 +157,7 @@ namespace MelraFen.Common
         private static void zip(System.Collections.ArrayList infiles, ZipOutputStream s, string inpath)
         {
             StringBuilder exceptionStr = new StringBuilder();
-            ICSharpCode.SharpZipLib.Checksums.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksum.Crc32();
 
             int count = 0;
             if (Directory.Exists(inpath))
