@@ -123,8 +123,8 @@ namespace MelraFen
             }
             // SelectedIndex 0 makes sure the type filter always has a value when a search runs.
             this.txtXZ_LX.cbxJG.ItemsSource = CommonParam.GetSBLXList();
-            this.txtXZ_LX.cbxJG.DisplayMemberPath = "value";
-            this.txtXZ_LX.cbxJG.SelectedValuePath = "code";
+            this.txtXZ_LX.cbxJG.DisplayMemberPath = "Value";
+            this.txtXZ_LX.cbxJG.SelectedValuePath = "Key";
             this.txtXZ_LX.cbxJG.SelectedIndex = 0;
 
             // YH users cannot export at all. The detail view applies the same rule again.

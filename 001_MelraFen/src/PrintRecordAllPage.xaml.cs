@@ -121,8 +121,8 @@ namespace MelraFen
             userInfos.Rows.Add(userInfos.NewRow());
             dgUserList.ItemsSource = userInfos.DefaultView;
             txtXZ_LX.cbxJG.ItemsSource = CommonParam.GetXZLXList();
-            txtXZ_LX.cbxJG.DisplayMemberPath = "value";
-            txtXZ_LX.cbxJG.SelectedValuePath = "code";
+            txtXZ_LX.cbxJG.DisplayMemberPath = "Value";
+            txtXZ_LX.cbxJG.SelectedValuePath = "Key";
             // Preselects insurance type 390. GetTable refuses to search when no type is selected.
             txtXZ_LX.cbxJG.SelectedValue = "390";
         }
