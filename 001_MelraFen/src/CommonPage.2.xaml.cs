@@ -11,10 +11,41 @@ namespace MelraFen
 {
     public partial class CommonPage : HTBasePage
     {
+        #region 登记信息
+        private DateTime fuwuqitime;
+        private DateTime servertime1;
+        private QUERY_CXJM_Response_V1_0 response1;
+        private Model.QueryModel query1;
+        private string _djxh = "";
+        private string _nsrsbh = "";
+        /// <summary>
+        /// 医疗限缴日期
+        /// </summary>
+        private DateTime _ylxjrq;
+        /// <summary>
+        /// 社区村组名称
+        /// </summary>
+        private string _sqcz_mc = "";
+        #endregion
+
+        /// <summary>
+        /// 校验查询到的登记信息并填入表格；校验不通过时不填入，visited 置为 false
+        /// </summary>
+        private void FillData(Model.QueryModel query, object data)
+        {
+            response1 = null;
+            new fd { axj = this, query = query, data = data }.axl(null);
+            visited = response1 != null;
+        }
+
         private sealed partial class fd
         {
+            public CommonPage axj;
+            public Model.QueryModel query;
+            public object data;
+
             /// <summary>
-            /// Validates the registration for the selected scheme (axj.s) against the server date,
+            /// Validates the registration for the selected scheme (axj.SheetName) against the server date,
             /// then loads it into the sheet. Any failed check shows a message and returns before
             /// anything is assigned or displayed.
             /// </summary>
@@ -37,10 +68,10 @@ namespace MelraFen
                         //得到时间的年份
                         if (time.Year.ToString() == "2020")
                         {
-                            if (!string.IsNullOrEmpty(axj.s))
+                            if (!string.IsNullOrEmpty(axj.SheetName))
                             {
                                 #region 城乡居民个人养老
-                                if (axj.s == "城乡居民个人养老")
+                                if (axj.SheetName == "城乡居民个人养老")
                                 {
                                     axj.isYlbz = true;
 
@@ -70,7 +101,7 @@ namespace MelraFen
                                         }
                                     }
                                 }
-                                else if (axj.s == "")
+                                else if (axj.SheetName == "")
                                 {
                                 }
                                 #endregion
@@ -79,10 +110,10 @@ namespace MelraFen
 
                         else
                         {
-                            if (!string.IsNullOrEmpty(axj.s))
+                            if (!string.IsNullOrEmpty(axj.SheetName))
                             {
                                 #region 城乡居民个人养老
-                                if (axj.s == "城乡居民个人养老")
+                                if (axj.SheetName == "城乡居民个人养老")
                                 {
                                     // In years other than 2020, any time before 20 December 00:00
                                     // passes. For example, 19 December at 23:59 is allowed and 20
@@ -101,7 +132,7 @@ namespace MelraFen
 
 
                                 #region 城乡居民个人养老(滨海新区)
-                                else if (axj.s == "城乡居民个人养老(滨海新区)")
+                                else if (axj.SheetName == "城乡居民个人养老(滨海新区)")
                                 {
                                     #region 养老
                                     // response is null when data is not a
@@ -148,7 +179,7 @@ namespace MelraFen
                                 #endregion
 
                                 #region 城乡居民个人医疗(滨海新区)
-                                else if (axj.s == "城乡居民个人医疗(滨海新区)")
+                                else if (axj.SheetName == "城乡居民个人医疗(滨海新区)")
                                 {
                                     #region 医疗
                                     if (response.CXJM_RDXX == null)

@@ -16,6 +16,286 @@ namespace MelraFen
     /// </summary>
     public partial class CommonPage : HTBasePage
     {
+        #region 参数定义
+        /// <summary>
+        /// 当前页面逻辑控制类，由菜单Key决定
+        /// </summary>
+        private HTGeoPage _geoPage = null;
+        /// <summary>
+        /// 当前工作表名称
+        /// </summary>
+        private string SheetName = "";
+        /// <summary>
+        /// 查询类型：false 纳税人识别号，true 身份证件
+        /// </summary>
+        private bool isCheck = true;
+        private bool isYlbz = false;
+        /// <summary>
+        /// 登记信息已载入
+        /// </summary>
+        private bool visited = false;
+        private Guid yljyguid;
+        private string _sfzjlx_dm = "";
+        private string _sfzjhm = "";
+        private string _xm = "";
+        private string _zsxm_dm = "";
+        /// <summary>
+        /// 二维码报文
+        /// </summary>
+        private string _erweima = "";
+        private string _nsrmc = "";
+
+        /// <summary>
+        /// 社会保险类型
+        /// </summary>
+        public string SbType { get; set; }
+        #endregion
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="key">菜单唯一Key值</param>
+        public CommonPage(string key)
+        {
+            InitializeComponent();
+            this.Tag = key;
+            txtSFZJLX.cbxJG.ItemsSource = CommonParam.GetSFZJLXList();
+            txtSFZJLX.cbxJG.DisplayMemberPath = "Name";
+            txtSFZJLX.cbxJG.SelectedValuePath = "Code";
+            txtSFZJLX.cbxJG.SelectionChanged += cbxJG_SelectionChanged;
+            switch (key)
+            {
+                case "CXJM_GRSB": _geoPage = new HTPersonalYiLPage(); break;
+                case "BHCXJM_GRSB": _geoPage = new HTPersonalBHYiLPage(); break;
+                case "CXJM_GRSB_YL": _geoPage = new HTPersonalPage(); break;
+                case "BHCXJM_GRSB_YL": _geoPage = new HTPersonalBHYLPage(); break;
+            }
+        }
+
+        /// <summary>
+        /// 初始化页面
+        /// </summary>
+        public override void Initial()
+        {
+            _geoPage.RgControl = rgCell;
+            _geoPage.MainWindow = this.MainWindow;
+            _geoPage.DatePickerCell.SetGrid(gdPop);
+            _geoPage.DatePickerCell.SetPopup(popCale);
+            _geoPage.Init();
+            SheetName = _geoPage._sheetName;
+        }
+
+        void cbxJG_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // 只有居民身份证(201)可以读卡
+            if (txtSFZJLX.cbxJG.SelectedValue != null && txtSFZJLX.cbxJG.SelectedValue.ToString() == "201")
+            {
+                btnIDCard.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                btnIDCard.Visibility = Visibility.Collapsed;
+            }
+        }
+
+        private void btnIDCard_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                string readResult = string.Empty;
+                string sfzhm = "";
+                if (IDR210Helper.Read2(ref sfzhm, ref readResult))
+                {
+                    txtSFZHM.Text = sfzhm;
+                }
+                else
+                {
+                    MessageBox.Show(readResult, MessageBoxStyle.HTOrange);
+                }
+                // 删除读卡生成的照片文件
+                try
+                {
+                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "1.jpg"))
+                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "1.jpg");
+                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "2.jpg"))
+                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "2.jpg");
+                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "photo.bmp"))
+                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "photo.bmp");
+                }
+                catch
+                {
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log("CommonPage页面读取IDCard", ex.ToString());
+            }
+        }
+
+        private void btnAdd_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                _geoPage.AddRow();
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log("CommonPage页面添加行", ex.ToString());
+            }
+        }
+
+        private void btnDelete_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                _geoPage.DeleteRow();
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log("CommonPage页面删除行", ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 打印申报表
+        /// </summary>
+        private void btnParam_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                _geoPage.Print(this.MainWindow);
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log("CommonPage页面打印申报表", ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 保存选中行的应缴费款凭证，获取二维码并打印凭证
+        /// </summary>
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Worksheet sheet = rgCell.CurrentWorksheet;
+                int index = sheet.SelectionRange.Row - _geoPage.GetHTMultSheet(sheet.Name).StartAddRow;
+                bool yiliao = SheetName.Contains("医疗");
+                UpLoadFiles upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZBCModel();
+                upload.Djxh = _djxh;
+                upload.Nsrsbh = _nsrsbh;
+                MyProgress mp = new MyProgress("正在保存数据,请等待...",
+                    (obj) =>
+                    {
+                        try
+                        {
+                            ((BackgroundWorker)obj).ReportProgress(0, "正在生成凭证数据，请等待...");
+                            if (yiliao)
+                                _geoPage.GetReportData(upload, index, _ylxjrq);
+                            else
+                                _geoPage.GetReportData(upload, index);
+                            if (upload.Result)
+                            {
+                                ((BackgroundWorker)obj).ReportProgress(40, "正在保存凭证，请等待...");
+                                _geoPage.UpLoad(upload);
+                            }
+                            if (upload.Result)
+                            {
+                                ((BackgroundWorker)obj).ReportProgress(70, "正在生成二维码，请等待...");
+                                UpLoadFiles ewm = UpLoadFactory.CreateSbf_Jk_ScylewmbwModel();
+                                IxbeRio rootNode = new IxbeRio("ROOT");
+                                rootNode.ChildrenNode.Add(new IxbeRio("PZXH", upload.PZXH));
+                                HttpCommon.SetReport(ewm, rootNode);
+                                if (ewm.Result)
+                                {
+                                    using (HttpHelper http = new HttpHelper("生成二维码报文接口", ewm))
+                                    {
+                                        http.analysisInterfaceUpload = SCYLEWMBW;
+                                        http.GetFromServer();
+                                    }
+                                }
+                                upload.Result = ewm.Result;
+                                upload.Error = ewm.Error;
+                            }
+                            ((BackgroundWorker)obj).ReportProgress(100, "完成保存数据...");
+                        }
+                        catch (Exception ex)
+                        {
+                            upload.Result = false;
+                            CommonFun.Log("CommonPage页面保存凭证", ex.ToString());
+                        }
+                    }, (obj) =>
+                    {
+                        try
+                        {
+                            if (!upload.Result)
+                            {
+                                MessageBox.Show("保存失败。" + upload.Error, MessageBoxStyle.HTOrange);
+                                return;
+                            }
+                            Model.PersonalModel.SBF_CXJM_YJFKPZBC_Request request = upload.Tag as Model.PersonalModel.SBF_CXJM_YJFKPZBC_Request;
+                            request.PZXH = upload.PZXH;
+                            Window win;
+                            if (yiliao)
+                                win = new PrintPersonalYLWXTSWindow(request, upload.OperTime, upload.SBJKYH, _erweima, _sqcz_mc, _ylxjrq);
+                            else
+                                win = new PrintPersonalWXTSWindow(request, upload.OperTime, upload.SBJKYH, _erweima);
+                            win.Owner = this.MainWindow;
+                            win.ShowDialog();
+                        }
+                        catch (Exception ex)
+                        {
+                            CommonFun.Log("CommonPage页面打印凭证", ex.ToString());
+                        }
+                    }, false);
+                mp.Start();
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log("CommonPage页面保存凭证", ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 登记信息载入后按单元格选择，点击档次、缴费年度单元格即选中该行
+        /// </summary>
+        private void ChangeCellStyle()
+        {
+            rgCell.CurrentWorksheet.SelectionMode = WorksheetSelectionMode.Cell;
+        }
+
+        /// <summary>
+        /// 选中登记信息所在的工作表
+        /// </summary>
+        private void AutoSelectPattern(string zsxm_dm)
+        {
+            _geoPage.SelectSheet();
+        }
+
+        /// <summary>
+        /// 记录本次查询的登记信息
+        /// </summary>
+        private void ShowLog(string sfzjlx_dm, string sfzjhm, string xm, string zsxm_dm, string nsrsbh, string nsrmc, string erweima)
+        {
+            CommonFun.Log("CommonPage页面查询登记信息", string.Format("{0} 证件类型:{1} 证件号码:{2} 姓名:{3} 征收项目:{4} 纳税人识别号:{5} 纳税人名称:{6}", SheetName, sfzjlx_dm, sfzjhm, xm, zsxm_dm, nsrsbh, nsrmc));
+        }
+
+        /// <summary>
+        /// 显示或隐藏按钮
+        /// </summary>
+        private void SetBtn(bool show)
+        {
+            spButton.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// 表格只读
+        /// </summary>
+        private void ReadOnly()
+        {
+            rgCell.CurrentWorksheet.SetSettings(WorksheetSettings.Edit_Readonly, true);
+        }
+
         private void SCYLEWMBW(UpLoadFiles upload)
         {
             try
@@ -219,7 +499,7 @@ namespace MelraFen
                             }
                             else
                             {
-                                FillData();
+                                FillData(query, data);
                                 if (isYlbz)
                                 {
                                     AutoSelectPattern(_zsxm_dm);
