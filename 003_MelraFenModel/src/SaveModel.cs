@@ -343,7 +343,7 @@ namespace MelraFen.Model
         /// <summary>
         /// 证件类型
         /// </summary>
-        public string IdTypeCode
+        public string Sfzjlx_dm
         {
             get { return _sfzjlx_dm; }
             set { _sfzjlx_dm = value; }
@@ -351,7 +351,7 @@ namespace MelraFen.Model
         /// <summary>
         /// 证件号码
         /// </summary>
-        public string IdNumber
+        public string Sfzjhm
         {
             get { return _sfzjhm; }
             set { _sfzjhm = value; }
@@ -359,7 +359,7 @@ namespace MelraFen.Model
         /// <summary>
         /// 纳税人识别号
         /// </summary>
-        public string TaxpayerId
+        public string Nsrsbh
         {
             get { return _nsrsbh; }
             set { _nsrsbh = value; }
@@ -367,7 +367,7 @@ namespace MelraFen.Model
         /// <summary>
         /// 登记序号
         /// </summary>
-        public string RegistrationNo
+        public string Djxh
         {
             get { return _djxh; }
             set { _djxh = value; }
@@ -448,7 +448,7 @@ namespace MelraFen.Model
         /// <summary>
         /// 最高税务机关代码
         /// </summary>
-        public string TaxOfficeCode
+        public string ZGSWSKFJ_DM
         {
             get { return _zGSWSKFJ_DM; }
             set { _zGSWSKFJ_DM = value; }
@@ -456,7 +456,7 @@ namespace MelraFen.Model
         /// <summary>
         /// 申请操作代码
         /// </summary>
-        public string AuthOperationCode
+        public string SQCZ_DM
         {
             get { return _sQCZ_DM; }
             set { _sQCZ_DM = value; }
@@ -493,7 +493,7 @@ namespace MelraFen.Model
         /// <summary>
         /// 是否录导合并
         /// </summary>
-        public bool IsBatchFlag
+        public bool LDHBZ
         {
             get { return _lDHBZ; }
             set { _lDHBZ = value; }
@@ -501,7 +501,7 @@ namespace MelraFen.Model
         /// <summary>
         /// 预录入日期
         /// </summary>
-        public DateTime LastModifiedDate
+        public DateTime YLXJRQ
         {
             get { return _yLXJRQ; }
             set { _yLXJRQ = value; }
@@ -513,11 +513,19 @@ namespace MelraFen.Model
             set {  _cHECK_JBJG = value; }
         }
 
-        public string QueryIdNumber
+        public string CBCXJM_SFZJHM
         {
             get { return cbcxjm_sfzjhm; }
             set {  cbcxjm_sfzjhm = value; }
         }
+        /// <summary>
+        /// 社保经办机构代码
+        /// </summary>
+        public string SBJBJG_DM { get; set; }
+        /// <summary>
+        /// 主管税务机关代码
+        /// </summary>
+        public string ZGSWJG_DM { get; set; }
 
     }
 }
