@@ -8,13 +8,13 @@ namespace MelraFen.Model.FreeModel {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute("sbfJfsbbmxList")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class ContributionDetailList {
+    public class sbfJfsbbmxList {
         
-        private ContributionDetailDto[] sbfJfsbbmxDTOField;
+        private sbfJfsbbmxDTO[] sbfJfsbbmxDTOField;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute(ElementName="sbfJfsbbmxDTO")]
-        public ContributionDetailDto[] Items {
+        public sbfJfsbbmxDTO[] sbfJfsbbmxDTO {
             get {
                 return this.sbfJfsbbmxDTOField;
             }
@@ -30,7 +30,7 @@ namespace MelraFen.Model.FreeModel {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute("sbfJfsbbmxDTO")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class ContributionDetailDto {
+    public class sbfJfsbbmxDTO {
         
         private string lhjyryhdIdField;
         

@@ -7,7 +7,7 @@ namespace MelraFen.Model.FreeModel {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute("sbfJfsbbZxx")]
-    public class ContributionHeader {
+    public class sbfJfsbbZxx {
         
         private string lhjydjxhField;
         

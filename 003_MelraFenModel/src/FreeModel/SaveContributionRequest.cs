@@ -7,15 +7,15 @@ namespace MelraFen.Model.FreeModel {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute("SbfLhjyryRcSbYzxxBcRequest")]
     [System.Xml.Serialization.XmlRootAttribute("taxML")]
-    public class SaveContributionRequest : MelraFen.Model.taxDoc {
+    public class SbfLhjyryRcSbYzxxBcRequest : MelraFen.Model.taxDoc {
         
-        private ContributionHeader sbfJfsbbZxxField;
+        private sbfJfsbbZxx sbfJfsbbZxxField;
         
-        private ContributionDetailList sbfJfsbbmxListField;
+        private sbfJfsbbmxList sbfJfsbbmxListField;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("sbfJfsbbZxx")]
-        public ContributionHeader Header {
+        public sbfJfsbbZxx sbfJfsbbZxx {
             get {
                 return this.sbfJfsbbZxxField;
             }
@@ -26,7 +26,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("sbfJfsbbmxList")]
-        public ContributionDetailList DetailList {
+        public sbfJfsbbmxList sbfJfsbbmxList {
             get {
                 return this.sbfJfsbbmxListField;
             }

@@ -16,14 +16,14 @@ namespace MelraFen.Model.PeopleModel
         /// iterating.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("DCXX")]
-        public PersonCertificateRow[] Rows { get; set; }
+        public CXJM_DCXX_Row[] DCXX { get; set; }
     }
 
     /// <summary>
     /// 堆成信息
     /// </summary>
     [Serializable]
-    public class PersonCertificateRow
+    public class CXJM_DCXX_Row
     {
         /// <summary>
         /// 堆成ID

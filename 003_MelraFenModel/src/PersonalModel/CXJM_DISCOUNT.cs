@@ -9,7 +9,7 @@ namespace MelraFen.Model.PersonalModel
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class DeclarationDetailDto
+    public class sbfJfsbbmxDTO
     {
 
         private string sbjbjgDmField;
@@ -119,13 +119,13 @@ namespace MelraFen.Model.PersonalModel
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class DeclarationDetailList
+    public class sbfJfsbbmxList
     {
 
-        private DeclarationDetailDto[] sbfJfsbbmxDTOField;
+        private sbfJfsbbmxDTO[] sbfJfsbbmxDTOField;
 
         [System.Xml.Serialization.XmlElementAttribute("sbfJfsbbmxDTO")]
-        public DeclarationDetailDto[] Items
+        public sbfJfsbbmxDTO[] sbfJfsbbmxDTO
         {
             get
             {
@@ -145,7 +145,7 @@ namespace MelraFen.Model.PersonalModel
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlRootAttribute("taxML")]
-    public class VoucherSaveRequest : taxDoc
+    public class SbfCxjmRcSbYzxxBcRequest : taxDoc
     {
 
         private string cxjmdjxhField;
@@ -160,7 +160,7 @@ namespace MelraFen.Model.PersonalModel
 
         private string bzField;
 
-        private DeclarationDetailList sbfJfsbbmxListField;
+        private sbfJfsbbmxList sbfJfsbbmxListField;
 
         [System.Xml.Serialization.XmlElementAttribute("cxjmdjxh")]
         public string RegistrationNo
@@ -237,7 +237,7 @@ namespace MelraFen.Model.PersonalModel
         }
 
         [System.Xml.Serialization.XmlElementAttribute("sbfJfsbbmxList")]
-        public DeclarationDetailList DeclarationDetails
+        public sbfJfsbbmxList sbfJfsbbmxList
         {
             get
             {

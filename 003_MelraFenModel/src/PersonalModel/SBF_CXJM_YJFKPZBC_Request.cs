@@ -7,7 +7,7 @@ namespace MelraFen.Model.PersonalModel
     /// </summary>
     [Serializable]
     [System.Xml.Serialization.XmlRootAttribute("ROOT")]
-    public class PaymentVoucherRequest
+    public class SBF_CXJM_YJFKPZBC_Request
     {
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace MelraFen.Model.PersonalModel
         /// If the array is null, no PZXXLIST element is written at all.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("PZXXLIST")]
-        public VoucherItem[] VoucherItems { get; set; }
+        public PZXXLIST[] PZXXLIST { get; set; }
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ namespace MelraFen.Model.PersonalModel
     /// kept as a string, so its formatting is sent exactly as it was set.
     /// </summary>
     [Serializable]
-    public class VoucherItem
+    public class PZXXLIST
     {
 
         /// <summary>

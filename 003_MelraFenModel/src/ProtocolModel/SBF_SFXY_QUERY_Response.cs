@@ -17,11 +17,11 @@ namespace MelraFen.Model.ProtocolModel
         /// array.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("SFXYXXLIST")]
-        public AgreementInfo[] AgreementList { get; set; }
+        public SFXYXXLIST[] AgreementList { get; set; }
     }
 
     [Serializable]
-    public class AgreementInfo
+    public class SFXYXXLIST
     {
 
         /// <summary>

@@ -37,105 +37,105 @@ namespace MelraFen.Model.ProtocolModel
         private string _cZLX;
 
         [System.Xml.Serialization.XmlElementAttribute("NSRSBH")]
-        public string TaxpayerId
+        public string NSRSBH
         {
             get { return _nSRSBH; }
             set { _nSRSBH = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("DJXH")]
-        public string RegistrationNo
+        public string DJXH
         {
             get { return _dJXH; }
             set { _dJXH = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("SFXYDJUUID")]
-        public string AgreementUuid
+        public string SFXYDJUUID
         {
             get { return _sFXYDJUUID; }
             set { _sFXYDJUUID = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("SKSSSWJG_DM")]
-        public string PaymentTaxOfficeCode
+        public string SKSSSWJG_DM
         {
             get { return _sKSSSWJG_DM; }
             set { _sKSSSWJG_DM = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("SFXYH")]
-        public string AgreementNo
+        public string SFXYH
         {
             get { return _sFXYH; }
             set { _sFXYH = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("YHHB_DM")]
-        public string BankCurrencyCode
+        public string YHHB_DM
         {
             get { return _yHHB_DM; }
             set { _yHHB_DM = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("YHYYWD_DM")]
-        public string BankBranchCode
+        public string YHYYWD_DM
         {
             get { return _yHYYWD_DM; }
             set { _yHYYWD_DM = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("XZQHSZ_DM")]
-        public string RegionCode
+        public string XZQHSZ_DM
         {
             get { return _xZQHSZ_DM; }
             set { _xZQHSZ_DM = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("QSYHHH")]
-        public string BankClearingNo
+        public string QSYHHH
         {
             get { return _qSYHHH; }
             set { _qSYHHH = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("KHYHHH")]
-        public string OpeningBankNo
+        public string KHYHHH
         {
             get { return _kHYHHH; }
             set { _kHYHHH = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("JKZH")]
-        public string PaymentAccountNo
+        public string JKZH
         {
             get { return _jKZH; }
             set { _jKZH = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("JKZHMC")]
-        public string PaymentAccountName
+        public string JKZHMC
         {
             get { return _jKZHMC; }
             set { _jKZHMC = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("SFXYZT_DM")]
-        public string AgreementStatusCode
+        public string SFXYZT_DM
         {
             get { return _sFXYZT_DM; }
             set { _sFXYZT_DM = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("PKBZ")]
-        public string DebitFlag
+        public string PKBZ
         {
             get { return _pKBZ; }
             set { _pKBZ = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("SFXYYZXX")]
-        public string AgreementVerifyInfo
+        public string SFXYYZXX
         {
             get { return _sFXYYZXX; }
             set { _sFXYYZXX = value; }
@@ -146,21 +146,21 @@ namespace MelraFen.Model.ProtocolModel
         /// unchanged.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("SFXYYZTG_RQ")]
-        public string AgreementVerifyPassDate
+        public string SFXYYZTG_RQ
         {
             get { return _sFXYYZTG_RQ; }
             set { _sFXYYZTG_RQ = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("LRR_DM")]
-        public string EntryUserCode
+        public string LRR_DM
         {
             get { return _lRR_DM; }
             set { _lRR_DM = value; }
         }
 
         [System.Xml.Serialization.XmlElementAttribute("XGR_DM")]
-        public string ModifierCode
+        public string XGR_DM
         {
             get { return _xGR_DM; }
             set { _xGR_DM = value; }
@@ -171,7 +171,7 @@ namespace MelraFen.Model.ProtocolModel
         /// itself. It lets this one request shape carry different agreement actions.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("CZLX")]
-        public string OperationType
+        public string CZLX
         {
             get { return _cZLX; }
             set { _cZLX = value; }

@@ -10,12 +10,12 @@ namespace MelraFen.Model.VirtualModel
         /// </summary>
         /// <value>The notice.</value>
         [System.Xml.Serialization.XmlElementAttribute("TSXX")]
-        public string Notice { get; set; }
+        public string TSXX { get; set; }
         /// <summary>
         /// 重复人员的身份证号码，重复的信息以逗号隔开
         /// </summary>
         /// <value>The id number.</value>
         [System.Xml.Serialization.XmlElementAttribute("SFZJHM")]
-        public string IdNumber { get; set; }
+        public string SFZJHM { get; set; }
     }
 }

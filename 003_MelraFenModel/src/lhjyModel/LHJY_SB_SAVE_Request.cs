@@ -42,7 +42,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string nSRMC;
         [XmlElement("NSRMC")]
-        public string TaxpayerName
+        public string NSRMC
         {
             get { return nSRMC; }
             set { nSRMC = value; }
@@ -50,7 +50,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string sFZJLX_DM;
         [XmlElement("SFZJLX_DM")]
-        public string IdTypeCode
+        public string SFZJLX_DM
         {
             get { return sFZJLX_DM; }
             set { sFZJLX_DM = value; }
@@ -58,7 +58,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string sFZJHM;
         [XmlElement("SFZJHM")]
-        public string IdNumber
+        public string SFZJHM
         {
             get { return sFZJHM; }
             set { sFZJHM = value; }
@@ -74,7 +74,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string sBJBJG_MC;
         [XmlElement("SBJBJG_MC")]
-        public string DeclaringAgencyName
+        public string SBJBJG_MC
         {
             get { return sBJBJG_MC; }
             set { sBJBJG_MC = value; }
@@ -82,7 +82,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string lHJYSBBH;
         [XmlElement("LHJYSBBH")]
-        public string DeclarationNo
+        public string LHJYSBBH
         {
             get { return lHJYSBBH; }
             set { lHJYSBBH = value; }
@@ -98,7 +98,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string zGSWJG_DM;
         [XmlElement("ZGSWJG_DM")]
-        public string TaxBureauCode
+        public string ZGSWJG_DM
         {
             get { return zGSWJG_DM; }
             set { zGSWJG_DM = value; }
@@ -106,7 +106,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string zGSWJG_MC;
         [XmlElement("ZGSWJG_MC")]
-        public string TaxBureauName
+        public string ZGSWJG_MC
         {
             get { return zGSWJG_MC; }
             set { zGSWJG_MC = value; }
@@ -183,7 +183,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string fEHJ;
         [XmlElement("FEHJ")]
-        public string TotalAmount
+        public string FEHJ
         {
             get { return fEHJ; }
             set { fEHJ = value; }
@@ -199,7 +199,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string xJRQ;
         [XmlElement("XJRQ")]
-        public string SubmitDate
+        public string XJRQ
         {
             get { return xJRQ; }
             set { xJRQ = value; }
@@ -207,7 +207,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string tZYF;
         [XmlElement("TZYF")]
-        public string AdjustmentMonth
+        public string TZYF
         {
             get { return tZYF; }
             set { tZYF = value; }
@@ -253,13 +253,13 @@ namespace MelraFen.Model.lhjyModel
         /// <summary>
         /// 需要保存联合人员信息的核定信息的集合
         /// </summary>
-        private VoucherInfoItem[] _pZXXLIST;
+        private PZXXLIST[] _pZXXLIST;
         /// <summary>
         /// Written as repeated PZXXLIST elements with no outer wrapper, one per item; a null array
         /// leaves the element out entirely.
         /// </summary>
         [XmlElement("PZXXLIST")]
-        public VoucherInfoItem[] VoucherItems
+        public PZXXLIST[] PZXXLIST
         {
             get { return _pZXXLIST; }
             set { _pZXXLIST = value; }
@@ -270,7 +270,7 @@ namespace MelraFen.Model.lhjyModel
     /// XmlElement attribute on VoucherItems.
     /// </summary>
     [XmlType("PZXXLIST")]
-    public class VoucherInfoItem
+    public class PZXXLIST
     {
        
         /// <summary>

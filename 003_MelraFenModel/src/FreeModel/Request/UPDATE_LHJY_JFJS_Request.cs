@@ -21,7 +21,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// list, so it has to be copied from there rather than built locally.
         /// </summary>
         [XmlElement("DJXH")]
-        public string RegistrationNo
+        public string DJXH
         {
             get { return _dJXH; }
             set { _dJXH = value; }
@@ -33,7 +33,7 @@ namespace MelraFen.Model.FreeModel.Request
         private string _zGSWJG_DM;
 
         [XmlElement("ZGSWJG_DM")]
-        public string TaxBureauCode
+        public string ZGSWJG_DM
         {
             get { return _zGSWJG_DM; }
             set { _zGSWJG_DM = value; }
@@ -41,14 +41,14 @@ namespace MelraFen.Model.FreeModel.Request
         /// <summary>
         /// 联合反馈人员核定信息
         /// </summary>
-        private HoldingRecordList _lHJY_HDXX;
+        private LHJY_HDXX _lHJY_HDXX;
 
         /// <summary>
         /// Wraps the repeated HDXX elements in one LHJY_HDXX element; if it is left null the
         /// wrapper is omitted from the output altogether.
         /// </summary>
         [XmlElement("LHJY_HDXX")]
-        public HoldingRecordList HoldingRecords
+        public LHJY_HDXX LHJY_HDXX
         {
             get { return _lHJY_HDXX; }
             set { _lHJY_HDXX = value; }
@@ -57,15 +57,15 @@ namespace MelraFen.Model.FreeModel.Request
 
     [Serializable]
     [XmlType("LHJY_HDXX")]
-    public class HoldingRecordList
+    public class LHJY_HDXX
     {
-        private HoldingRecordEntry[] _hDXX;
+        private HDXX[] _hDXX;
         /// <summary>
         /// XmlElement on an array writes each entry as a sibling HDXX element with no extra
         /// container, and an empty or null array writes none.
         /// </summary>
         [XmlElement("HDXX")]
-        public HoldingRecordEntry[] Entries
+        public HDXX[] HDXX
         {
             get { return _hDXX; }
             set { _hDXX = value; }
@@ -74,7 +74,7 @@ namespace MelraFen.Model.FreeModel.Request
 
     [Serializable]
     [XmlType("HDXX")]
-    public class HoldingRecordEntry
+    public class HDXX
     {
         /// <summary>
         /// 申报经办机关代码

@@ -5,7 +5,7 @@ namespace MelraFen.Model.SearchModel.Respnose
     /// </summary>
     [System.Serializable]
     [System.Xml.Serialization.XmlType("HDXX")]
-    public class HoldingRecord
+    public class HDXX
     {
         /// <summary>
         /// 核定信息唯一标识

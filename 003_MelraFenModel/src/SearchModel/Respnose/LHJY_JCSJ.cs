@@ -13,12 +13,12 @@ namespace MelraFen.Model.SearchModel.Respnose
         /// With XmlElement("HDXX"), repeated HDXX elements go straight into the array, with no
         /// wrapper.
         /// </summary>
-        private HoldingRecord[] _hDXX;
+        private HDXX[] _hDXX;
         /// <summary>
         /// HDXX
         /// </summary>
         [XmlElement("HDXX")]
-        public HoldingRecord[] HDXX
+        public HDXX[] HDXX
         {
             get { return _hDXX; }
             set { _hDXX = value; }
