@@ -66,7 +66,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("lhjyryhdId")]
-        public string PersonnelHoldingId {
+        public string lhjyryhdId {
             get {
                 return this.lhjyryhdIdField;
             }
@@ -77,7 +77,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("sjly")]
-        public string DataSource {
+        public string sjly {
             get {
                 return this.sjlyField;
             }
@@ -88,7 +88,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("jhsx")]
-        public string PlanAttribute {
+        public string jhsx {
             get {
                 return this.jhsxField;
             }
@@ -99,7 +99,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("sblsh")]
-        public string DeclarationSerialNo {
+        public string sblsh {
             get {
                 return this.sblshField;
             }
@@ -110,7 +110,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("xxh")]
-        public long LineNumber {
+        public long xxh {
             get {
                 return this.xxhField;
             }
@@ -121,7 +121,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("sbjbjgDm")]
-        public string DeclaringAgencyCode {
+        public string sbjbjgDm {
             get {
                 return this.sbjbjgDmField;
             }
@@ -132,7 +132,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("lhjysbbm")]
-        public string DeclarationFormCode {
+        public string lhjysbbm {
             get {
                 return this.lhjysbbmField;
             }
@@ -143,7 +143,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("fkssrqq")]
-        public string PaymentPeriodStart {
+        public string fkssrqq {
             get {
                 return this.fkssrqqField;
             }
@@ -154,7 +154,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("fkssqz")]
-        public string PaymentPeriodEnd {
+        public string fkssqz {
             get {
                 return this.fkssqzField;
             }
@@ -165,7 +165,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("zsxmDm")]
-        public string TaxItemCode {
+        public string zsxmDm {
             get {
                 return this.zsxmDmField;
             }
@@ -176,7 +176,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("zspmDm")]
-        public string TaxSubItemCode {
+        public string zspmDm {
             get {
                 return this.zspmDmField;
             }
@@ -187,7 +187,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("zszmDm")]
-        public string TaxDetailCode {
+        public string zszmDm {
             get {
                 return this.zszmDmField;
             }
@@ -198,7 +198,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("jfjs")]
-        public double PaymentBase {
+        public double jfjs {
             get {
                 return this.jfjsField;
             }
@@ -209,7 +209,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("jfbl")]
-        public double PaymentRate {
+        public double jfbl {
             get {
                 return this.jfblField;
             }
@@ -220,7 +220,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("yjfe")]
-        public double PayableAmount {
+        public double yjfe {
             get {
                 return this.yjfeField;
             }
@@ -231,7 +231,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("hdscrq")]
-        public string HoldingCreateDate {
+        public string hdscrq {
             get {
                 return this.hdscrqField;
             }

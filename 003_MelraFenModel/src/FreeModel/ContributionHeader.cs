@@ -25,7 +25,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("lhjydjxh")]
-        public string RegistrationNo {
+        public string lhjydjxh {
             get {
                 return this.lhjydjxhField;
             }
@@ -36,7 +36,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("zgswjgDm")]
-        public string TaxBureauCode {
+        public string zgswjgDm {
             get {
                 return this.zgswjgDmField;
             }
@@ -47,7 +47,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("jfrlxDm")]
-        public string PaymentTypeCode {
+        public string jfrlxDm {
             get {
                 return this.jfrlxDmField;
             }
@@ -58,7 +58,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("sbfsDm")]
-        public string DeclarationMethodCode {
+        public string sbfsDm {
             get {
                 return this.sbfsDmField;
             }
@@ -69,7 +69,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("sbsxDm")]
-        public string DeclarationItemCode {
+        public string sbsxDm {
             get {
                 return this.sbsxDmField;
             }
@@ -80,7 +80,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("yzpzzlDm")]
-        public string VoucherTypeCode {
+        public string yzpzzlDm {
             get {
                 return this.yzpzzlDmField;
             }
@@ -91,7 +91,7 @@ namespace MelraFen.Model.FreeModel {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("bz")]
-        public string Remark {
+        public string bz {
             get {
                 return this.bzField;
             }

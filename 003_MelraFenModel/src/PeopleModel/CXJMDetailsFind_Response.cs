@@ -35,7 +35,7 @@ namespace MelraFen.Model.PeopleModel
         /// 申报经办机构层级代码
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("SBJBJG_DM")]
-        public string InsuranceAgencyCode { get; set; }
+        public string SBJBJG_DM { get; set; }
 
         /// <summary>
         /// 征收项目代码
@@ -76,7 +76,7 @@ namespace MelraFen.Model.PeopleModel
         /// 堆差金额
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("DCJE")]
-        public string CertificateAmount { get; set; }
+        public string DCJE { get; set; }
 
         /// <summary>
         /// 有效期起

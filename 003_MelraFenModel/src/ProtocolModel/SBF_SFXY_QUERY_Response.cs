@@ -31,34 +31,34 @@ namespace MelraFen.Model.ProtocolModel
         public string DJXH { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("SFXYDJUUID")]
-        public string AgreementRegistrationId { get; set; }
+        public string SFXYDJUUID { get; set; }
 
         public string SKSSSWJG_DM { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("SFXYH")]
-        public string AgreementNo { get; set; }
+        public string SFXYH { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("YHHB_DM")]
-        public string BankCurrencyCode { get; set; }
+        public string YHHB_DM { get; set; }
 
         public string YHYYWD_DM { get; set; }
 
         public string XZQHSZ_DM { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("QSYHHH")]
-        public string BankBranchNo { get; set; }
+        public string QSYHHH { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("KHYHHH")]
-        public string AccountBankNo { get; set; }
+        public string KHYHHH { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("JKZH")]
-        public string PaymentAccount { get; set; }
+        public string JKZH { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("JKZHMC")]
-        public string PaymentAccountName { get; set; }
+        public string JKZHMC { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("SFXYZT_DM")]
-        public string AgreementStatusCode { get; set; }
+        public string SFXYZT_DM { get; set; }
 
         public string PKBZ { get; set; }
 
@@ -69,7 +69,7 @@ namespace MelraFen.Model.ProtocolModel
         /// therefore reaches callers unchanged.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("SFXYYZTG_RQ")]
-        public string AgreementApprovalDate { get; set; }
+        public string SFXYYZTG_RQ { get; set; }
     }
 
 

@@ -286,7 +286,7 @@ namespace MelraFen.Model.lhjyModel
        
         private string _zSXM_MC;
         [XmlElement("ZSXM_MC")]
-        public string TaxItemName
+        public string ZSXM_MC
         {
             get { return _zSXM_MC; }
             set { _zSXM_MC = value; }
@@ -302,7 +302,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string _zSPM_MC;
         [XmlElement("ZSPM_MC")]
-        public string TaxSubItemName
+        public string ZSPM_MC
         {
             get { return _zSPM_MC; }
             set { _zSPM_MC = value; }
@@ -310,7 +310,7 @@ namespace MelraFen.Model.lhjyModel
        
         private string _zSZM_DM;
         [XmlElement("ZSZM_DM")]
-        public string TaxDetailCode
+        public string ZSZM_DM
         {
             get { return _zSZM_DM; }
             set { _zSZM_DM = value; }
@@ -318,7 +318,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string _zSZM_MC;
         [XmlElement("ZSZM_MC")]
-        public string TaxDetailName
+        public string ZSZM_MC
         {
             get { return _zSZM_MC; }
             set { _zSZM_MC = value; }
@@ -377,7 +377,7 @@ namespace MelraFen.Model.lhjyModel
         /// </summary>
         private string jFJS;
         [XmlElement("JFJS")]
-        public string PaymentBase
+        public string JFJS
         {
             get { return jFJS; }
             set { jFJS = value; }
@@ -385,7 +385,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string jFBL;
         [XmlElement("JFBL")]
-        public string PaymentRate
+        public string JFBL
         {
             get { return jFBL; }
             set { jFBL = value; }
@@ -393,7 +393,7 @@ namespace MelraFen.Model.lhjyModel
         
         private string yJFE;
         [XmlElement("YJFE")]
-        public string PayableAmount
+        public string YJFE
         {
             get { return yJFE; }
             set { yJFE = value; }
@@ -405,7 +405,7 @@ namespace MelraFen.Model.lhjyModel
         /// </summary>
         private string jFNY;
         [XmlElement("JFNY")]
-        public string PaymentMonth
+        public string JFNY
         {
             get { return jFNY; }
             set { jFNY = value; }

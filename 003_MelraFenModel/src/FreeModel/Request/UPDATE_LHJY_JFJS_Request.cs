@@ -101,7 +101,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _cBXZ_ID;
         [XmlElement("CBXZ_ID")]
-        public string InsuranceTypeId
+        public string CBXZ_ID
         {
             get { return _cBXZ_ID; }
             set { _cBXZ_ID = value; }
@@ -111,7 +111,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _zSXM_DM;
         [XmlElement("ZSXM_DM")]
-        public string TaxItemCode
+        public string ZSXM_DM
         {
             get { return _zSXM_DM; }
             set { _zSXM_DM = value; }
@@ -121,7 +121,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _zSPM_DM;
         [XmlElement("ZSPM_DM")]
-        public string TaxSubItemCode
+        public string ZSPM_DM
         {
             get { return _zSPM_DM; }
             set { _zSPM_DM = value; }
@@ -141,7 +141,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _xZQRFS;
         [XmlElement("XZQRFS")]
-        public string ConfirmMethod
+        public string XZQRFS
         {
             get { return _xZQRFS; }
             set { _xZQRFS = value; }
@@ -155,7 +155,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// presumably depends on ConfirmMethod; nothing here stops both from being set.
         /// </summary>
         [XmlElement("JFJSQR_JE")]
-        public string ConfirmedBase
+        public string JFJSQR_JE
         {
             get { return _jFJSQR_JE; }
             set { _jFJSQR_JE = value; }
@@ -179,7 +179,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// the two classes cannot share one entry type.
         /// </summary>
         [XmlElement("XSNY")]
-        public string ReportMonth
+        public string XSNY
         {
             get { return _xSNY; }
             set { _xSNY = value; }

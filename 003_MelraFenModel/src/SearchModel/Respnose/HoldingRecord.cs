@@ -17,7 +17,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         /// the property is harmless but changing the attribute breaks the XML contract.
         /// </summary>
         [System.Xml.Serialization.XmlElement("HD_ID")]
-        public string HoldingId
+        public string HD_ID
         {
             get { return _hD_ID; }
             set { _hD_ID = value; }
@@ -29,7 +29,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _sJLY;
 
         [System.Xml.Serialization.XmlElement("SJLY")]
-        public string DataSource
+        public string SJLY
         {
             get { return _sJLY; }
             set { _sJLY = value; }
@@ -41,7 +41,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _jHSX;
 
         [System.Xml.Serialization.XmlElement("JHSX")]
-        public string PlanAttribute
+        public string JHSX
         {
             get { return _jHSX; }
             set { _jHSX = value; }
@@ -53,7 +53,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _sBLSH;
 
         [System.Xml.Serialization.XmlElement("SBLSH")]
-        public string DeclarationSerialNo
+        public string SBLSH
         {
             get { return _sBLSH; }
             set { _sBLSH = value; }
@@ -89,7 +89,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _sBJBJG_DM;
 
         [System.Xml.Serialization.XmlElement("SBJBJG_DM")]
-        public string DeclaringAgencyCode
+        public string SBJBJG_DM
         {
             get { return _sBJBJG_DM; }
             set { _sBJBJG_DM = value; }
@@ -113,7 +113,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _sBBM;
 
         [System.Xml.Serialization.XmlElement("SBBM")]
-        public string DeclarationCode
+        public string SBBM
         {
             get { return _sBBM; }
             set { _sBBM = value; }
