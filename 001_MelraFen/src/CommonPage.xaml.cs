@@ -215,7 +215,7 @@ namespace MelraFen
                             // control changes below.
                             if (query.Message != "")
                             {
-                                MessageBox.Show(query.Message, MessageBoxStyle.HTRed);
+                                MessageBox.Show(query.Message, MessageBoxStyle.HTOrange);
                             }
                             else
                             {

@@ -251,7 +251,7 @@ namespace MelraFen
             }
             catch (IndexOutOfRangeException ex)
             {
-                MessageBox.Show("二维码生成失败，请重试。", MessageBoxStyle.SollaTra);
+                MessageBox.Show("二维码生成失败，请重试。", MessageBoxStyle.HTOrange);
                 MelraFen.Common.CommonFun.Log("二维码生成失败", ex.ToString());
                 // On failure, a blank 100×100 bitmap is returned so callers always get an image to
                 // place.
@@ -259,7 +259,7 @@ namespace MelraFen
             }
             catch (Exception ex)
             {
-                MessageBox.Show("二维码生成失败，请重试。", MessageBoxStyle.SollaTra);
+                MessageBox.Show("二维码生成失败，请重试。", MessageBoxStyle.HTOrange);
                 MelraFen.Common.CommonFun.Log("二维码生成失败", ex.ToString());
                 return new System.Drawing.Bitmap(100, 100);
             }
@@ -271,7 +271,7 @@ namespace MelraFen
             // after that.
             pdlg.PrintDocument(paginator, "Order Document");
             this.Close();
-            MessageBox.Show("打印请求完成", MessageBoxStyle.BravoDex);
+            MessageBox.Show("打印请求完成", MessageBoxStyle.HTBlue);
         }
 
         private void TextBlock_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)

@@ -10,8 +10,8 @@ namespace MelraFen
         /// <summary>
         /// The style chosen for the message pop-up.
         /// </summary>
-        BravoDex = 0,
-        SollaTra
+        HTBlue = 0,
+        HTOrange
     }
 
     /// <summary>

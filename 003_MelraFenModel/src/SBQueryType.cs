@@ -11,11 +11,11 @@ namespace MelraFen.Model
         /// declaration order, so inserting or reordering members shifts every stored or transmitted
         /// number.
         /// </summary>
-        QUERY_CXJMSBMX=0,
-        QUERY_XNHHZSBXX,
-        QUERY_XNHMXSBXX,
-        QUERY_LHJYJFJSXX,
-        QUERY_LHJYSBMX
+        城乡居民医疗保险费申报基本信息查询=0,
+        医疗保险费申报基本信息查询,
+        医疗保险费申报明细查询,
+        核定基数,
+        缴费记录
 
     }
 }
