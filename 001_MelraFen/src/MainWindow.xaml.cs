@@ -476,6 +476,7 @@ namespace MelraFen
                 //社会保险类型，单位为170，个人为130
                 cp.SbType = "170";
                 cp.Title = titem.Header.ToString();
+                cp.Tag = titem.Tag;
 
                 ControlFactory.GetControl("AddPage", new object[] { cp });
             }
@@ -495,6 +496,7 @@ namespace MelraFen
                 //社会保险类型，个人原来是130，国土代办合一后修改为390
                 cp.SbType = "390";
                 cp.Title = titem.Header.ToString();
+                cp.Tag = titem.Tag;
 
                 ControlFactory.GetControl("AddPage", new object[] { cp });
             }
@@ -535,6 +537,7 @@ namespace MelraFen
                 TreeViewItem pitem = titem.Parent as TreeViewItem;
                 VirtualSBPage qp = new VirtualSBPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
         }
@@ -549,6 +552,7 @@ namespace MelraFen
                 TreeViewItem pitem = titem.Parent as TreeViewItem;
                 VirtualSBCXPage qp = new VirtualSBCXPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
         }
@@ -562,6 +566,7 @@ namespace MelraFen
                 TreeViewItem pitem = titem.Parent as TreeViewItem;
                 VirtualSBPage qp = new VirtualSBPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
         }
@@ -575,6 +580,7 @@ namespace MelraFen
                 TreeViewItem pitem = titem.Parent as TreeViewItem;
                 VirtualSBCXPage qp = new VirtualSBCXPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
         }
@@ -592,6 +598,7 @@ namespace MelraFen
         private void TreeViewItem_MouseLeftButtonUp_UserManager(object sender, MouseButtonEventArgs e)
         {
             UserManagerPage qp = new UserManagerPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
         #endregion
@@ -699,6 +706,7 @@ namespace MelraFen
         private void TreeViewItem_MouseLeftButtonUp_Money(object sender, MouseButtonEventArgs e)
         {
             MoneyPage qp = new MoneyPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
@@ -749,17 +757,20 @@ namespace MelraFen
         private void TreeViewItem_MouseLeftButtonUp_Protocol(object sender, MouseButtonEventArgs e)
         {
             ProtocolPage qp = new ProtocolPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
         private void YL_JLCX_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             PrintRecordPage qp = new PrintRecordPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
         private void LSB_TJCX_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             PrintLSBPage qp = new PrintLSBPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
@@ -767,12 +778,14 @@ namespace MelraFen
         private void YL_JLCX_ALL_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             PrintRecordAllPage qp = new PrintRecordAllPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
         private void YL_JLCXXN_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             PrintRecordCXXNPage qp = new PrintRecordCXXNPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
@@ -785,6 +798,7 @@ namespace MelraFen
             {
                 XnhSbJgCxPage qp = new XnhSbJgCxPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
         }
@@ -798,6 +812,7 @@ namespace MelraFen
             {
                 XnhSbJgCxPage qp = new XnhSbJgCxPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
 
@@ -810,6 +825,7 @@ namespace MelraFen
             {
                 PrintRecordXXXNPage qp = new PrintRecordXXXNPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
         }
@@ -818,30 +834,35 @@ namespace MelraFen
         private void YL_YHCXXN_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             PrintRecordYHCXXNPage qp = new PrintRecordYHCXXNPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
         private void LDH_LSB_TJCX_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             PrintLDHLSBPage qp = new PrintLDHLSBPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
         private void SFXY_MONEY_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             SFXYMoneyPage qp = new SFXYMoneyPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
         private void CXJG_XNH_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             QueryResultMoney qp = new QueryResultMoney();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
         private void LDH_LSB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             LdhLSBPage qp = new LdhLSBPage();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
@@ -850,12 +871,14 @@ namespace MelraFen
             // Passing NSRSBH limits the results to the current virtual account, while the unit
             // menu item uses the constructor with no arguments.
             QueryResultMoney qp = new QueryResultMoney(CommonParam.UserInfo.NSRSBH);
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
         private void LDH_LSB_RETURN_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             LdhLSBPageReturn qp = new LdhLSBPageReturn();
+            qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
 
@@ -869,6 +892,7 @@ namespace MelraFen
 
                 VirtualLSBPage qp = new VirtualLSBPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
         }
@@ -883,6 +907,7 @@ namespace MelraFen
 
                 VirtualLSBPage qp = new VirtualLSBPage();
                 qp.Title = titem.Header.ToString();
+                qp.Tag = titem.Tag;
                 ControlFactory.GetControl("AddPage", new object[] { qp });
             }
         }
@@ -900,6 +925,7 @@ namespace MelraFen
                     TreeViewItem pitem = titem.Parent as TreeViewItem;
                     LHJYRCSBWindows qp = new LHJYRCSBWindows();
                     qp.Title = titem.Header.ToString();
+                    qp.Tag = titem.Tag;
                     ControlFactory.GetControl("AddPage", new object[] { qp });
                 }
             }
@@ -920,6 +946,7 @@ namespace MelraFen
                     TreeViewItem pitem = titem.Parent as TreeViewItem;
                     LHJYBTSBWindows qp = new LHJYBTSBWindows();
                     qp.Title = titem.Header.ToString();
+                    qp.Tag = titem.Tag;
                     ControlFactory.GetControl("AddPage", new object[] { qp });
                 }
             }
@@ -942,6 +969,7 @@ namespace MelraFen
                     TreeViewItem pitem = titem.Parent as TreeViewItem;
                     LhjyRySbcxPage qp = new LhjyRySbcxPage();
                     qp.Title = titem.Header.ToString();
+                    qp.Tag = titem.Tag;
                     ControlFactory.GetControl("AddPage", new object[] { qp });
                 }
             }
@@ -962,6 +990,7 @@ namespace MelraFen
                     TreeViewItem pitem = titem.Parent as TreeViewItem;
                     YangLaoTsjfWindows qp = new YangLaoTsjfWindows();
                     qp.Title = titem.Header.ToString();
+                    qp.Tag = titem.Tag;
                     ControlFactory.GetControl("AddPage", new object[] { qp });
                 }
             }
@@ -982,6 +1011,7 @@ namespace MelraFen
                     TreeViewItem pitem = titem.Parent as TreeViewItem;
                     YiLiaoTsjfWIindows qp = new YiLiaoTsjfWIindows();
                     qp.Title = titem.Header.ToString();
+                    qp.Tag = titem.Tag;
                     ControlFactory.GetControl("AddPage", new object[] { qp });
                 }
             }
@@ -1001,6 +1031,7 @@ namespace MelraFen
                     TreeViewItem pitem = titem.Parent as TreeViewItem;
                     LHJYRCSBHJWindows qp = new LHJYRCSBHJWindows();
                     qp.Title = titem.Header.ToString();
+                    qp.Tag = titem.Tag;
                     ControlFactory.GetControl("AddPage", new object[] { qp });
                 }
             }
@@ -1022,6 +1053,7 @@ namespace MelraFen
               
                  LHJYBTSBHJWindows qp = new LHJYBTSBHJWindows();
                  qp.Title = titem.Header.ToString();
+                 qp.Tag = titem.Tag;
                  ControlFactory.GetControl("AddPage", new object[] { qp });
              }
             }
