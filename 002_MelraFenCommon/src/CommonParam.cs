@@ -302,6 +302,37 @@ namespace MelraFen.Common
             }
         }
 
+        /// <summary>
+        /// 行政区域、银行行别、银行营业网点：首行为字段名，各列按字段名赋给同名属性
+        /// </summary>
+        public static void LoadCodeCsv<T>(string fileName) where T : new()
+        {
+            string path = AppDomain.CurrentDomain.BaseDirectory + fileName;
+            string[] head = null;
+            using (StreamReader sr = new StreamReader(path, Encoding.UTF8))
+            {
+                String line;
+                while ((line = sr.ReadLine()) != null)
+                {
+                    string[] bl = line.Split(',');
+                    if (head == null)
+                    {
+                        head = bl;
+                        continue;
+                    }
+
+                    var db = DBHelper.GetDBS();
+                    T code = new T();
+                    for (int j = 0; j < head.Length; j++)
+                    {
+                        typeof(T).GetProperty(head[j]).SetValue(code, bl[j], null);
+                    }
+                    db.Store(code);
+                    db.Close();
+                }
+            }
+        }
+
         private static List<QXCode> qxlist = null;
 
         public static List<QXCode> GetQXModel()

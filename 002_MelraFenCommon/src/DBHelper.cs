@@ -31,6 +31,10 @@ namespace MelraFen.Common
             {
                 CommonParam.AddJGModel();
                 CommonParam.LoadSbyzCsv();
+                CommonParam.LoadZsxmCsv();
+                CommonParam.LoadCodeCsv<Class_XZQYCode>("xzqy.csv");
+                CommonParam.LoadCodeCsv<Class_YHHBCode>("yhhb.csv");
+                CommonParam.LoadCodeCsv<Class_YHYYWDCode>("yhyywd.csv");
             }
         }
 
