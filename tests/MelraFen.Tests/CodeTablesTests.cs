@@ -17,8 +17,11 @@ namespace MelraFen.Tests
         static CodeTablesTests()
         {
             // Mono 给测试 AppDomain 的 BaseDirectory 不带末尾的 '/'（.NET Framework 带），而程序按 BaseDirectory + "jg.csv" 拼接路径
-            var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
-            setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
+            if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith("/") && !AppDomain.CurrentDomain.BaseDirectory.EndsWith("\\"))
+            {
+                var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
+                setup.ApplicationBase += "/";
+            }
         }
 
         static void InitialFromCsv()
