@@ -257,7 +257,7 @@ namespace MelraFen
                             axj._sfzjlx_dm = query.Sfzjlx_dm;
                             axj._sfzjhm = query.Sfzjhm;
                             axj._xm = ((ZRR)response).DJ_ZRR.XM;
-                            axj._zsxm_dm = query.ZSXM_DM;
+                            axj._zsxm_dm = query.TaxItemCode;
 
                             axj._ylxjrq = query.YLXJRQ;
 
