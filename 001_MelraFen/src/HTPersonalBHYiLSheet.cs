@@ -1641,6 +1641,7 @@ namespace MelraFen
                                                     {
                                                         _ylxjrq = dates;
                                                     }
+                                                    query.YLXJRQ = _ylxjrq;
                                                 }
                                                 else if (date1 < cbsj)
                                                 {

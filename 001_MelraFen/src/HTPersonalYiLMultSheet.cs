@@ -1183,6 +1183,7 @@ namespace MelraFen
                                                     {
                                                         _ylxjrq = tzjfsj;
                                                     }
+                                                    query.YLXJRQ = _ylxjrq;
                                                 }
                                                 else if (cbryxz == "6")
                                                 {
