@@ -102,7 +102,7 @@ namespace MelraFen
                             Cell cell = sheet.GetCell(new CellPosition(cellPosition.Row + i, cellPosition.Column));
                             if (cell != null)
                             {
-                                cell.Data = model.ROW[i].GetObjectValue(PropertyName);
+                                cell.Data = SaveModelUtil.GetObjectValue(model.ROW[i], PropertyName);
                                 if (cell.Data != null)
                                     cell.Data = CommonFun.GetValueFromCode(PropertyName, cell.Data.ToString());
                             }

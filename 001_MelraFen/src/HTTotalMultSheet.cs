@@ -177,7 +177,7 @@ namespace MelraFen
                     Cell cell = sheet.GetCell(PropertyName);
                     if (cell != null)
                     {
-                        cell.Data = rsl.DJ_ZRR.GetObjectValue(fieldName);
+                        cell.Data = SaveModelUtil.GetObjectValue(rsl.DJ_ZRR, fieldName);
                         if (cell.Data != null)
                         {
                             cell.Data = CommonFun.GetValueFromCode(fieldName, cell.Data.ToString());
@@ -262,11 +262,11 @@ namespace MelraFen
                                                 // For each field the registration record is tried
                                                 // first, then the enrollment record, then the
                                                 // insurance type; the first non-null value is used.
-                                                cell.Data = rdmodel.GetObjectValue(PropertyName);
+                                                cell.Data = SaveModelUtil.GetObjectValue(rdmodel, PropertyName);
                                                 if (cell.Data == null)
-                                                    cell.Data = cbmodel.GetObjectValue(PropertyName);
+                                                    cell.Data = SaveModelUtil.GetObjectValue(cbmodel, PropertyName);
                                                 if (cell.Data == null)
-                                                    cell.Data = model1.GetObjectValue(PropertyName);
+                                                    cell.Data = SaveModelUtil.GetObjectValue(model1, PropertyName);
                                                 if (cell.Data != null)
                                                     cell.Data = CommonFun.GetValueFromCode(PropertyName, cell.Data.ToString());
                                             }

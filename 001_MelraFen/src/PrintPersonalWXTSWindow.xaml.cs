@@ -28,7 +28,7 @@ namespace MelraFen
         /// Same notice for pension insurance. Here the deadline comes from request.XJRQ, and there
         /// is no village or town field.
         /// </summary>
-        public PrintPersonalWXTSWindow(PersonalModel.SBF_CXJM_YJFKPZBC_Request request, DateTime operTime,
+        public PrintPersonalWXTSWindow(Model.PersonalModel.SBF_CXJM_YJFKPZBC_Request request, DateTime operTime,
          string SBJKYH, string _erweima)
         {
             this.InitializeComponent();

@@ -29,7 +29,7 @@ namespace MelraFen
         /// Fills the medical-insurance notice from the request. The deadline is passed in already
         /// parsed, and the applying village or town name is passed separately.
         /// </summary>
-        public PrintPersonalYLWXTSWindow(PersonalModel.SBF_CXJM_YJFKPZBC_Request request, DateTime operTime,
+        public PrintPersonalYLWXTSWindow(Model.PersonalModel.SBF_CXJM_YJFKPZBC_Request request, DateTime operTime,
          string SBJKYH, string _erweima, string _sqcz_mc, DateTime _ylxjrq)
         {
             this.InitializeComponent();

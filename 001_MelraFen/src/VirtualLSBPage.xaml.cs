@@ -358,7 +358,7 @@ namespace MelraFen
                     // the error, or "申报失败" when the error is empty.
                     if (upload.Result && !string.IsNullOrEmpty(upload.ResponseStr))
                     {
-                        DataTable data = _geoPage.GetSBDataFromSheet();
+                        DataTable data = (DataTable)_geoPage.GetSBDataFromSheet();
                         DeclareInfoWindow window = new DeclareInfoWindow(_ryxxdt, file);
                         window.isLSB = true;
                         window.Owner = this.MainWindow;

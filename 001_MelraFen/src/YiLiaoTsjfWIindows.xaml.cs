@@ -20,7 +20,7 @@ namespace MelraFen
     /// </summary>
     public partial class YiLiaoTsjfWIindows : HTBasePage
     {
-        private YLTSJFModel.QUERY_TSJFYILIAODJXX_Response response1 = new YLTSJFModel.QUERY_TSJFYILIAODJXX_Response();
+        private Model.YLTSJFModel.QUERY_TSJFYILIAODJXX_Response response1 = new Model.YLTSJFModel.QUERY_TSJFYILIAODJXX_Response();
 
         public YiLiaoTsjfWIindows()
         {
@@ -177,7 +177,7 @@ namespace MelraFen
                         #region// 后续
                         if (upload.Result)
                         {
-                            YLTSJFModel.QUERY_TSJFYILIAODJXX_Response result = CommonFun.GetModelFromXML<YLTSJFModel.QUERY_TSJFYILIAODJXX_Response>(upload.ResponseStr);
+                            Model.YLTSJFModel.QUERY_TSJFYILIAODJXX_Response result = CommonFun.GetModelFromXML<Model.YLTSJFModel.QUERY_TSJFYILIAODJXX_Response>(upload.ResponseStr);
                             // Stored before the null and status checks, so it always holds the
                             // latest parsed reply, even a rejected one. The save handler reads
                             // DJ_ZRR from this field, not from the grid.
@@ -224,7 +224,7 @@ namespace MelraFen
                                     {
                                         if (result.TSJF_RDXX.lhjyDjxxList.djxx!= null)
                                         {
-                                            foreach (YLTSJFModel.djxx item in result.TSJF_RDXX.lhjyDjxxList.djxx)
+                                            foreach (Model.YLTSJFModel.djxx item in result.TSJF_RDXX.lhjyDjxxList.djxx)
                                             {
                                                  MyYiLiaoTsjfModel yiLiaoTsjfModel = new MyYiLiaoTsjfModel
                                                  {
@@ -433,8 +433,8 @@ namespace MelraFen
         {
             IFormatProvider ifp = new CultureInfo("zh-CN", true);
             UpLoadFiles upload = UpLoadFactory.CreateSBF_TSJF_LHJYYB_YJFKPZBC();
-            YLTSJFModel.yiliaoTSJF_SB_SAVE_Request request = new YLTSJFModel.yiliaoTSJF_SB_SAVE_Request();
-            List<YLTSJFModel.PZXXLIST> pzxxList = new List<YLTSJFModel.PZXXLIST>();
+            Model.YLTSJFModel.yiliaoTSJF_SB_SAVE_Request request = new Model.YLTSJFModel.yiliaoTSJF_SB_SAVE_Request();
+            List<Model.YLTSJFModel.PZXXLIST> pzxxList = new List<Model.YLTSJFModel.PZXXLIST>();
             // Needs a prior query whose reply had DJ_ZRR set. The save button only becomes visible
             // at the end of a successful query, and that is what normally guarantees this.
             request.DJXH = this.response1.DJ_ZRR.DJXH;
@@ -446,7 +446,7 @@ namespace MelraFen
             // filters this list.
             foreach (MyYiLiaoTsjfModel item in myList1)
             {
-                YLTSJFModel.PZXXLIST node = new YLTSJFModel.PZXXLIST();
+                Model.YLTSJFModel.PZXXLIST node = new Model.YLTSJFModel.PZXXLIST();
                 node.hdId = item.hdId;
                 node.sjly = item.sjly;
                 node.jhsx = item.jhsx;

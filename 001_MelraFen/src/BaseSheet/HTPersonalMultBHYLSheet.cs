@@ -164,13 +164,13 @@ namespace MelraFen.BaseSheet
                     }
                     else
                     {
-                        MelraFen.Common.MessageBox.Show("查询档次信息失败，重新获取登记信息",MessageBoxStyle.HTOrange);
+                        MessageBox.Show("查询档次信息失败，重新获取登记信息",MessageBoxStyle.HTOrange);
                     }
                 }
             }
             catch (Exception ex)
             {
-                MelraFen.Common.MessageBox.Show("查询档次信息失败，重新登录系统",MessageBoxStyle.HTOrange);
+                MessageBox.Show("查询档次信息失败，重新登录系统",MessageBoxStyle.HTOrange);
                 MelraFen.Common.CommonFun.Log("HTPersonalMultSheet点击档次发生异常", ex.ToString());
             }
         }
@@ -466,7 +466,7 @@ namespace MelraFen.BaseSheet
             var paramsList = GetDynamicValuesByIndex(sheet, index);
 
             SaveModel<SBF_CXJM_YJFKPZBC_Request, PZXXLIST> saveData = new SaveModel<SBF_CXJM_YJFKPZBC_Request, PZXXLIST>();
-            saveData.SetList(paramsList, "PZXXLIST");
+            saveData.SetList(paramsList, "PZXXLIST", false);
             var save = saveData.GetModel();
             save.CBRLX = "1";
             save.DJXH = upload.Djxh;
@@ -1019,9 +1019,9 @@ namespace MelraFen.BaseSheet
             SbfCxjmRcSbYzxxBcRequest result = new SbfCxjmRcSbYzxxBcRequest();
 
             var paramsDynamic = GetDynamicValues(sheet);
-            SaveModel<sbfJfsbbmxList, sbfJfsbbmxDTO> sbfJfsbbmxList = new SaveModel<sbfJfsbbmxList, sbfJfsbbmxDTO>();
-            sbfJfsbbmxList.SetList(paramsDynamic, "sbfJfsbbmxDTO");
-            result.sbfJfsbbmxList = sbfJfsbbmxList.GetModel();
+            SaveModel<sbfJfsbbmxList, sbfJfsbbmxDTO> saveModel = new SaveModel<sbfJfsbbmxList, sbfJfsbbmxDTO>();
+            saveModel.SetList(paramsDynamic, "sbfJfsbbmxDTO", false);
+            result.sbfJfsbbmxList = saveModel.GetModel();
             
             return result;
         }
