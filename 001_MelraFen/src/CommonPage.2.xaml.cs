@@ -1,7 +1,5 @@
 using MelraFen.Common;
-using MelraFen.Model.PeopleModel.CXJM.Request;
 using MelraFen.Model.PeopleModel.CXJM.Response;
-using MelraFen.Model.PeopleModel.LHJY.Request;
 using MelraFen.Model.PeopleModel.LHJY.Respnose;
 using System;
 using System.Globalization;

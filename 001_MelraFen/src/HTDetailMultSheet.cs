@@ -10,6 +10,8 @@ using MelraFen.Model;
 using MelraFen.Common;
 using MelraFen.Model.PeopleModel.XNH.Respnose;
 using MelraFen.Model.VirtualModel;
+using CBXX = MelraFen.Model.VirtualModel.CBXX;
+using CBXZ = MelraFen.Model.VirtualModel.CBXZ;
 
 namespace MelraFen
 {

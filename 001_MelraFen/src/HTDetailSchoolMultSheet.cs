@@ -6,7 +6,6 @@ using unvell.ReoGrid.Events;
 using System.Windows.Controls;
 using MelraFen.Model;
 using MelraFen.Common;
-using MelraFen.Common.Excel;
 
 namespace MelraFen
 {

@@ -1,10 +1,7 @@
 using System;
 using unvell.ReoGrid;
 using System.Windows;
-using HttpUtil;
 using MelraFen.Model;
-using Common;
-using Common.Utils;
 
 namespace MelraFen
 {

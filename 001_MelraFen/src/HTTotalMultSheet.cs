@@ -1,12 +1,10 @@
 using MelraFen.Common;
 using MelraFen.Model;
-using MelraFen.Model.LHJYJ;
-using MelraFen.Model.PeopleModel.GG.Respnose;
 using MelraFen.Model.PeopleModel.LHJY.Respnose;
 using MelraFen.Model.PeopleModel.XNH.Respnose;
-using MelraFen.Model.Search;
-using MelraFen.Model.SnapShot;
 using MelraFen.Model.VirtualModel;
+using CBXX = MelraFen.Model.VirtualModel.CBXX;
+using CBXZ = MelraFen.Model.VirtualModel.CBXZ;
 using System;
 using System.Linq;
 using unvell.ReoGrid;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using unvell.ReoGrid;
 using System.Windows;
-using MelraFen.Model.Request;
 using MelraFen.Model;
 using MelraFen.Common;
-using MelraFen.Xml;
 using Db4objects.Db4o.Linq;
 using Db4objects.Db4o;
 

@@ -15,6 +15,7 @@ using Microsoft.Win32;
 using System.Collections;
 using unvell.ReoGrid;
 using MelraFen.Model.CancelModel; 
+using ROW = MelraFen.Model.CancelModel.ROW;
 
 namespace MelraFen
 {

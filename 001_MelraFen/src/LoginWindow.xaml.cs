@@ -3,15 +3,12 @@ using System.Windows;
 using MelraFen.Common;
 using MelraFen.Model;
 using MelraFen.Model.PeopleModel;
-using MelraFen.ParamSaveManager;
 using System.Reflection;
 using Db4objects.Db4o;
 using System.Windows.Controls;
 using unvell.ReoGrid.Demo.Data;
 using System.ComponentModel;
 using Microsoft.Win32;
-using XmlSettings;
-using MelraFen.Common.ManagerEngines;
 using System.Xml;
 
 namespace MelraFen

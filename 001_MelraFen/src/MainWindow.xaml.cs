@@ -1,6 +1,5 @@
 using MelraFen;
 using MelraFen.Common;
-using MelraFen.Entities;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,6 +1,5 @@
 using MelraFen.Common;
 using MelraFen.Model;
-using MelraFen.Model.CommonModel;
 using MelraFen.Model.lhjyModel;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using MelraFen.Common;
 using MelraFen.Model.lhjyModel;
-using MelraFen.Model.PersonalModel;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -12,7 +11,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using ThoughtWorks.QRCode.Codec;
-using MelraFen.Common.HTClass;
 using System.Windows.Threading;
 using System.Globalization;
 

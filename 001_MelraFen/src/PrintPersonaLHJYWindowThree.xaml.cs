@@ -1,8 +1,6 @@
-using MelraFen.AppStarting;
 using MelraFen.Common;
 using MelraFen.Model;
 using MelraFen.Model.lhjyModel;
-using MelraFen.Service;
 using QRCoder;
 using System;
 using System.Collections.Generic;
@@ -13,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using ThoughtWorks.QRCode.Codec;
-using MelraFen.TempPrint;
 using System.Linq;
 
 namespace MelraFen

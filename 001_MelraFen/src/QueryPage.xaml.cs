@@ -1,6 +1,5 @@
 using MelraFen.Common;
 using MelraFen.Model;
-using MelraFen.Model.Control;
 using MelraFen.Model.VirtualModel;
 using System;
 using System.Collections.Generic;
@@ -22,7 +21,6 @@ using Db4objects.Db4o;
 using unvell.ReoGrid.IO;
 using unvell.ReoGrid.Data;
 using System.Xml.Serialization;
-using Printing;
 using unvell.ReoGrid.Print;
 using System.Windows.Xps.Serialization;
 using System.Windows.Xps;

@@ -2,6 +2,8 @@ using MelraFen.Common;
 using MelraFen.Model;
 using MelraFen.Model.PeopleModel.XNH.Respnose;
 using MelraFen.Model.VirtualModel;
+using CBXX = MelraFen.Model.VirtualModel.CBXX;
+using CBXZ = MelraFen.Model.VirtualModel.CBXZ;
 using Microsoft.Win32;
 
 using System;

@@ -10,7 +10,6 @@ using ThoughtWorks.QRCode.Codec;
 using MelraFen.Common;
 using MelraFen.Model.lhjyModel;
 using System.Globalization;
-using MelraFen.Model.bankModel;
 using QRCoder;
 
 namespace MelraFen

@@ -1,12 +1,10 @@
 using System;
 using System.Xml.Serialization;
-using MelraFen.Model.PeopleModel.QYBX_GR.Respnose;
-using MelraFen.Model.PeopleModel.YHQClass.Respnose;
 
 namespace MelraFen.Model.VirtualModel
 {
     [Serializable]
-    [XmlRootAttribute("Response", Namespace = "", IsNullable = false)]
+    [XmlRootAttribute("ROOT", Namespace = "", IsNullable = false)]
     public class QUERY_XNPLCXJM_DJXX_Respnose_V1_0
     {
         [XmlElement("RESULT_CODE")]
@@ -15,14 +13,17 @@ namespace MelraFen.Model.VirtualModel
         [XmlElement("RESULT_MSG")]
         public string RESULT_MSG;//返回信息
 
-        [XmlElement("JFNDS")]
-        public ZNY_JFNDS JFNDS;//征收年月
-
         [XmlElement("XNPL_DJXX")]
         public XNPL_DJXX XNPL_DJXX;//虚拟户登记信息
 
         [XmlElement("CWMX")]
         public CWMX CWMX;//错误码信息
+
+        [XmlElement("JCSJ_SBF_MESS")]
+        public string JCSJ_SBF_MESS;//调用原因
+
+        [XmlElement("FWQSJ")]
+        public string FWQSJ;//服务器时间
     }
 
     #region YHQ_JCJFKHHXX
@@ -676,6 +677,11 @@ namespace MelraFen.Model.VirtualModel
             }
         }
 
+        /// <summary>
+        /// 已满18周岁标志
+        /// </summary>
+        public string GZYXM18BZ { get; set; }
+
         public CXJM_CBXX CXJM_CBXX
         {
             get
@@ -1105,6 +1111,11 @@ namespace MelraFen.Model.VirtualModel
                 this.xNPL_CBXZField = value;
             }
         }
+
+        /// <summary>
+        /// 参保人员性质
+        /// </summary>
+        public string CBRYXZ { get; set; }
     }
 
     [Serializable()]
