@@ -1019,9 +1019,9 @@ namespace MelraFen.BaseSheet
             SbfCxjmRcSbYzxxBcRequest result = new SbfCxjmRcSbYzxxBcRequest();
 
             var paramsDynamic = GetDynamicValues(sheet);
-            SaveModel<sbfJfsbbmxList, sbfJfsbbmxDTO> sbfJfsbbmxList = new SaveModel<sbfJfsbbmxList, sbfJfsbbmxDTO>();
-            sbfJfsbbmxList.SetList(paramsDynamic, "sbfJfsbbmxDTO", false);
-            result.sbfJfsbbmxList = sbfJfsbbmxList.GetModel();
+            SaveModel<sbfJfsbbmxList, sbfJfsbbmxDTO> saveModel = new SaveModel<sbfJfsbbmxList, sbfJfsbbmxDTO>();
+            saveModel.SetList(paramsDynamic, "sbfJfsbbmxDTO", false);
+            result.sbfJfsbbmxList = saveModel.GetModel();
             
             return result;
         }
