@@ -107,7 +107,7 @@ namespace MelraFen
         }
 
         /// <summary>
-        /// 把第一个sheet从startRow行起的前cellCount列按文本写入dt的同号行（行不够则添加，列不够则按Excel列名补足）。
+        /// 把第一个sheet从startRow行起的前cellCount列按文本写入dt的同号行（行不够则添加，多出的删去；列不够则按Excel列名补足）。
         /// 读取失败时dt置为null，原因写入error
         /// </summary>
         public static void ExcelToCell(string filePath, int cellCount, int startRow, ref string error, ref DataTable dt)
@@ -133,6 +133,11 @@ namespace MelraFen
                     {
                         dt.Rows[r][c] = CellText(row == null ? null : row.GetCell(c), formatter, evaluator);
                     }
+                }
+                // 上次导入留下的多余行去掉，dt行数与sheet一致
+                while (dt.Rows.Count > sheet.LastRowNum + 1)
+                {
+                    dt.Rows.RemoveAt(dt.Rows.Count - 1);
                 }
             }
             catch (Exception ex)
