@@ -29,7 +29,7 @@ namespace unvell.ReoGrid
 
         public Worksheet() : this("Sheet1", 20, 10) { }
 
-        public Worksheet(string name, int rows, int columns)
+        internal Worksheet(string name, int rows, int columns)
         {
             Name = name;
             Resize(rows, columns);
@@ -40,7 +40,7 @@ namespace unvell.ReoGrid
         public int RowCount { get { return cells.Count; } }
         public int Columns { get { return cols; } }
         public int ColumnCount { get { return cols; } }
-        public RangePosition SelectionRange { get; internal set; }
+        public RangePosition SelectionRange { get; set; }
         public WorksheetSelectionMode SelectionMode { get; set; }
 
         /// <summary>最后一个有内容的行</summary>
