@@ -92,9 +92,10 @@ namespace MelraFen.Common
             // An empty string is returned whenever the native call reports a nonzero result, so
             // callers cannot tell a missing key from an empty subject.
             string str = "";
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(50);
             // The native side writes into this buffer, so it is pre-filled to 50 characters to
-            // give it capacity; a value longer than that would not fit.
+            // give it capacity; a value longer than that would not fit. The capacity is given up
+            // front so the buffer is one piece (Mono loses all but the last piece on the way back).
             for (int i = 0; i < 50; i++)
             {
                 CN_data.Append(" ");
@@ -112,7 +113,7 @@ namespace MelraFen.Common
         public static string getSBJBJGDM()
         {
             string str = "";
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(50);
             for (int i = 0; i < 50; i++)
             {
                 CN_data.Append(" ");
@@ -131,7 +132,7 @@ namespace MelraFen.Common
         public static string getUserID()
         {
             string str = "";
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(50);
             for (int i = 0; i < 50; i++)
             {
                 CN_data.Append(" ");
@@ -147,7 +148,7 @@ namespace MelraFen.Common
         public static string GetDSDJXH()
         {
             string str = "";
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(50);
             for (int i = 0; i < 50; i++)
             {
                 CN_data.Append(" ");
@@ -165,7 +166,7 @@ namespace MelraFen.Common
         public static string getUserRole()
         {
             string str = "";
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(50);
             for (int i = 0; i < 50; i++)
             {
                 CN_data.Append(" ");
@@ -179,7 +180,7 @@ namespace MelraFen.Common
 
         public static string GetCert()
         {
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(4096);
             // 4096 pad characters give the native call room for the certificate text.
             for (int i = 0; i < 4096; i++)
             {
@@ -197,7 +198,7 @@ namespace MelraFen.Common
         /// <returns></returns>
         public static string GetPubCert()
         {
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(4096);
             for (int i = 0; i < 4096; i++)
             {
                 CN_data.Append(" ");
@@ -239,7 +240,7 @@ namespace MelraFen.Common
         public static string getKey()
         {
             string str = "";
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(4096);
             // 4096 pad characters give the native call room for the generated key text.
             for (int i = 0; i < 4096; i++)
             {
@@ -258,7 +259,7 @@ namespace MelraFen.Common
         public static string envelope(string publicKey, string key)
         {
             string str = "";
-            StringBuilder CN_data = new StringBuilder();
+            StringBuilder CN_data = new StringBuilder(40*1024);
             // 40*1024 = 40960 pad characters give room for the wrapped-key output.
             for (int i = 0; i < 40*1024; i++)
             {
@@ -317,7 +318,7 @@ namespace MelraFen.Common
         public static bool signPlFile(string srcFile, string outFile)
         {
             bool flag = false;
-            StringBuilder Signature_data = new StringBuilder();
+            StringBuilder Signature_data = new StringBuilder(10240);
             // 10240 pad characters give room for the signature text.
             for (int i = 0; i < 10240; i++)
             {
@@ -348,7 +349,7 @@ namespace MelraFen.Common
         public static string decPlFile(string decFile)
         {
 
-            StringBuilder Signature_data = new StringBuilder();
+            StringBuilder Signature_data = new StringBuilder(10240);
             // 10240 pad characters give room for the decrypted envelope output.
             for (int i = 0; i < 10240; i++)
             {
