@@ -38,6 +38,7 @@ namespace MelraFen
             this.SetControl(sheet);
             this.SetStartAddRow(3);
             base.Load(sheet);
+            sheet.CellMouseUp += sheet_CellMouseUp;
         }
 
         /// <summary>

@@ -203,7 +203,7 @@ namespace MelraFen
                                      string cbryxz = result.XNH_RDXX.CBXX[0].CBXZ[0].CBRYXZ;
                                      // The account is accepted only when CBRYXZ equals "6".
                                      // Otherwise the page is reset and the year picker is hidden.
-                                     switch (sqcz_dm)
+                                     switch (_sqczdm)
                                      {
                                          case "120101002022":
                                          case "120103001016":
@@ -291,6 +291,11 @@ namespace MelraFen
         /// </summary>
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
+            if (isLSB)
+            {
+                btnSearch_Click1(sender, e);
+                return;
+            }
             try
             {
                 dpStart.SelectedDate = null;

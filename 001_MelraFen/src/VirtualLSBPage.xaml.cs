@@ -280,6 +280,7 @@ namespace MelraFen
                         // handler fires.
                         rgCell.CurrentWorksheet.SetSettings(unvell.ReoGrid.WorksheetSettings.Edit_Readonly, true);
                         btnInput_ryxx.Visibility = Visibility.Visible;
+                        btnOutputExcel.Visibility = Visibility.Visible;
                         btnReturn.Visibility = System.Windows.Visibility.Collapsed;
 
                         // Any message counts as a failed search and hides import again.

@@ -262,6 +262,7 @@ namespace MelraFen
                         this.rgCell.CurrentWorksheet.SetSettings(WorksheetSettings.Edit_Readonly, true);
 
                         btnInput_ryxx.Visibility = Visibility.Visible;
+                        btnOutputExcel.Visibility = Visibility.Visible;
                         btnReturn.Visibility = Visibility.Collapsed;
 
                         if (!string.IsNullOrEmpty(query.Message))

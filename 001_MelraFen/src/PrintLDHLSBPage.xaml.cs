@@ -1,0 +1,86 @@
+using System.Windows;
+using MelraFen.Common;
+using MelraFen.Model;
+using MelraFen.Model.PeopleModel;
+
+namespace MelraFen
+{
+    /// <summary>
+    /// 六大户零申报统计查询：QUERY_CXJM_LDH_LSB_FY，按 TOTAL/PC_NUMBER/PC_XH 分页，与 QUERY_CXJM_LSB_FY 同形。
+    /// </summary>
+    public partial class PrintLDHLSBPage : HTBasePage
+    {
+        private int pcxh = 1;//当前批次
+        private int pageCount = 0;//总批次
+
+        public PrintLDHLSBPage()
+        {
+            InitializeComponent();
+            HTQueryHelper.LockNsrsbh(txtNSRSBH);
+        }
+
+        private void btnSearch_Click(object sender, RoutedEventArgs e)
+        {
+            GetTable(1);
+        }
+
+        /// <summary>
+        /// 按批次序号 PC_XH 查询一页。
+        /// </summary>
+        private void GetTable(int pc)
+        {
+            if (string.IsNullOrEmpty(txtNSRSBH.Text.Trim()))
+            {
+                MessageBox.Show("请先输入纳税人识别号", MessageBoxStyle.HTOrange);
+                return;
+            }
+            UpLoadFiles upload = UpLoadFactory.CreateQUERY_CXJM_LDH_LSB_FYModel();
+            IxbeRio ixbeRio = new IxbeRio("ROOT");
+            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
+            ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", pc.ToString()));
+            HTQueryHelper.Send("六大户零申报统计查询", upload, ixbeRio, obj =>
+            {
+                QUERY_CXJM_LSB_FY_Response response = upload.Result ? CommonFun.GetModelFromXML<QUERY_CXJM_LSB_FY_Response>(upload.ResponseStr) : null;
+                pageCount = 0;
+                if (response != null && response.ROW != null && response.ROW.Length > 0)
+                {
+                    int total = int.Parse(response.TOTAL);
+                    int number = int.Parse(response.PC_NUMBER);
+                    pageCount = number > 0 ? (total + number - 1) / number : 1;
+                    pcxh = pc;
+                    txtPage.Text = "第" + pcxh + "页 ,共" + pageCount + "页 ,总共" + total + "条";
+                }
+                dgList.ItemsSource = response != null ? response.ROW : null;
+                txtPage3.Visibility = pageCount > 0 ? Visibility.Visible : Visibility.Collapsed;
+                lblNoOne.Visibility = pageCount > 0 ? Visibility.Collapsed : Visibility.Visible;
+            });
+        }
+
+        private void btnFirst_Click(object sender, RoutedEventArgs e)
+        {
+            if (pageCount > 0) GetTable(1);
+        }
+
+        private void btnNext1_Click(object sender, RoutedEventArgs e)
+        {
+            if (pcxh > 1) GetTable(pcxh - 1);
+            else MessageBox.Show("已到达首页", MessageBoxStyle.HTOrange);
+        }
+
+        private void btnNext2_Click(object sender, RoutedEventArgs e)
+        {
+            if (pcxh < pageCount) GetTable(pcxh + 1);
+            else MessageBox.Show("已到达末页", MessageBoxStyle.HTOrange);
+        }
+
+        private void btnLast_Click(object sender, RoutedEventArgs e)
+        {
+            if (pageCount > 0) GetTable(pageCount);
+        }
+
+        private void btnOutput_Click(object sender, RoutedEventArgs e)
+        {
+            HTQueryHelper.Output(dgList, "零申报统计查询");
+        }
+    }
+}

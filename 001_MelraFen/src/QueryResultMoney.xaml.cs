@@ -1,0 +1,55 @@
+using System.Data;
+using System.Windows;
+using MelraFen.Common;
+using MelraFen.Model;
+
+namespace MelraFen
+{
+    /// <summary>
+    /// 虚拟户缴费结果查询：SBF_XNH_JFJG_QUERY，返回的 ROW 原样列出。
+    /// </summary>
+    public partial class QueryResultMoney : HTBasePage
+    {
+        /// <summary>
+        /// 虚拟户养老：按角色锁定纳税人识别号。
+        /// </summary>
+        public QueryResultMoney()
+        {
+            InitializeComponent();
+            HTQueryHelper.LockNsrsbh(txtNSRSBH);
+        }
+
+        /// <summary>
+        /// 单位虚拟户养老：只查该纳税人识别号。
+        /// </summary>
+        public QueryResultMoney(string nsrsbh)
+        {
+            InitializeComponent();
+            txtNSRSBH.IsEnabled = false;
+            txtNSRSBH.Text = nsrsbh;
+        }
+
+        private void btnSearch_Click(object sender, RoutedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(txtNSRSBH.Text.Trim()))
+            {
+                MessageBox.Show("请先输入纳税人识别号", MessageBoxStyle.HTOrange);
+                return;
+            }
+            UpLoadFiles upload = UpLoadFactory.CreateSBF_XNH_JFJG_QUERY_Model();
+            IxbeRio ixbeRio = new IxbeRio("ROOT");
+            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
+            HTQueryHelper.Send("虚拟户缴费结果查询", upload, ixbeRio, obj =>
+            {
+                DataTable dt = upload.Result ? CommonFun.GetDTFromXml(upload.ResponseStr, "ROW") : new DataTable();
+                dgList.ItemsSource = dt.DefaultView;
+                lblNoOne.Visibility = dt.Rows.Count > 0 ? Visibility.Collapsed : Visibility.Visible;
+            });
+        }
+
+        private void btnOutput_Click(object sender, RoutedEventArgs e)
+        {
+            HTQueryHelper.Output(dgList, "缴费结果");
+        }
+    }
+}
