@@ -185,6 +185,7 @@ namespace MelraFen
                                {
                                    string TempSFXYH = "";
                                    string TempDKZHMC = "";
+                                   string TempJKZH = "";
                                    foreach (XmlNode childNode in parentNode.ChildNodes)
                                    {
                                        if (childNode.Name == "SFXYH")
@@ -202,6 +203,7 @@ namespace MelraFen
                                        }
                                        if (childNode.Name == "JKZH")
                                        {
+                                           TempJKZH = childNode.InnerText;
                                            JKZH = childNode.InnerText;
                                        }
                                    }
@@ -209,6 +211,9 @@ namespace MelraFen
                                    rb.Click += new RoutedEventHandler(rb_Click);
                                    rb.GroupName = "rbSFXYH";
                                    rb.Content = TempDKZHMC + " " + TempSFXYH;
+                                   // The account of each agreement goes with its button, so the
+                                   // payment uses the account of the agreement chosen.
+                                   rb.Tag = new string[] { TempJKZH, TempDKZHMC };
                                    spSFXYH.Children.Add(rb);
                                }
                                // A single agreement is selected automatically. With several, the
@@ -312,6 +317,8 @@ namespace MelraFen
             {
                 string[] rbstr = rb.Content.ToString().Split(' ');
                 _sfxyh = rbstr[1];
+                JKZH = ((string[])rb.Tag)[0];
+                JKZHMC = ((string[])rb.Tag)[1];
             }
         }
         private void HTBasePage_Loaded(object sender, RoutedEventArgs e)
@@ -515,9 +522,8 @@ namespace MelraFen
                     }
                 }
                 sBF_JK_02_Reqeust.YZMX = YZList.ToArray();
-                // Whether anything is selected is decided by drvList, not by the ischecked values
-                // scanned above.
-                if (drvList.Count <= 0)
+                // Whether anything is selected is decided by the ischecked values scanned above.
+                if (!flag)
                 {
                     MessageBox.Show("请至少选择一条缴款", MessageBoxStyle.HTOrange);
                     gridAll.Visibility = Visibility.Visible;
