@@ -14,16 +14,6 @@ namespace MelraFen.Tests
     [Collection("db4o files")]
     public class CodeTablesTests
     {
-        static CodeTablesTests()
-        {
-            // Mono 给测试 AppDomain 的 BaseDirectory 不带末尾的 '/'（.NET Framework 带），而程序按 BaseDirectory + "jg.csv" 拼接路径
-            if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith("/") && !AppDomain.CurrentDomain.BaseDirectory.EndsWith("\\"))
-            {
-                var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
-                setup.ApplicationBase += "/";
-            }
-        }
-
         static void InitialFromCsv()
         {
             File.Delete(AppDomain.CurrentDomain.BaseDirectory + "dbs.yap");
