@@ -9,6 +9,9 @@ using MelraFen.Model.PersonalModel;
 using unvell.ReoGrid;
 using Xunit;
 
+// 工作表取档次时经 HttpHelper 连 CommonParam.InterfaceAddress，而别的测试类在并行中把它指向自己的 127.0.0.1 服务器；CommonParam 全是静态的，测试类之间不能并行
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MelraFen.Tests
 {
     /// <summary>
