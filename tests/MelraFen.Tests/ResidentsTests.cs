@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using MelraFen.Common;
@@ -106,7 +105,8 @@ namespace MelraFen.Tests
 
             Assert.Equal("10210", ws.GetCell(5, 4).Tag);
             Assert.Equal("本年", ws[5, 7]);
-            Assert.Contains("经办甲", Enumerable.Range(0, ws.Rows).SelectMany(r => Enumerable.Range(0, ws.Columns).Select(c => ws[r, c] as string)));
+            Assert.Equal("缴费人名称：张三", ws.GetCell("G2").Data);
+            Assert.Equal("经办甲", ws.GetCell("E9").Data);
             PickGrade(ws, 5, "300");
             Assert.Equal(300.0, Convert.ToDouble(ws[sht.EndAddRow, 9]));
 
