@@ -27,7 +27,7 @@ namespace MelraFen.Model.PersonalModel
         private double yjfeField;
 
         [System.Xml.Serialization.XmlElementAttribute("sbjbjgDm")]
-        public string InsuranceAgencyCode
+        public string sbjbjgDm
         {
             get
             {
@@ -40,7 +40,7 @@ namespace MelraFen.Model.PersonalModel
         }
 
         [System.Xml.Serialization.XmlElementAttribute("cxjmsbbm")]
-        public string DeclarationCode
+        public string cxjmsbbm
         {
             get
             {
@@ -53,7 +53,7 @@ namespace MelraFen.Model.PersonalModel
         }
 
         [System.Xml.Serialization.XmlElementAttribute("jfnd")]
-        public string PaymentYear
+        public string jfnd
         {
             get
             {
@@ -102,7 +102,7 @@ namespace MelraFen.Model.PersonalModel
         }
 
         [System.Xml.Serialization.XmlElementAttribute("yjfe")]
-        public double PayableAmount
+        public double yjfe
         {
             get
             {

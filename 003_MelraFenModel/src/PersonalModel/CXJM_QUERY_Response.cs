@@ -24,12 +24,12 @@ namespace MelraFen.Model.PersonalModel
         /// 纳申申报号
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("NSRSBH")]
-        public string TaxpayerId { get; set; }
+        public string NSRSBH { get; set; }
         /// <summary>
         /// 缴费人名称
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("JFRMC")]
-        public string PayerName { get; set; }
+        public string JFRMC { get; set; }
 
         /// <summary>
         /// 身份证件类型代码（BasisCodeConst.SFZJLX）
@@ -40,7 +40,7 @@ namespace MelraFen.Model.PersonalModel
         /// 身份证件号码
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("SFZJHM")]
-        public string IdNumber { get; set; }
+        public string SFZJHM { get; set; }
 
 
         /// <summary>
@@ -102,20 +102,20 @@ namespace MelraFen.Model.PersonalModel
         /// 应缴费额
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("YJFE")]
-        public string PayableAmount { get; set; }
+        public string YJFE { get; set; }
 
         /// <summary>
         /// 本金金额 需比对减免的条件：8倍应缴费额＜5万元
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("BZJE")]
-        public string DeferredAmount { get; set; }
+        public string BZJE { get; set; }
 
 
         /// <summary>
         /// 实减免金额
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("SJJE")]
-        public string ActualAmount { get; set; }
+        public string SJJE { get; set; }
 
         /// <summary>
         /// 受理税务机关名称
@@ -131,7 +131,7 @@ namespace MelraFen.Model.PersonalModel
         /// 受理日期
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("LRRQ")]
-        public string EntryDate { get; set; }
+        public string LRRQ { get; set; }
 
 
     }

@@ -81,7 +81,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _sBJBJG_DM;
         [XmlElement("SBJBJG_DM")]
-        public string DeclaringAgencyCode
+        public string SBJBJG_DM
         {
             get { return _sBJBJG_DM; }
             set { _sBJBJG_DM = value; }
@@ -91,7 +91,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _sBBM;
         [XmlElement("SBBM")]
-        public string DeclarationCode
+        public string SBBM
         {
             get { return _sBBM; }
             set { _sBBM = value; }
@@ -131,7 +131,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _zSZM_DM;
         [XmlElement("ZSZM_DM")]
-        public string TaxDetailCode
+        public string ZSZM_DM
         {
             get { return _zSZM_DM; }
             set { _zSZM_DM = value; }
@@ -165,7 +165,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _jFJSQR_DC;
         [XmlElement("JFJSQR_DC")]
-        public string ConfirmedTier
+        public string JFJSQR_DC
         {
             get { return _jFJSQR_DC; }
             set { _jFJSQR_DC = value; }

@@ -65,7 +65,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _zGSWJG_DM;
 
         [System.Xml.Serialization.XmlElement("ZGSWJG_DM")]
-        public string TaxBureauCode
+        public string ZGSWJG_DM
         {
             get { return _zGSWJG_DM; }
             set { _zGSWJG_DM = value; }
@@ -77,7 +77,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _zGSWJG_MC;
 
         [System.Xml.Serialization.XmlElement("ZGSWJG_MC")]
-        public string TaxBureauName
+        public string ZGSWJG_MC
         {
             get { return _zGSWJG_MC; }
             set { _zGSWJG_MC = value; }
@@ -101,7 +101,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _sBJBJG_MC;
 
         [System.Xml.Serialization.XmlElement("SBJBJG_MC")]
-        public string DeclaringAgencyName
+        public string SBJBJG_MC
         {
             get { return _sBJBJG_MC; }
             set { _sBJBJG_MC = value; }
@@ -129,7 +129,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         /// format is enforced here; callers must compare or parse it themselves.
         /// </summary>
         [System.Xml.Serialization.XmlElement("SSSQ_Q")]
-        public string TaxPeriodStart
+        public string SSSQ_Q
         {
             get { return _sSSQ_Q; }
             set { _sSSQ_Q = value; }
@@ -141,7 +141,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _sSSQ_Z;
 
         [System.Xml.Serialization.XmlElement("SSSQ_Z")]
-        public string TaxPeriodEnd
+        public string SSSQ_Z
         {
             get { return _sSSQ_Z; }
             set { _sSSQ_Z = value; }
@@ -153,7 +153,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _zSXM_DM;
 
         [System.Xml.Serialization.XmlElement("ZSXM_DM")]
-        public string TaxItemCode
+        public string ZSXM_DM
         {
             get { return _zSXM_DM; }
             set { _zSXM_DM = value; }
@@ -165,7 +165,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _zSPM_DM;
 
         [System.Xml.Serialization.XmlElement("ZSPM_DM")]
-        public string TaxSubItemCode
+        public string ZSPM_DM
         {
             get { return _zSPM_DM; }
             set { _zSPM_DM = value; }
@@ -177,7 +177,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _zSZM_DM;
 
         [System.Xml.Serialization.XmlElement("ZSZM_DM")]
-        public string TaxDetailCode
+        public string ZSZM_DM
         {
             get { return _zSZM_DM; }
             set { _zSZM_DM = value; }
@@ -194,7 +194,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         /// malformed element only fails at that point.
         /// </summary>
         [System.Xml.Serialization.XmlElement("JFJS")]
-        public string PaymentBase
+        public string JFJS
         {
             get { return _jFJS; }
             set { _jFJS = value; }
@@ -206,7 +206,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         private string _jFBL;
 
         [System.Xml.Serialization.XmlElement("JFBL")]
-        public string PaymentRate
+        public string JFBL
         {
             get { return _jFBL; }
             set { _jFBL = value; }
@@ -223,7 +223,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         /// service is kept as sent.
         /// </summary>
         [System.Xml.Serialization.XmlElement("YJFE")]
-        public string PayableAmount
+        public string YJFE
         {
             get { return _yJFE; }
             set { _yJFE = value; }
@@ -238,7 +238,7 @@ namespace MelraFen.Model.SearchModel.Respnose
         /// 核定生成时间
         /// </summary>
         [System.Xml.Serialization.XmlElement("HDSCRQ")]
-        public string HoldingCreateDate
+        public string HDSCRQ
         {
             get { return _hDSCRQ; }
             set { _hDSCRQ = value; }
