@@ -11,7 +11,7 @@ namespace MelraFen.Model.PeopleModel
     {
         /// <summary>
         /// XmlElement on an array flattens it, so each DCXX element directly under CXJM_DCXX
-        /// becomes one row with no wrapping element. If the message has no DCXX elements, Rows
+        /// becomes one row with no wrapping element. If the message has no DCXX elements, DCXX
         /// stays null rather than becoming an empty array, so callers must check for null before
         /// iterating.
         /// </summary>

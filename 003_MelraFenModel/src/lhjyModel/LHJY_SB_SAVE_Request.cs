@@ -267,7 +267,7 @@ namespace MelraFen.Model.lhjyModel
     }
     /// <summary>
     /// The XmlType name only affects the type name; in this root the element name comes from the
-    /// XmlElement attribute on VoucherItems.
+    /// XmlElement attribute on PZXXLIST.
     /// </summary>
     [XmlType("PZXXLIST")]
     public class PZXXLIST

@@ -152,7 +152,7 @@ namespace MelraFen.Model.FreeModel.Request
         private string _jFJSQR_JE;
         /// <summary>
         /// Amount and tier are both sent as strings, so which of the two the service uses
-        /// presumably depends on ConfirmMethod; nothing here stops both from being set.
+        /// presumably depends on XZQRFS; nothing here stops both from being set.
         /// </summary>
         [XmlElement("JFJSQR_JE")]
         public string JFJSQR_JE

@@ -190,7 +190,7 @@ namespace MelraFen.Model.SearchModel.Respnose
 
         /// <summary>
         /// Base, rate and amount are strings here, unlike the double fields of
-        /// ContributionDetailDto, so any arithmetic needs an explicit parse and an empty or
+        /// sbfJfsbbmxDTO, so any arithmetic needs an explicit parse and an empty or
         /// malformed element only fails at that point.
         /// </summary>
         [System.Xml.Serialization.XmlElement("JFJS")]
