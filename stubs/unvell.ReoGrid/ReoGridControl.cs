@@ -21,6 +21,7 @@ namespace unvell.ReoGrid
         private readonly Grid cellGrid = new Grid();
         private readonly StackPanel tabs = new StackPanel { Orientation = Orientation.Horizontal };
         private Worksheet current;
+        private Cell focused;
         private bool pending;
 
         public event EventHandler CurrentWorksheetChanged;
@@ -128,6 +129,9 @@ namespace unvell.ReoGrid
                         Point p = e.GetPosition(this);
                         sheet.OnCellMouseUp(cell, p.X, p.Y);
                     };
+                    box.GotFocus += (o, e) => focused = cell;
+                    // 重画后焦点回到原来的单元格
+                    if (cell == focused) box.Loaded += (o, e) => box.Focus();
                     SetRow(box, r);
                     SetColumn(box, c);
                     SetRowSpan(box, cell.RowSpan);
