@@ -123,8 +123,8 @@ namespace MelraFen
             }
             // SelectedIndex 0 makes sure the type filter always has a value when a search runs.
             this.txtXZ_LX.cbxJG.ItemsSource = CommonParam.GetSBLXList();
-            this.txtXZ_LX.cbxJG.DisplayMemberPath = "value";
-            this.txtXZ_LX.cbxJG.SelectedValuePath = "code";
+            this.txtXZ_LX.cbxJG.DisplayMemberPath = "Value";
+            this.txtXZ_LX.cbxJG.SelectedValuePath = "Key";
             this.txtXZ_LX.cbxJG.SelectedIndex = 0;
 
             // YH users cannot export at all. The detail view applies the same rule again.
@@ -848,14 +848,7 @@ namespace MelraFen
                                 }
 
                                 pageIndexMX = 1;
-                                if (_dtDetail != null && _dtDetail.Rows.Count > 0)
-                                {
-                                    this.lblNoOne.Visibility = Visibility.Collapsed;
-                                }
-                                else
-                                {
-                                    this.lblNoOne.Visibility = Visibility.Visible;
-                                }
+                                dgDetail.Visibility = Visibility.Visible;
                                 int countMX = 0;
                                 totalCountMX = _dtDetail.Rows.Count;
                                 if (totalCountMX % pageSizeMX == 0)
@@ -911,14 +904,14 @@ namespace MelraFen
                                 {
                                     txtMXPage3.Visibility = Visibility.Collapsed;
                                     btnOutPut.Visibility = Visibility.Collapsed;
-                                    dgUserList.ItemsSource = new DataTable().DefaultView;
+                                    dgDetail.ItemsSource = new DataTable().DefaultView;
                                     this.lblDetailNoOne.Visibility = Visibility.Visible;
                                 }
 
                             }
                             else
                             {
-                                txtPage3.Visibility = Visibility.Collapsed;
+                                txtMXPage3.Visibility = Visibility.Collapsed;
                                 btnOutPut.Visibility = Visibility.Collapsed;
                                 this.lblDetailNoOne.Visibility = Visibility.Visible;
                                 btnReturn.Visibility = Visibility.Visible;
