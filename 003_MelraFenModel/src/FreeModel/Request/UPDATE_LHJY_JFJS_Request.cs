@@ -21,7 +21,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// list, so it has to be copied from there rather than built locally.
         /// </summary>
         [XmlElement("DJXH")]
-        public string RegistrationNo
+        public string DJXH
         {
             get { return _dJXH; }
             set { _dJXH = value; }
@@ -33,7 +33,7 @@ namespace MelraFen.Model.FreeModel.Request
         private string _zGSWJG_DM;
 
         [XmlElement("ZGSWJG_DM")]
-        public string TaxBureauCode
+        public string ZGSWJG_DM
         {
             get { return _zGSWJG_DM; }
             set { _zGSWJG_DM = value; }
@@ -41,14 +41,14 @@ namespace MelraFen.Model.FreeModel.Request
         /// <summary>
         /// 联合反馈人员核定信息
         /// </summary>
-        private HoldingRecordList _lHJY_HDXX;
+        private LHJY_HDXX _lHJY_HDXX;
 
         /// <summary>
         /// Wraps the repeated HDXX elements in one LHJY_HDXX element; if it is left null the
         /// wrapper is omitted from the output altogether.
         /// </summary>
         [XmlElement("LHJY_HDXX")]
-        public HoldingRecordList HoldingRecords
+        public LHJY_HDXX LHJY_HDXX
         {
             get { return _lHJY_HDXX; }
             set { _lHJY_HDXX = value; }
@@ -57,15 +57,15 @@ namespace MelraFen.Model.FreeModel.Request
 
     [Serializable]
     [XmlType("LHJY_HDXX")]
-    public class HoldingRecordList
+    public class LHJY_HDXX
     {
-        private HoldingRecordEntry[] _hDXX;
+        private HDXX[] _hDXX;
         /// <summary>
         /// XmlElement on an array writes each entry as a sibling HDXX element with no extra
         /// container, and an empty or null array writes none.
         /// </summary>
         [XmlElement("HDXX")]
-        public HoldingRecordEntry[] Entries
+        public HDXX[] HDXX
         {
             get { return _hDXX; }
             set { _hDXX = value; }
@@ -74,7 +74,7 @@ namespace MelraFen.Model.FreeModel.Request
 
     [Serializable]
     [XmlType("HDXX")]
-    public class HoldingRecordEntry
+    public class HDXX
     {
         /// <summary>
         /// 申报经办机关代码
@@ -101,7 +101,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _cBXZ_ID;
         [XmlElement("CBXZ_ID")]
-        public string InsuranceTypeId
+        public string CBXZ_ID
         {
             get { return _cBXZ_ID; }
             set { _cBXZ_ID = value; }
@@ -111,7 +111,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _zSXM_DM;
         [XmlElement("ZSXM_DM")]
-        public string TaxItemCode
+        public string ZSXM_DM
         {
             get { return _zSXM_DM; }
             set { _zSXM_DM = value; }
@@ -121,7 +121,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _zSPM_DM;
         [XmlElement("ZSPM_DM")]
-        public string TaxSubItemCode
+        public string ZSPM_DM
         {
             get { return _zSPM_DM; }
             set { _zSPM_DM = value; }
@@ -141,7 +141,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// </summary>
         private string _xZQRFS;
         [XmlElement("XZQRFS")]
-        public string ConfirmMethod
+        public string XZQRFS
         {
             get { return _xZQRFS; }
             set { _xZQRFS = value; }
@@ -155,7 +155,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// presumably depends on ConfirmMethod; nothing here stops both from being set.
         /// </summary>
         [XmlElement("JFJSQR_JE")]
-        public string ConfirmedBase
+        public string JFJSQR_JE
         {
             get { return _jFJSQR_JE; }
             set { _jFJSQR_JE = value; }
@@ -179,7 +179,7 @@ namespace MelraFen.Model.FreeModel.Request
         /// the two classes cannot share one entry type.
         /// </summary>
         [XmlElement("XSNY")]
-        public string ReportMonth
+        public string XSNY
         {
             get { return _xSNY; }
             set { _xSNY = value; }
