@@ -16,7 +16,7 @@ using System;
 
 namespace MelraFen
 {
-    public class HTPersonalLHRCSheet : HTMultSheet
+    public partial class HTPersonalLHRCSheet : HTMultSheet
 	{
         Window _mainWindow;
         private string _sqcz_dm;                //社区村组
@@ -77,6 +77,10 @@ namespace MelraFen
                 unvell.ReoGrid.Worksheet sheet = sender as unvell.ReoGrid.Worksheet;
 
                 SetEndAddRow(sheet);
+
+                // 灵活就业明细没有档次
+                if (_lhjy != null)
+                    return;
 
                 if (e.Cell != null && e.Cell.Row >= _startAddRow && e.Cell.Row < _endAddRow && e.Cell.Column == 8)
                 {
@@ -353,7 +357,7 @@ namespace MelraFen
             node.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
             node.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm));
             node.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm));
-            node.ChildrenNode.Add(new IxbeRio("SBLX", "1"));
+            node.ChildrenNode.Add(new IxbeRio("SBLX", Sblx));
 
             HttpCommon.SetReport(upload, node);
 
@@ -1013,8 +1017,10 @@ namespace MelraFen
 
 				QUERY_LHJYDJXX_Response mapLH = CommonFun.GetModelFromXML<QUERY_LHJYDJXX_Response>(httpdata);
 
-				if (mapLH != null && mapLH.SBDJ_SBF_CODE == "00000" && mapLH.LHJY_BZ.ToUpper() == "Y")
+				// 回执有错误时带回服务端信息，页面据此提示且不填表
+				if (mapLH != null && GetLHJYError(mapLH) != "")
 				{
+					query.Message = GetLHJYError(mapLH);
 				}
 				this.query = query;
 				return mapLH;
@@ -1027,8 +1033,8 @@ namespace MelraFen
 		}
 
 		/// <summary>
-		/// Only a QUERY_CXJM_Response_V1_0 with CXJM_BZ "Y" fills the sheet. Any other data leaves
-		/// it untouched.
+		/// An LHJY registration reply fills the sheet through SetLHJYToSheet; otherwise only a
+		/// QUERY_CXJM_Response_V1_0 with CXJM_BZ "Y" fills it. Any other data leaves it untouched.
 		/// </summary>
 		public override void SetDataToSheet(unvell.ReoGrid.Worksheet sheet, object data)
 		{
@@ -1038,6 +1044,12 @@ namespace MelraFen
 			QUERY_LHJYDJXX_Response madLH = data as QUERY_LHJYDJXX_Response;
 
 			QUERY_CXJM_Response_V1_0 map = data as QUERY_CXJM_Response_V1_0;
+
+			if (madLH != null)
+			{
+				SetLHJYToSheet(sheet, madLH);
+				return;
+			}
 
 			if (map != null && map.CXJM_BZ.ToUpper() == "Y")
 			{
