@@ -115,6 +115,7 @@ namespace MelraFen
             if (GetLHJYError(map) != "")
                 return;
             _lhjy = map;
+            SetEndAddRow(sheet);
             djxx dj = map.LHJY_RDXX.lhjyDjxxList.djxx[0];
             object[] sources = { map, map.DJ_ZRR, map.DJ_SBF, map.CSXX, dj, dj.lhjyCbxxList.lhjyCbxx[0] };
             foreach (string key in _dicJDMCFixed.Keys)
