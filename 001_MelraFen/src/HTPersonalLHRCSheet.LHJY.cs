@@ -106,6 +106,21 @@ namespace MelraFen
         }
 
         /// <summary>
+        /// 灵活就业明细行的应缴费额随表中缴费基数重算
+        /// </summary>
+        private void CalcLHJY(unvell.ReoGrid.Worksheet sheet)
+        {
+            int jfjsCol = GetDynamicColumn(sheet, "JFJS");
+            int yjfeCol = GetDynamicColumn(sheet, "YJFE");
+            for (int i = StartAddRow; _lhjy != null && jfjsCol >= 0 && yjfeCol >= 0 && i < EndAddRow; i++)
+            {
+                lhjyModel.PZXXLIST item = sheet.GetCell(i, 0).Tag as lhjyModel.PZXXLIST;
+                if (item != null)
+                    sheet[i, yjfeCol] = GetYJFE(Convert.ToString(sheet[i, jfjsCol]), item.JFBL);
+            }
+        }
+
+        /// <summary>
         /// 登记回执填表：固定项依次取回执、人员、社保登记、参数、首个登记和参保信息的同名项；每条明细一行，
         /// 第0列（勾选）Tag存明细，第1列为序号。回执有错误时不填
         /// </summary>

@@ -18,7 +18,8 @@ namespace MelraFen
 {
     public partial class HTPersonalLHRCSheet : HTMultSheet
 	{
-        Window _mainWindow;
+        // object, not Window: a WPF-typed field stops the sheet from loading where WPF is absent (Mono tests)
+        object _mainWindow;
         private string _sqcz_dm;                //社区村组
         private string _cbrytslb_dm;            //人员类型
         private string _cbryxz;                 //户主还是成员
@@ -56,7 +57,7 @@ namespace MelraFen
         {
             get
             {
-                return _mainWindow;
+                return (Window)_mainWindow;
             }
 
             set
@@ -208,7 +209,7 @@ namespace MelraFen
                         }
 
                         CXJMJFDCWindow window = new CXJMJFDCWindow(cxxList, curRow, zszm);
-                        window.Owner = _mainWindow;
+                        window.Owner = MainWindow;
 
                         if (window.ShowDialog() ?? false)
                         {
@@ -259,6 +260,7 @@ namespace MelraFen
 			// Adds column 9 over the added rows and writes the sum into the row at EndAddRow. For
 			// example, rows of 230 and 350 give 580.
 			double totalNum = 0;
+			CalcLHJY(sheet);
 			
 			//总数
 			for (int i = StartAddRow; i < EndAddRow; i++)
