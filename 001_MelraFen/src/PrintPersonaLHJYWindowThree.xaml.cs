@@ -1,8 +1,6 @@
-using MelraFen.AppStarting;
 using MelraFen.Common;
 using MelraFen.Model;
 using MelraFen.Model.lhjyModel;
-using MelraFen.Service;
 using QRCoder;
 using System;
 using System.Collections.Generic;
@@ -13,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using ThoughtWorks.QRCode.Codec;
-using MelraFen.TempPrint;
 using System.Linq;
 
 namespace MelraFen
@@ -251,7 +248,7 @@ namespace MelraFen
             }
             catch (IndexOutOfRangeException ex)
             {
-                MessageBox.Show("二维码生成失败，请重试。", MessageBoxStyle.SollaTra);
+                MessageBox.Show("二维码生成失败，请重试。", MessageBoxStyle.HTOrange);
                 MelraFen.Common.CommonFun.Log("二维码生成失败", ex.ToString());
                 // On failure, a blank 100×100 bitmap is returned so callers always get an image to
                 // place.
@@ -259,7 +256,7 @@ namespace MelraFen
             }
             catch (Exception ex)
             {
-                MessageBox.Show("二维码生成失败，请重试。", MessageBoxStyle.SollaTra);
+                MessageBox.Show("二维码生成失败，请重试。", MessageBoxStyle.HTOrange);
                 MelraFen.Common.CommonFun.Log("二维码生成失败", ex.ToString());
                 return new System.Drawing.Bitmap(100, 100);
             }
@@ -271,7 +268,7 @@ namespace MelraFen
             // after that.
             pdlg.PrintDocument(paginator, "Order Document");
             this.Close();
-            MessageBox.Show("打印请求完成", MessageBoxStyle.BravoDex);
+            MessageBox.Show("打印请求完成", MessageBoxStyle.HTBlue);
         }
 
         private void TextBlock_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
