@@ -1087,6 +1087,7 @@ namespace MelraFen
         {
             this.Close();
             SFXYMoneyPage p4 = new SFXYMoneyPage();
+            p4.Tag = "SFXY_JF";
             // The identifier is stored globally before the page is created, so the payment page
             // can read it.
             CommonParam._nsrsbh = _nsrsbh;
@@ -1097,6 +1098,7 @@ namespace MelraFen
         {
             this.Close();
             PrintRecordYHCXXNPage p1 = new PrintRecordYHCXXNPage();
+            p1.Tag = "YH_CXJF";
             CommonParam._nsrsbh = _nsrsbh;
             ControlFactory.GetControl("AddPage", new object[] { p1 });
         }

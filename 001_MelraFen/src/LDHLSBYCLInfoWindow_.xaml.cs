@@ -66,9 +66,10 @@ namespace MelraFen
         /// <summary>
         /// jfnd and xnhdjxh go unchanged into the submission request built in btnGoOn_Click.
         /// </summary>
-        public LDHLSBYCLInfoWindow(DataTable dt1, DataTable dt2, string jfnd, string xnhdjxh)
+        public LDHLSBYCLInfoWindow(DataTable dt1, DataTable dt2, string jfnd, string xnhdjxh, string nsrsbh)
         {
             InitializeComponent();
+            _nsrsbh = nsrsbh;
             dt_cfryxx = dt2;
             dt_ryxxdt = dt1;
             this.jfnd = jfnd;
@@ -560,12 +561,14 @@ namespace MelraFen
 
         /// <summary>
         /// The window closes before the page is added. The taxpayer id reaches the page only
-        /// through the static CommonParam._nsrsbh, which stays empty unless Checkdata ran.
+        /// through the static CommonParam._nsrsbh, set by Checkdata or the five-argument
+        /// constructor.
         /// </summary>
         private void btnSFXY_JF_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
             SFXYMoneyPage page = new SFXYMoneyPage();
+            page.Tag = "SFXY_JF";
             CommonParam._nsrsbh = _nsrsbh;
             ControlFactory.GetControl("AddPage", page);
         }
@@ -574,6 +577,7 @@ namespace MelraFen
         {
             this.Close();
             PrintRecordYHCXXNPage page = new PrintRecordYHCXXNPage();
+            page.Tag = "YH_CXJF";
             CommonParam._nsrsbh = _nsrsbh;
             ControlFactory.GetControl("AddPage", page);
         }

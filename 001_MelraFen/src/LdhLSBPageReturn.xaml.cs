@@ -1089,7 +1089,7 @@ namespace MelraFen
                              {
                                  dt = null;
                              }
-                             LDHLSBYCLInfoWindow PrecheckInfoWindow = new LDHLSBYCLInfoWindow(baseDt, dt, jfnd, xnhdjxh);
+                             LDHLSBYCLInfoWindow PrecheckInfoWindow = new LDHLSBYCLInfoWindow(baseDt, dt, jfnd, xnhdjxh, _nsrsbh);
                              PrecheckInfoWindow.Owner = MainWindow;
                              if (PrecheckInfoWindow.LoadYCLResult())
                              {

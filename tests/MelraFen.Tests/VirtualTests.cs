@@ -111,7 +111,7 @@ namespace MelraFen.Tests
 
             // 导入：模板加缴费年度与三人，第三人不在该虚拟户下
             string[] ids = { "120103200001010011", "120103200002020022", "120103200003030033" };
-            string xls = Path.Combine(Base, "导入" + fileName + ".xls");
+            string xls = Path.Combine(Base, "导入" + amount + ".xls");
             string error = string.Empty;
             DataTable dt = NewTable();
             ExcelHelper.ExcelToCell(Base + "temp\\城乡居民虚拟户医疗社会保险费申报模板.xls", 10, 0, ref error, ref dt);
