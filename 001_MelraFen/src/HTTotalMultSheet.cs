@@ -1,12 +1,10 @@
 using MelraFen.Common;
 using MelraFen.Model;
-using MelraFen.Model.LHJYJ;
-using MelraFen.Model.PeopleModel.GG.Respnose;
 using MelraFen.Model.PeopleModel.LHJY.Respnose;
 using MelraFen.Model.PeopleModel.XNH.Respnose;
-using MelraFen.Model.Search;
-using MelraFen.Model.SnapShot;
 using MelraFen.Model.VirtualModel;
+using CBXX = MelraFen.Model.VirtualModel.CBXX;
+using CBXZ = MelraFen.Model.VirtualModel.CBXZ;
 using System;
 using System.Linq;
 using unvell.ReoGrid;
@@ -177,7 +175,7 @@ namespace MelraFen
                     Cell cell = sheet.GetCell(PropertyName);
                     if (cell != null)
                     {
-                        cell.Data = rsl.DJ_ZRR.GetObjectValue(fieldName);
+                        cell.Data = SaveModelUtil.GetObjectValue(rsl.DJ_ZRR, fieldName);
                         if (cell.Data != null)
                         {
                             cell.Data = CommonFun.GetValueFromCode(fieldName, cell.Data.ToString());
@@ -262,11 +260,11 @@ namespace MelraFen
                                                 // For each field the registration record is tried
                                                 // first, then the enrollment record, then the
                                                 // insurance type; the first non-null value is used.
-                                                cell.Data = rdmodel.GetObjectValue(PropertyName);
+                                                cell.Data = SaveModelUtil.GetObjectValue(rdmodel, PropertyName);
                                                 if (cell.Data == null)
-                                                    cell.Data = cbmodel.GetObjectValue(PropertyName);
+                                                    cell.Data = SaveModelUtil.GetObjectValue(cbmodel, PropertyName);
                                                 if (cell.Data == null)
-                                                    cell.Data = model1.GetObjectValue(PropertyName);
+                                                    cell.Data = SaveModelUtil.GetObjectValue(model1, PropertyName);
                                                 if (cell.Data != null)
                                                     cell.Data = CommonFun.GetValueFromCode(PropertyName, cell.Data.ToString());
                                             }

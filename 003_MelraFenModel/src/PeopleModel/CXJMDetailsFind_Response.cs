@@ -16,14 +16,14 @@ namespace MelraFen.Model.PeopleModel
         /// iterating.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("DCXX")]
-        public PersonCertificateRow[] Rows { get; set; }
+        public CXJM_DCXX_Row[] DCXX { get; set; }
     }
 
     /// <summary>
     /// 堆成信息
     /// </summary>
     [Serializable]
-    public class PersonCertificateRow
+    public class CXJM_DCXX_Row
     {
         /// <summary>
         /// 堆成ID
@@ -35,7 +35,7 @@ namespace MelraFen.Model.PeopleModel
         /// 申报经办机构层级代码
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("SBJBJG_DM")]
-        public string InsuranceAgencyCode { get; set; }
+        public string SBJBJG_DM { get; set; }
 
         /// <summary>
         /// 征收项目代码
@@ -76,7 +76,7 @@ namespace MelraFen.Model.PeopleModel
         /// 堆差金额
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("DCJE")]
-        public string CertificateAmount { get; set; }
+        public string DCJE { get; set; }
 
         /// <summary>
         /// 有效期起

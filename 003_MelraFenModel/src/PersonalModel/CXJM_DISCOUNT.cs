@@ -9,7 +9,7 @@ namespace MelraFen.Model.PersonalModel
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class DeclarationDetailDto
+    public class sbfJfsbbmxDTO
     {
 
         private string sbjbjgDmField;
@@ -27,7 +27,7 @@ namespace MelraFen.Model.PersonalModel
         private double yjfeField;
 
         [System.Xml.Serialization.XmlElementAttribute("sbjbjgDm")]
-        public string InsuranceAgencyCode
+        public string sbjbjgDm
         {
             get
             {
@@ -40,7 +40,7 @@ namespace MelraFen.Model.PersonalModel
         }
 
         [System.Xml.Serialization.XmlElementAttribute("cxjmsbbm")]
-        public string DeclarationCode
+        public string cxjmsbbm
         {
             get
             {
@@ -53,7 +53,7 @@ namespace MelraFen.Model.PersonalModel
         }
 
         [System.Xml.Serialization.XmlElementAttribute("jfnd")]
-        public string PaymentYear
+        public string jfnd
         {
             get
             {
@@ -102,7 +102,7 @@ namespace MelraFen.Model.PersonalModel
         }
 
         [System.Xml.Serialization.XmlElementAttribute("yjfe")]
-        public double PayableAmount
+        public double yjfe
         {
             get
             {
@@ -119,13 +119,13 @@ namespace MelraFen.Model.PersonalModel
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class DeclarationDetailList
+    public class sbfJfsbbmxList
     {
 
-        private DeclarationDetailDto[] sbfJfsbbmxDTOField;
+        private sbfJfsbbmxDTO[] sbfJfsbbmxDTOField;
 
         [System.Xml.Serialization.XmlElementAttribute("sbfJfsbbmxDTO")]
-        public DeclarationDetailDto[] Items
+        public sbfJfsbbmxDTO[] sbfJfsbbmxDTO
         {
             get
             {
@@ -145,7 +145,7 @@ namespace MelraFen.Model.PersonalModel
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlRootAttribute("taxML")]
-    public class VoucherSaveRequest : taxDoc
+    public class SbfCxjmRcSbYzxxBcRequest : taxDoc
     {
 
         private string cxjmdjxhField;
@@ -160,7 +160,7 @@ namespace MelraFen.Model.PersonalModel
 
         private string bzField;
 
-        private DeclarationDetailList sbfJfsbbmxListField;
+        private sbfJfsbbmxList sbfJfsbbmxListField;
 
         [System.Xml.Serialization.XmlElementAttribute("cxjmdjxh")]
         public string RegistrationNo
@@ -237,7 +237,7 @@ namespace MelraFen.Model.PersonalModel
         }
 
         [System.Xml.Serialization.XmlElementAttribute("sbfJfsbbmxList")]
-        public DeclarationDetailList DeclarationDetails
+        public sbfJfsbbmxList sbfJfsbbmxList
         {
             get
             {
