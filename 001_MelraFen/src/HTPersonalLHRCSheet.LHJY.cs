@@ -182,6 +182,18 @@ namespace MelraFen
         }
 
         /// <summary>
+        /// 灵活就业登记回执由SetLHJYToSheet填表，其余照旧由SetCXJMToSheet填表（两者分开，灵活就业填表不经过含提示框的方法）
+        /// </summary>
+        public override void SetDataToSheet(unvell.ReoGrid.Worksheet sheet, object data)
+        {
+            QUERY_LHJYDJXX_Response map = data as QUERY_LHJYDJXX_Response;
+            if (map != null)
+                SetLHJYToSheet(sheet, map);
+            else
+                SetCXJMToSheet(sheet, data);
+        }
+
+        /// <summary>
         /// 申报保存请求：第0列勾选的行，缴费基数取表中（须为整数），应缴费额按基数×比例重算，费额合计为其和；
         /// 表头取登记回执。请求写入upload的文件并放入upload.Tag；无登记信息、未选行或基数不对时Result为false
         /// </summary>

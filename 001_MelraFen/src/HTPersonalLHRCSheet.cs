@@ -1035,10 +1035,10 @@ namespace MelraFen
 		}
 
 		/// <summary>
-		/// An LHJY registration reply fills the sheet through SetLHJYToSheet; otherwise only a
-		/// QUERY_CXJM_Response_V1_0 with CXJM_BZ "Y" fills it. Any other data leaves it untouched.
+		/// Only a QUERY_CXJM_Response_V1_0 with CXJM_BZ "Y" fills the sheet. Any other data leaves
+		/// it untouched. (An LHJY reply goes to SetLHJYToSheet instead, see SetDataToSheet.)
 		/// </summary>
-		public override void SetDataToSheet(unvell.ReoGrid.Worksheet sheet, object data)
+		private void SetCXJMToSheet(unvell.ReoGrid.Worksheet sheet, object data)
 		{
 			boxmsg = "";
 			boxmsg2 = "";
@@ -1046,12 +1046,6 @@ namespace MelraFen
 			QUERY_LHJYDJXX_Response madLH = data as QUERY_LHJYDJXX_Response;
 
 			QUERY_CXJM_Response_V1_0 map = data as QUERY_CXJM_Response_V1_0;
-
-			if (madLH != null)
-			{
-				SetLHJYToSheet(sheet, madLH);
-				return;
-			}
 
 			if (map != null && map.CXJM_BZ.ToUpper() == "Y")
 			{
