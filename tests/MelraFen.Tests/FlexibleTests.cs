@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
 using MelraFen.Common;
 using MelraFen.Model;
-using MelraFen.Model.PeopleModel;
 using MelraFen.Model.TSJFModel;
 using unvell.ReoGrid;
 using unvell.ReoGrid.CellTypes;
