@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using MelraFen.Common;
@@ -8,6 +7,9 @@ using MelraFen.Model.PeopleModel;
 using MelraFen.Model.PersonalModel;
 using unvell.ReoGrid;
 using Xunit;
+
+// 工作表取档次时经 HttpHelper 连 CommonParam.InterfaceAddress，而别的测试类在并行中把它指向自己的 127.0.0.1 服务器；CommonParam 全是静态的，测试类之间不能并行
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MelraFen.Tests
 {
@@ -103,7 +105,8 @@ namespace MelraFen.Tests
 
             Assert.Equal("10210", ws.GetCell(5, 4).Tag);
             Assert.Equal("本年", ws[5, 7]);
-            Assert.Contains("经办甲", Enumerable.Range(0, ws.Rows).SelectMany(r => Enumerable.Range(0, ws.Columns).Select(c => ws[r, c] as string)));
+            Assert.Equal("缴费人名称：张三", ws.GetCell("G2").Data);
+            Assert.Equal("经办甲", ws.GetCell("E9").Data);
             PickGrade(ws, 5, "300");
             Assert.Equal(300.0, Convert.ToDouble(ws[sht.EndAddRow, 9]));
 
