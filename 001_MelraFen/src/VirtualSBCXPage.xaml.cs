@@ -399,7 +399,7 @@ namespace MelraFen
                         {
                             DataRow dr = _ryxxdt.Rows[i];
                             dr[7] = dr[7] + "身份证件号码重复;";
-                            flag = false;
+                            flag = true;
                         }
                     }
                     // If every row had a blank ID column, nothing was collected and no request is
