@@ -16,9 +16,10 @@ using System;
 
 namespace MelraFen
 {
-    public class HTPersonalLHRCSheet : HTMultSheet
+    public partial class HTPersonalLHRCSheet : HTMultSheet
 	{
-        Window _mainWindow;
+        // object, not Window: a WPF-typed field stops the sheet from loading where WPF is absent (Mono tests)
+        object _mainWindow;
         private string _sqcz_dm;                //社区村组
         private string _cbrytslb_dm;            //人员类型
         private string _cbryxz;                 //户主还是成员
@@ -56,7 +57,7 @@ namespace MelraFen
         {
             get
             {
-                return _mainWindow;
+                return (Window)_mainWindow;
             }
 
             set
@@ -77,6 +78,10 @@ namespace MelraFen
                 unvell.ReoGrid.Worksheet sheet = sender as unvell.ReoGrid.Worksheet;
 
                 SetEndAddRow(sheet);
+
+                // 灵活就业明细没有档次
+                if (_lhjy != null)
+                    return;
 
                 if (e.Cell != null && e.Cell.Row >= _startAddRow && e.Cell.Row < _endAddRow && e.Cell.Column == 8)
                 {
@@ -204,7 +209,7 @@ namespace MelraFen
                         }
 
                         CXJMJFDCWindow window = new CXJMJFDCWindow(cxxList, curRow, zszm);
-                        window.Owner = _mainWindow;
+                        window.Owner = MainWindow;
 
                         if (window.ShowDialog() ?? false)
                         {
@@ -255,6 +260,7 @@ namespace MelraFen
 			// Adds column 9 over the added rows and writes the sum into the row at EndAddRow. For
 			// example, rows of 230 and 350 give 580.
 			double totalNum = 0;
+			CalcLHJY(sheet);
 			
 			//总数
 			for (int i = StartAddRow; i < EndAddRow; i++)
@@ -353,7 +359,7 @@ namespace MelraFen
             node.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
             node.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm));
             node.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm));
-            node.ChildrenNode.Add(new IxbeRio("SBLX", "1"));
+            node.ChildrenNode.Add(new IxbeRio("SBLX", Sblx));
 
             HttpCommon.SetReport(upload, node);
 
@@ -1013,8 +1019,10 @@ namespace MelraFen
 
 				QUERY_LHJYDJXX_Response mapLH = CommonFun.GetModelFromXML<QUERY_LHJYDJXX_Response>(httpdata);
 
-				if (mapLH != null && mapLH.SBDJ_SBF_CODE == "00000" && mapLH.LHJY_BZ.ToUpper() == "Y")
+				// 回执有错误时带回服务端信息，页面据此提示且不填表
+				if (mapLH != null && GetLHJYError(mapLH) != "")
 				{
+					query.Message = GetLHJYError(mapLH);
 				}
 				this.query = query;
 				return mapLH;
@@ -1028,9 +1036,9 @@ namespace MelraFen
 
 		/// <summary>
 		/// Only a QUERY_CXJM_Response_V1_0 with CXJM_BZ "Y" fills the sheet. Any other data leaves
-		/// it untouched.
+		/// it untouched. (An LHJY reply goes to SetLHJYToSheet instead, see SetDataToSheet.)
 		/// </summary>
-		public override void SetDataToSheet(unvell.ReoGrid.Worksheet sheet, object data)
+		private void SetCXJMToSheet(unvell.ReoGrid.Worksheet sheet, object data)
 		{
 			boxmsg = "";
 			boxmsg2 = "";
