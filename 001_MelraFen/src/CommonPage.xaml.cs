@@ -378,6 +378,14 @@ namespace MelraFen
             }
         }
 
+        private void btnSelectMonth_Click(object sender, RoutedEventArgs e)
+        {
+            LhjyRyRcSbWindow win = new LhjyRyRcSbWindow();
+            if (win.ShowDialog() == true)
+            {
+
+            }
+        }
         /// <summary>
         /// 查询登记信息
         /// </summary>
