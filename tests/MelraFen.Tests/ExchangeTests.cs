@@ -16,13 +16,20 @@ namespace MelraFen.Tests
     /// 与税务服务器的往来：请求经 UKey（替身）打包后由 HttpHelper 发到 127.0.0.1 上的服务器，
     /// 服务器按税务端的做法拆包并回一个打包的应答；以及身份证阅读器（替身）读号码。
     /// </summary>
-    public class ExchangeTests
+    public class ExchangeTests : IDisposable
     {
         static readonly Encoding GBK = Encoding.GetEncoding("GBK");
         static readonly string ServerCert = EncryptHelper.GetCertFromCerFile(AppDomain.CurrentDomain.BaseDirectory + "\\tjsw_zsnew.cer");
 
         /// <summary>服务器拆出的请求 XML</summary>
         string received;
+
+        HttpListener listener;
+
+        public void Dispose()
+        {
+            if (listener != null) listener.Close();
+        }
 
         public ExchangeTests()
         {
@@ -132,7 +139,7 @@ namespace MelraFen.Tests
             tcp.Start();
             CommonParam.InterfaceAddress = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/";
             tcp.Stop();
-            HttpListener listener = new HttpListener();
+            listener = new HttpListener();
             listener.Prefixes.Add(CommonParam.InterfaceAddress);
             listener.Start();
             listener.BeginGetContext(ar =>
@@ -149,9 +156,9 @@ namespace MelraFen.Tests
                 }
                 byte[] body = GBK.GetBytes(a.Item2);
                 ctx.Response.StatusCode = a.Item1;
+                ctx.Response.ContentLength64 = body.Length;
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
                 ctx.Response.Close();
-                listener.Close();
             }, null);
         }
 
