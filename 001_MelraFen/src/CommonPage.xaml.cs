@@ -69,6 +69,11 @@ namespace MelraFen
                 case "BHCXJM_GRSB": _geoPage = new HTPersonalBHYiLPage(); break;
                 case "CXJM_GRSB_YL": _geoPage = new HTPersonalPage(); break;
                 case "BHCXJM_GRSB_YL": _geoPage = new HTPersonalBHYLPage(); break;
+                // 灵活就业人员：登记信息（HTFreeSearchSheet）查询后按所属期获取基础数据，可修改缴费基数
+                case "lh-sb":
+                    _geoPage = new HTFreePage();
+                    dpStart.Visibility = dpEnd.Visibility = btnData.Visibility = btnXGJS.Visibility = Visibility.Visible;
+                    break;
             }
         }
 
@@ -257,6 +262,116 @@ namespace MelraFen
         }
 
         /// <summary>
+        /// 获取基础数据：按查到的登记序号和所选所属期查询灵活就业人员核定信息（QUERY_LHJY_JCSJ）填入申报表
+        /// </summary>
+        private void btnData_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (query1 == null || dpStart.SelectedDate == null || dpEnd.SelectedDate == null)
+                {
+                    MessageBox.Show("请先查询登记信息并选择所属期", MessageBoxStyle.HTOrange);
+                    return;
+                }
+                QueryModel query = new QueryModel { Nsrsbh = query1.Nsrsbh, Djxh = query1.Djxh, StartTime = dpStart.SelectedDate.Value, EndTime = dpEnd.SelectedDate.Value };
+                _geoPage.SelectSheet();
+                _geoPage.Reload();
+                object data = null;
+                MyProgress mp = new MyProgress("正在读取数据,请等待...",
+                    (obj) =>
+                    {
+                        try
+                        {
+                            data = _geoPage.GetDataFromDB(query);
+                            if (data == null)
+                            {
+                                UpLoadFiles upload = _geoPage.GetDataFromWeb(query);
+                                if (upload.Result)
+                                    data = _geoPage.ReadData(query, upload.ResponseStr);
+                                else
+                                    query.Message = upload.Error;
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            CommonFun.Log("CommonPage页面获取基础数据", ex.ToString());
+                        }
+                    }, (obj) =>
+                    {
+                        try
+                        {
+                            if (!string.IsNullOrEmpty(query.Message))
+                            {
+                                MessageBox.Show(query.Message, MessageBoxStyle.HTOrange);
+                                return;
+                            }
+                            _geoPage.SetDataToSheet(data);
+                            btnXGJS.IsEnabled = data != null;
+                        }
+                        catch (Exception ex)
+                        {
+                            CommonFun.Log("CommonPage页面获取基础数据赋值控件部分", ex.ToString());
+                        }
+                    }, false);
+                mp.Start();
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log("CommonPage页面获取基础数据", ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 修改缴费基数：把申报表中改后的缴费基数报送（UPDATE_LHJY_JFJS）
+        /// </summary>
+        private void btnXGJS_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                UpLoadFiles upload = UpLoadFactory.CreateUPDATE_LHJY_JFJSModel();
+                upload.Nsrsbh = query1.Nsrsbh;
+                upload.Djxh = query1.Djxh;
+                _geoPage.SelectSheet();
+                MyProgress mp = new MyProgress("正在修改缴费基数,请等待...",
+                    (obj) =>
+                    {
+                        try
+                        {
+                            ((BackgroundWorker)obj).ReportProgress(0, "正在修改缴费基数，请等待...");
+                            _geoPage.GetXGJSFromSheet(upload);
+                            if (upload.Result)
+                                _geoPage.SendXGJSToWeb(upload);
+                            ((BackgroundWorker)obj).ReportProgress(100, "完成修改缴费基数...");
+                        }
+                        catch (Exception ex)
+                        {
+                            upload.Result = false;
+                            CommonFun.Log("CommonPage页面修改缴费基数", ex.ToString());
+                        }
+                    }, (obj) =>
+                    {
+                        try
+                        {
+                            Model.FreeModel.Respnose.UPDATE_LHJY_JFJS_Respnose_V1_0 result = upload.Result ? CommonFun.GetModelFromXML<Model.FreeModel.Respnose.UPDATE_LHJY_JFJS_Respnose_V1_0>(upload.ResponseStr) : null;
+                            if (result == null)
+                                MessageBox.Show("修改缴费基数失败。" + upload.Error, MessageBoxStyle.HTOrange);
+                            else
+                                MessageBox.Show(result.JFJS_JK_CODE == "00000" ? "修改缴费基数成功" : result.JFJS_JK_MESS, MessageBoxStyle.HTOrange);
+                        }
+                        catch (Exception ex)
+                        {
+                            CommonFun.Log("CommonPage页面修改缴费基数", ex.ToString());
+                        }
+                    }, false);
+                mp.Start();
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log("CommonPage页面修改缴费基数", ex.ToString());
+            }
+        }
+
+        /// <summary>
         /// 登记信息载入后按单元格选择，点击档次、缴费年度单元格即选中该行
         /// </summary>
         private void ChangeCellStyle()
@@ -395,6 +510,8 @@ namespace MelraFen
             try
             {
 
+                // 有登记信息表的页面（灵活就业人员）在登记信息表上查询
+                _geoPage.AddSearchSheet();
                 // Reload must run before the sheet name is read, because the name comes from the
                 // reloaded page.
                 _geoPage.Reload();

@@ -37,7 +37,7 @@ namespace MelraFen
 
         public override string GetFileName()
         {
-            return AppDomain.CurrentDomain.BaseDirectory + "cellfiles\\社会保险费缴费申报表（适用灵活就业人员）.rgf";
+            return AppDomain.CurrentDomain.BaseDirectory + "cellfiles\\灵活就业人员基础数据.rgf";
         }
         public override void Load(Worksheet sheet)
         {  
@@ -582,6 +582,7 @@ namespace MelraFen
 
             requestModel.LHJY_HDXX = model_hdxxs;
              
+            Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + upload.DirName);
             CommonFun.CreateXMLFile(requestModel, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename); 
             CommonFun.SetXmlFile(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
             using (FileStream fileStream = new FileStream(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename, FileMode.Open))

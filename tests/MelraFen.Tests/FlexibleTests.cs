@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
+using System.Xml.Linq;
 using MelraFen.Common;
 using MelraFen.Model;
 using MelraFen.Model.TSJFModel;
@@ -14,8 +16,9 @@ using lhjyModel = MelraFen.Model.lhjyModel;
 namespace MelraFen.Tests
 {
     /// <summary>
-    /// 灵活就业人员申报（登记回执填表、勾选行生成保存请求）与城乡居民养老特殊缴费（回执取期次、保存请求）
+    /// 灵活就业人员申报（登记回执填表、勾选行生成保存请求）、参保信息页的修改缴费基数与城乡居民养老特殊缴费（回执取期次、保存请求）
     /// </summary>
+    [Collection("db4o files")]
     public class FlexibleTests
     {
         static FlexibleTests()
@@ -139,6 +142,44 @@ namespace MelraFen.Tests
             UpLoadFiles upload = sheet.GetReportData(ws, UpLoadFactory.CreateSBF_LHJY_YJFKPZBC());
             Assert.False(upload.Result);
             Assert.Null(upload.Tag);
+        }
+
+        /// <summary>
+        /// CommonPage("lh-sb") 的 HTFreePage：登记信息（HTFreeSearchSheet）缓存登记，基础数据回执填表，改基数后生成修改缴费基数请求
+        /// </summary>
+        [Fact]
+        public void BaseDataFillsTheSheetAndTheEditedBaseGoesToUpdateJfjs()
+        {
+            File.Delete(AppDomain.CurrentDomain.BaseDirectory + "dbs.yap");
+            DBHelper.Initial();
+            CommonParam.UserInfo.SBJBJG_DM = "12010100";
+            QueryModel reg = new QueryModel { Nsrsbh = "91120101LHJYJS01" };
+            new HTFreeSearchSheet().ReadData(reg, "<ROOT><LHJY_BZ>Y</LHJY_BZ><DJ_SBF><DJXH>10013</DJXH></DJ_SBF><LHJY_RDXX><CBXX>" +
+                "<CBXZ><CBXZ_ID>C1</CBXZ_ID><ZSPM_DM>102010700</ZSPM_DM></CBXZ><CBXZ><CBXZ_ID>C2</CBXZ_ID><ZSPM_DM>102030700</ZSPM_DM></CBXZ></CBXX></LHJY_RDXX></ROOT>");
+            string hdxx = "<HDXX><HD_ID>H{0}</HD_ID><SBJBJG_DM>12010100</SBJBJG_DM><SBBM>R9</SBBM><SSSQ_Q>2024-01</SSSQ_Q><SSSQ_Z>2024-03</SSSQ_Z>" +
+                "<ZSXM_DM>{1}</ZSXM_DM><ZSPM_DM>{1}0700</ZSPM_DM><JFJS>4000</JFJS><JFBL>{2}</JFBL><YJFE>{3}</YJFE></HDXX>";
+            QueryModel query = new QueryModel { Nsrsbh = reg.Nsrsbh, Djxh = reg.Djxh, StartTime = new DateTime(2024, 1, 1), EndTime = new DateTime(2024, 3, 1) };
+            Worksheet ws = new Worksheet();
+            HTFreeMultSheet sheet = new HTFreeMultSheet();
+            ws.Load(sheet.GetFileName());
+            sheet.Load(ws);
+            sheet.SetDataToSheet(ws, sheet.ReadData(query, "<ROOT><LHJY_JCSJ>" + string.Format(hdxx, 1, "10201", "0.16", "640") + string.Format(hdxx, 2, "10203", "0.08", "320") + "</LHJY_JCSJ></ROOT>"));
+
+            Assert.Equal(new object[] { 1, "灵活就业人员基本养老保险", "2024年01月", "4000" }, new[] { ws[6, 0], ws[6, 2], ws[6, 6], ws[6, 8] });
+            Assert.Equal(new object[] { 2, "灵活就业人员基本医疗保险" }, new[] { ws[7, 0], ws[7, 2] });
+            Assert.Equal((object)960.0, ws[8, 10]);
+
+            ws[7, 8] = "5000";
+            UpLoadFiles upload = UpLoadFactory.CreateUPDATE_LHJY_JFJSModel();
+            upload.Nsrsbh = query.Nsrsbh;
+            upload.Djxh = query.Djxh;
+            sheet.GetXGJSFromSheet(ws, upload);
+
+            Assert.True(upload.Result);
+            XElement root = XDocument.Parse(upload.PostData).Root;
+            Assert.Equal("10013", (string)root.Element("DJXH"));
+            Assert.Equal(new[] { "C1|102010700|4000", "C2|102030700|5000" },
+                root.Element("LHJY_HDXX").Elements("HDXX").Select(h => (string)h.Element("CBXZ_ID") + "|" + (string)h.Element("ZSPM_DM") + "|" + (string)h.Element("JFJSQR_JE")));
         }
 
         [Fact]
