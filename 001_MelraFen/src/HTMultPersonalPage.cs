@@ -18,8 +18,8 @@ namespace MelraFen
         private HTVirtualSearchSheet searchSheet = null;
 
         /// <summary>
-        /// Indexes follow the Add order in Init: 0 lookup, 1 totals, 2 detail. Init adds only three
-        /// entries, so asking for 导入查询 or 明细申报院校 throws unless more are added elsewhere.
+        /// Indexes follow the Add order in Init: 0 lookup, 1 totals, 2 detail, 3 import query, 4
+        /// school detail.
         /// </summary>
         public override HTMultSheet GetHTMultSheet(string name)
         {
@@ -66,6 +66,8 @@ namespace MelraFen
             htTotalSheet.JumpSheet = new JumpSheet(JumpSheet);
             htsheet.Add(htTotalSheet);
             htsheet.Add(new HTDetailMultSheet());
+            htsheet.Add(new HTVirtualCXSearchSheet());
+            htsheet.Add(new HTDetailSchoolMultSheet());
             RgControl.LoadFromFile = htsheet[0].GetFileName();
             htsheet[0].Load(RgControl.CurrentWorksheet);
             RgControl.CurrentWorksheet.Name = "登记信息";
@@ -88,6 +90,23 @@ namespace MelraFen
                 dws.Name = "明细申报";
                 dws.CellMouseUp += DatePickerCell.sheet_CellMouseUp;
                 htsheet[2].Load(dws);
+                RgControl.AddWorksheet(dws);
+            }
+            if (RgControl.GetWorksheetByName("导入查询") == null)
+            {
+                Worksheet dws = RgControl.CreateWorksheet();
+                dws.Load(htsheet[3].GetFileName());
+                dws.Name = "导入查询";
+                htsheet[3].Load(dws);
+                RgControl.AddWorksheet(dws);
+            }
+            if (RgControl.GetWorksheetByName("明细申报院校") == null)
+            {
+                Worksheet dws = RgControl.CreateWorksheet();
+                dws.Load(htsheet[4].GetFileName());
+                dws.Name = "明细申报院校";
+                dws.CellMouseUp += DatePickerCell.sheet_CellMouseUp;
+                htsheet[4].Load(dws);
                 RgControl.AddWorksheet(dws);
             }
         }

@@ -48,8 +48,8 @@ namespace MelraFen
         }
 
         /// <summary>
-        /// The list order matters: index 0 is the registration sheet, 1 the summary and 2 the
-        /// detail, and GetHTMultSheet reads by those indexes.
+        /// The list order matters: index 0 is the registration sheet, 1 the summary, 2 the detail
+        /// and 3 the import query, and GetHTMultSheet reads by those indexes.
         /// </summary>
         public override void Init()
         {
@@ -60,6 +60,7 @@ namespace MelraFen
             totalsheet.JumpSheet = new JumpSheet(this.JumpSheet);
             htsheet.Add(totalsheet);
             htsheet.Add(new HTDetailSchoolMultSheet());
+            htsheet.Add(new HTVirtualCXSearchSheet());
             // The default worksheet is filled from the template of index 0 and then renamed, so
             // lookups by "登记信息" find it.
             RgControl.LoadFromFile = htsheet[0].GetFileName();

@@ -27,7 +27,7 @@ namespace MelraFen
         public override UpLoadFiles QueryDataFromWeb(SBQueryModel query)
         {
             // The request is an XML ROOT holding SBDJXH and the period range SSSQQ to SSSQZ.
-            UpLoadFiles uploadFiles = UpLoadFactory.CreateQUERY_LHJYJFJSXXModel();
+            UpLoadFiles uploadFiles = UpLoadFactory.CreateQUERY_LHJYSBMXModel();
             IxbeRio root = new IxbeRio("ROOT");
             root.ChildrenNode.Add(new IxbeRio("SBDJXH", query.SBDJXH));
             root.ChildrenNode.Add(new IxbeRio("SSSQQ", query.SSSQQ));
@@ -59,7 +59,7 @@ namespace MelraFen
             // A null or empty response gives null, and nothing is written to the sheet.
             if (!string.IsNullOrEmpty(httpdata))
             {
-                QUERY_LHJYJFJSXX_Respnose_V1_0 result = CommonFun.GetModelFromXML<QUERY_LHJYJFJSXX_Respnose_V1_0>(httpdata);
+                QUERY_LHJYSBMX_Respnose_V1_0 result = CommonFun.GetModelFromXML<QUERY_LHJYSBMX_Respnose_V1_0>(httpdata);
                 if (result != null)
                 {
                 }

@@ -66,6 +66,10 @@ namespace MelraFen
 
                     if (upload.Result)
                     {
+                        //登记信息中的登记序号和主管税务机关
+                        MelraFen.Model.PeopleModel.CXJM.Response.QUERY_CXJM_Response_V1_0 djxx = return_obj as MelraFen.Model.PeopleModel.CXJM.Response.QUERY_CXJM_Response_V1_0;
+                        this._djxh = djxx.DJ_SBF.DJXH;
+                        this._zgswjg_dm = djxx.CXJM_RDXX.CBXX[0].ZGSWJG_DM;
                         (obj as System.ComponentModel.BackgroundWorker).ReportProgress(50, "正在分析数据，请等待...");
                         // Replaces the registration result, so from here upload.Result and
                         // ResponseStr reflect the agreement query alone.
@@ -95,10 +99,9 @@ namespace MelraFen
             {
                 if (upload.Result)
                 {
-                    // Rows come from the SFXYXXLIST elements of the response and are bound as a
-                    // DataView.
-                    DataTable listDT = CommonFun.GetDTFromXml(upload.ResponseStr,"SFXYXXLIST");
-                    this.dgProtocolList.ItemsSource = listDT.DefaultView;
+                    // Rows come from the SFXYXXLIST elements of the response, so each row's Tag is
+                    // the agreement btnUpdate_Click edits.
+                    this.dgProtocolList.ItemsSource = CommonFun.GetModelFromXML<MelraFen.Model.ProtocolModel.SBF_SFXY_QUERY_Response>(upload.ResponseStr).AgreementList;
                 }
                 else
                 {
@@ -112,8 +115,9 @@ namespace MelraFen
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
 
-            // Null item with true opens the dialog in add mode, seeded from the ID and name boxes.
-            ProtocolWindow protocolWindow = new ProtocolWindow((MelraFen.Model.ProtocolModel.SFXYXXLIST)null, true, this.txtSFZHM.Text.Trim(),this.txtMC.Text.Trim());
+            // Null item with true opens the dialog in add mode, with the registration found by the
+            // search and the ID box.
+            ProtocolWindow protocolWindow = new ProtocolWindow((MelraFen.Model.ProtocolModel.SFXYXXLIST)null, true, this._djxh, this.txtSFZHM.Text.Trim());
             protocolWindow.Owner = this.MainWindow;
             protocolWindow.ShowDialog();
         }

@@ -60,12 +60,9 @@ namespace MelraFen
             // In add mode `_model` stays null, which tells GetResuest and the PKBZ write-back that
             // there is no existing record.
             _isAdd = isAdd;
-            if (_isAdd)
-            {
-                _djxh = djxh;
-                _nsrsbh = nsrsbh;
-            }
-            else
+            _djxh = djxh;
+            _nsrsbh = nsrsbh;
+            if (!_isAdd)
             {
                 _model=model;
                 this.nsrsbh.Text = _nsrsbh;

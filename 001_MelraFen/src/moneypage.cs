@@ -36,6 +36,7 @@ namespace MelraFen
         /// </summary>
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
+            Nsrsbh = txtSFZHM.Text;
             // Created outside both delegates so they share one model. The second delegate reads
             // the Result and ResponseStr that the request leaves on it.
             var item = UpLoadFactory.CreateSBF_JK_01Model();
@@ -45,8 +46,6 @@ namespace MelraFen
                 (obj as BackgroundWorker).ReportProgress(0, "正在读取数据，请等待...");
 
                 IxbeRio ixbeRio = new IxbeRio("ROOT");
-                // Sends Nsrsbh as it stands. This handler does not copy txtSFZHM.Text into it,
-                // unlike btnMoney_Click and btnPrint_Click.
                 ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", Nsrsbh));
                 HttpCommon.SetReport(item, ixbeRio);
 
@@ -67,7 +66,6 @@ namespace MelraFen
                     DataTable dt = CommonFun.GetDTFromXml(item.ResponseStr, "JKXXMX");
                     dgList.ItemsSource = dt.DefaultView;
                 }
-                dgList.ItemsSource = CommonParam.List;
             });
             dialog.Start();
         }
@@ -231,6 +229,13 @@ namespace MelraFen
             }
                 , delegate(object obj)
                 {
+                    if (item.Result)
+                    {
+                        //显示银行端缴款凭证
+                        PrintBankWindow win = new PrintBankWindow(CommonFun.GetModelFromXML<SBF_JK_YHDJKPZ_Response>(item.ResponseStr));
+                        win.Owner = this.MainWindow;
+                        win.ShowDialog();
+                    }
                 });
             dialog.Start();
         }
