@@ -16,13 +16,14 @@ namespace MelraFen.Tests
     /// 与税务服务器的往来：请求经 UKey（替身）打包后由 HttpHelper 发到 127.0.0.1 上的服务器，
     /// 服务器按税务端的做法拆包并回一个打包的应答；以及身份证阅读器（替身）读号码。
     /// </summary>
+    [Collection("db4o files")]
     public class ExchangeTests
     {
         static readonly Encoding GBK = Encoding.GetEncoding("GBK");
-        static readonly string ServerCert = EncryptHelper.GetCertFromCerFile(AppDomain.CurrentDomain.BaseDirectory + "\\tjsw_zsnew.cer");
+        internal static readonly string ServerCert = EncryptHelper.GetCertFromCerFile(AppDomain.CurrentDomain.BaseDirectory + "\\tjsw_zsnew.cer");
 
         /// <summary>服务器拆出的请求 XML</summary>
-        string received;
+        internal string received;
 
         public ExchangeTests()
         {
@@ -112,7 +113,7 @@ namespace MelraFen.Tests
         /// <summary>
         /// 页面的做法：开 CA，打包，发送
         /// </summary>
-        static void Send(string label, UpLoadFiles upload, IxbeRio tree)
+        internal static void Send(string label, UpLoadFiles upload, IxbeRio tree)
         {
             HttpCommon.StartCA();
             HttpCommon.SetReport(upload, tree);
@@ -126,7 +127,7 @@ namespace MelraFen.Tests
         /// <summary>
         /// 在 127.0.0.1 上开一个答一次的服务器，answer 由请求报文给出状态码和应答
         /// </summary>
-        void Serve(Func<string, Tuple<int, string>> answer)
+        internal void Serve(Func<string, Tuple<int, string>> answer)
         {
             TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
             tcp.Start();
@@ -151,7 +152,7 @@ namespace MelraFen.Tests
                 ctx.Response.StatusCode = a.Item1;
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
                 ctx.Response.Close();
-                listener.Close();
+                // 监听留到进程结束：此处关闭会截断 Mono 尚未发完的应答
             }, null);
         }
 
@@ -159,7 +160,7 @@ namespace MelraFen.Tests
         /// 服务器拆请求（信封用服务器证书拆出对称密钥，用请求带的签名证书验签，解密、解压），
         /// 再把由请求得出的应答 XML 压缩、加密，信封给请求带的加密证书，用 signCert 签名
         /// </summary>
-        Tuple<int, string> Reply(string post, Func<string, string> answer, string signCert)
+        internal Tuple<int, string> Reply(string post, Func<string, string> answer, string signCert)
         {
             string[] parts = Node(post, "content").Split(new[] { "||" }, StringSplitOptions.None);
             byte[] env = Convert.FromBase64String(parts[1]);
@@ -190,7 +191,7 @@ namespace MelraFen.Tests
             return Tuple.Create(200, "<tiripPackage><returnState><returnCode>00</returnCode><returnMessage>成功</returnMessage></returnState><content>" + content + "</content></tiripPackage>");
         }
 
-        static string Node(string xml, string name)
+        internal static string Node(string xml, string name)
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xml);
