@@ -152,7 +152,8 @@ namespace MelraFen.Tests
                 ctx.Response.StatusCode = a.Item1;
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
                 ctx.Response.Close();
-                // 监听留到进程结束：此处关闭会截断 Mono 尚未发完的应答
+                // 稍后再关：立即关闭会截断 Mono 尚未发完的应答
+                System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => listener.Close());
             }, null);
         }
 
