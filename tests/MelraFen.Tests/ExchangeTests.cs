@@ -16,20 +16,14 @@ namespace MelraFen.Tests
     /// 与税务服务器的往来：请求经 UKey（替身）打包后由 HttpHelper 发到 127.0.0.1 上的服务器，
     /// 服务器按税务端的做法拆包并回一个打包的应答；以及身份证阅读器（替身）读号码。
     /// </summary>
-    public class ExchangeTests : IDisposable
+    [Collection("db4o files")]
+    public class ExchangeTests
     {
         static readonly Encoding GBK = Encoding.GetEncoding("GBK");
-        static readonly string ServerCert = EncryptHelper.GetCertFromCerFile(AppDomain.CurrentDomain.BaseDirectory + "\\tjsw_zsnew.cer");
+        internal static readonly string ServerCert = EncryptHelper.GetCertFromCerFile(AppDomain.CurrentDomain.BaseDirectory + "\\tjsw_zsnew.cer");
 
         /// <summary>服务器拆出的请求 XML</summary>
-        string received;
-
-        HttpListener listener;
-
-        public void Dispose()
-        {
-            if (listener != null) listener.Close();
-        }
+        internal string received;
 
         public ExchangeTests()
         {
@@ -119,7 +113,7 @@ namespace MelraFen.Tests
         /// <summary>
         /// 页面的做法：开 CA，打包，发送
         /// </summary>
-        static void Send(string label, UpLoadFiles upload, IxbeRio tree)
+        internal static void Send(string label, UpLoadFiles upload, IxbeRio tree)
         {
             HttpCommon.StartCA();
             HttpCommon.SetReport(upload, tree);
@@ -133,13 +127,13 @@ namespace MelraFen.Tests
         /// <summary>
         /// 在 127.0.0.1 上开一个答一次的服务器，answer 由请求报文给出状态码和应答
         /// </summary>
-        void Serve(Func<string, Tuple<int, string>> answer)
+        internal void Serve(Func<string, Tuple<int, string>> answer)
         {
             TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
             tcp.Start();
             CommonParam.InterfaceAddress = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/";
             tcp.Stop();
-            listener = new HttpListener();
+            HttpListener listener = new HttpListener();
             listener.Prefixes.Add(CommonParam.InterfaceAddress);
             listener.Start();
             listener.BeginGetContext(ar =>
@@ -159,6 +153,8 @@ namespace MelraFen.Tests
                 ctx.Response.ContentLength64 = body.Length;
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
                 ctx.Response.Close();
+                // 稍后再关：立即关闭会截断 Mono 尚未发完的应答
+                System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => listener.Close());
             }, null);
         }
 
@@ -166,7 +162,7 @@ namespace MelraFen.Tests
         /// 服务器拆请求（信封用服务器证书拆出对称密钥，用请求带的签名证书验签，解密、解压），
         /// 再把由请求得出的应答 XML 压缩、加密，信封给请求带的加密证书，用 signCert 签名
         /// </summary>
-        Tuple<int, string> Reply(string post, Func<string, string> answer, string signCert)
+        internal Tuple<int, string> Reply(string post, Func<string, string> answer, string signCert)
         {
             string[] parts = Node(post, "content").Split(new[] { "||" }, StringSplitOptions.None);
             byte[] env = Convert.FromBase64String(parts[1]);
@@ -197,7 +193,7 @@ namespace MelraFen.Tests
             return Tuple.Create(200, "<tiripPackage><returnState><returnCode>00</returnCode><returnMessage>成功</returnMessage></returnState><content>" + content + "</content></tiripPackage>");
         }
 
-        static string Node(string xml, string name)
+        internal static string Node(string xml, string name)
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xml);
