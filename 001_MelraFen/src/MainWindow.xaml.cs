@@ -705,6 +705,7 @@ namespace MelraFen
         private void TreeViewItem_MouseLeftButtonUp_Money(object sender, MouseButtonEventArgs e)
         {
             MoneyPage qp = new MoneyPage();
+            qp.Title = (sender as TreeViewItem).Header.ToString();
             qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
@@ -756,6 +757,7 @@ namespace MelraFen
         private void TreeViewItem_MouseLeftButtonUp_Protocol(object sender, MouseButtonEventArgs e)
         {
             ProtocolPage qp = new ProtocolPage();
+            qp.Title = (sender as TreeViewItem).Header.ToString();
             qp.Tag = (sender as TreeViewItem).Tag;
             ControlFactory.GetControl("AddPage", new object[] { qp });
         }
