@@ -2,6 +2,7 @@ using System;
 using unvell.ReoGrid;
 using System.Windows;
 using MelraFen.Model;
+using MelraFen.BaseSheet;
 
 namespace MelraFen
 {
@@ -10,7 +11,7 @@ namespace MelraFen
     /// </summary>
     public class HTPersonalBHYLPage : HTGeoPage
     {
-        private HTPersonalMultSheet htsheet = null;
+        private HTPersonalMultBHYLSheet htsheet = null;
         #region 子类函数
         public HTPersonalBHYLPage()
         {
@@ -25,7 +26,7 @@ namespace MelraFen
         /// </summary>
         public override void Init()
         {
-            htsheet = new HTPersonalMultSheet();
+            htsheet = new HTPersonalMultBHYLSheet();
             htsheet.MainWindow=MainWindow;
             RgControl.LoadFromFile = htsheet.GetFileName();
             htsheet.Load(RgControl.CurrentWorksheet);

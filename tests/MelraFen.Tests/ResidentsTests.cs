@@ -14,8 +14,8 @@ using Xunit;
 namespace MelraFen.Tests
 {
     /// <summary>
-    /// 城乡居民个人申报：CommonPage 按菜单Key选的工作表（医疗 HTPersonalYiLMultSheet、医疗补缴 HTPersonalBHYiLSheet、
-    /// 养老与养老补缴 HTPersonalMultSheet）按页面的顺序走：删缓存、读登记回复、填表、选档次、生成应缴费款凭证请求
+    /// 城乡居民个人申报：CommonPage 按菜单Key选的工作表（医疗 HTPersonalYiLMultSheet、滨海新区医疗 HTPersonalBHYiLSheet、
+    /// 养老 HTPersonalMultSheet、滨海新区养老 HTPersonalMultBHYLSheet）按页面的顺序走：删缓存、读登记回复、填表、选档次、生成应缴费款凭证请求
     /// </summary>
     [Collection("db4o files")]
     public class ResidentsTests
@@ -123,6 +123,26 @@ namespace MelraFen.Tests
             Assert.Equal("10210", pz.ZSXM_DM);
             Assert.Equal("1021000002120001", pz.ZSZM_DM);
             Assert.Equal("300", pz.YJFE);
+        }
+
+        [Fact]
+        public void BinhaiPensionDeclarationBuildsTheVoucherThroughItsOwnSheet()
+        {
+            var sht = new MelraFen.BaseSheet.HTPersonalMultBHYLSheet();
+            var query = new QueryModel { Nsrsbh = "", Sfzjlx_dm = "201", Sfzjhm = "120116197005050055" };
+            // 滨海新区养老只收征收子目为城乡养老保险的（CommonPage 的 fd.axl 拦截其余）
+            var ws = Fill(sht, query, Reply(query.Sfzjhm, "10210", "1021000002120001", "", "20250301", "N"));
+
+            Assert.Equal("本年", ws[5, 7]);
+            PickGrade(ws, 5, "600");
+
+            var upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZBCModel();
+            upload.Djxh = query.Djxh;
+            var req = Voucher(sht.GetReportData(ws, upload, 0), query);
+            Assert.Equal("170", req.XZLX_DM);
+            Assert.Equal("2025", req.JFND);
+            Assert.Equal("600", req.FEHJ);
+            Assert.Equal("1021000002120001", Assert.Single(req.PZXXLIST).ZSZM_DM);
         }
 
         [Fact]
