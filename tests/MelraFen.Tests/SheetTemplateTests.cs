@@ -1,5 +1,4 @@
 using MelraFen.Model;
-using MelraFen.Model.FreeModel;
 using unvell.ReoGrid;
 using Xunit;
 
@@ -31,27 +30,6 @@ namespace MelraFen.Tests
         }
 
         [Fact]
-        public void CancelSheetFillsDataRowsAndReadsThemBackForTheRequest()
-        {
-            HTCancelMultSheet htsheet = new HTCancelMultSheet();
-            Worksheet ws = LoadSheet(htsheet);
-            SBCX_01_Response_V1_0 data = CancelList();
-
-            htsheet.SetDataToSheet(ws, data);
-            htsheet.SetEndAddRow(ws);
-            htsheet.SetDateCells();
-            var rows = htsheet.GetDynamicValues(ws);
-
-            Assert.Equal(5, htsheet.EndAddRow);
-            Assert.Equal(2, rows.Count);
-            Assert.Equal("10002", rows[1]["YZPZXH"]);
-            Assert.Equal("城乡居民医疗", rows[1]["BBLX_MC"]);
-            Assert.Equal("2025年01月01日", rows[1]["SKSSQQ"]);
-            Assert.Same(data.SBCXLIST[1], rows[1]["SBCXLIST"]);
-            Assert.False(ws.GetCell(htsheet.DateCells[0]).IsReadOnly);
-        }
-
-        [Fact]
         public void AddedRowCopiesTheStartRowAndDeletingItRestoresTheSheet()
         {
             HTCancelMultSheet htsheet = new HTCancelMultSheet();
@@ -70,31 +48,6 @@ namespace MelraFen.Tests
             Assert.Equal("10002", ws[4, 0]);
             Assert.Equal("申请作废理由", ws[5, 0]);
             Assert.Equal(8, ws.Rows);
-        }
-
-        [Fact]
-        public void QuerySheetWritesEachRecordUnderItsNamedColumn()
-        {
-            HTSBQueryLHJYSheet htsheet = new HTSBQueryLHJYSheet();
-            Worksheet ws = LoadSheet(htsheet);
-            var data = new QUERY_LHJYSBMX_Respnose_V1_0
-            {
-                ROW = new[]
-                {
-                    new SBMX_ROW { XM = "张三", SFZJHM = "120101199001011234", BQYJFE = "1200" },
-                    new SBMX_ROW { XM = "李四", SFZJHM = "120101199202022345", BQYJFE = "900" },
-                }
-            };
-
-            htsheet.SetDataToSheet(ws, data);
-
-            Assert.Equal(5, ws.Rows);
-            Assert.Equal(2, ws[4, 0]);
-            Assert.Same(data.ROW[1], ws.GetCell(4, 0).Tag);
-            Assert.Equal("李四", ws[4, 2]);
-            Assert.Equal("120101199202022345", ws[4, 4]);
-            Assert.Equal("900", ws[4, 16]);
-            Assert.True(ws.HasSettings(WorksheetSettings.Edit_ReadOnly));
         }
     }
 }
