@@ -18,8 +18,7 @@ namespace MelraFen
 {
     public partial class HTPersonalLHRCSheet : HTMultSheet
 	{
-        // object, not Window: a WPF-typed field stops the sheet from loading where WPF is absent (Mono tests)
-        object _mainWindow;
+        Window _mainWindow;
         private string _sqcz_dm;                //社区村组
         private string _cbrytslb_dm;            //人员类型
         private string _cbryxz;                 //户主还是成员
@@ -57,7 +56,7 @@ namespace MelraFen
         {
             get
             {
-                return (Window)_mainWindow;
+                return _mainWindow;
             }
 
             set
@@ -209,7 +208,7 @@ namespace MelraFen
                         }
 
                         CXJMJFDCWindow window = new CXJMJFDCWindow(cxxList, curRow, zszm);
-                        window.Owner = MainWindow;
+                        window.Owner = _mainWindow;
 
                         if (window.ShowDialog() ?? false)
                         {

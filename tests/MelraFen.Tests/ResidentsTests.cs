@@ -1,6 +1,4 @@
 using System;
-using System.Reflection;
-using System.Reflection.Emit;
 using MelraFen.Common;
 using MelraFen.Model;
 using MelraFen.Model.PeopleModel;
@@ -20,24 +18,8 @@ namespace MelraFen.Tests
     [Collection("db4o files")]
     public class ResidentsTests
     {
-        static Assembly wpf;
-
         static ResidentsTests()
         {
-            // Mono 没有 WPF：工作表的 MainWindow 字段和未走到的 MessageBox/窗口分支用到 WPF 类型，给一个只有这两个类型名的空程序集，类和方法才能装入；其中什么也不执行
-            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
-            {
-                if (!e.Name.StartsWith("PresentationFramework,")) return null;
-                if (wpf == null)
-                {
-                    var ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("PresentationFramework"), AssemblyBuilderAccess.Run);
-                    var mb = ab.DefineDynamicModule("PresentationFramework");
-                    mb.DefineType("System.Windows.Window", TypeAttributes.Public).CreateType();
-                    mb.DefineEnum("System.Windows.MessageBoxResult", TypeAttributes.Public, typeof(int)).CreateType();
-                    wpf = ab;
-                }
-                return wpf;
-            };
             CommonParam.UserInfo.ID = "12030000001";
             CommonParam.UserInfo.XM = "经办甲";
             CommonParam.UserInfo.ZGSWJG_MC = "国家税务总局天津市河西区税务局";

@@ -24,12 +24,6 @@ namespace MelraFen.Tests
         const string Nsrsbh = "91120103MA06VIRT01";
         static readonly string Base = AppDomain.CurrentDomain.BaseDirectory;
 
-        static VirtualTests()
-        {
-            // 借 ResidentsTests 的 PresentationFramework 替身，工作表类才能在 Mono 下装入
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ResidentsTests).TypeHandle);
-        }
-
         static IxbeRio Root(params string[] pairs)
         {
             IxbeRio root = new IxbeRio("ROOT");
