@@ -105,36 +105,7 @@ namespace MelraFen
 
         private void btnIDCard_Click(object sender, RoutedEventArgs e)
         {
-            try
-            {
-                string readResult = string.Empty;
-                string sfzhm = "";
-                if (IDR210Helper.Read2(ref sfzhm, ref readResult))
-                {
-                    txtSFZHM.Text = sfzhm;
-                }
-                else
-                {
-                    MessageBox.Show(readResult, MessageBoxStyle.HTOrange);
-                }
-                // 删除读卡生成的照片文件
-                try
-                {
-                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "1.jpg"))
-                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "1.jpg");
-                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "2.jpg"))
-                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "2.jpg");
-                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "photo.bmp"))
-                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "photo.bmp");
-                }
-                catch
-                {
-                }
-            }
-            catch (Exception ex)
-            {
-                CommonFun.Log("CommonPage页面读取IDCard", ex.ToString());
-            }
+            ReadIDCard(txtSFZHM, "CommonPage页面读取IDCard");
         }
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)

@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using System.Windows.Controls;
 using System.Windows;
+using MelraFen.Common;
 
 
 namespace MelraFen
@@ -41,5 +44,40 @@ namespace MelraFen
        { 
        
        }
+
+        /// <summary>
+        /// 读取身份证号码到 txtSFZHM，并删除读卡生成的照片文件；异常按 logTitle 记日志
+        /// </summary>
+        protected void ReadIDCard(TextBox txtSFZHM, string logTitle)
+        {
+            try
+            {
+                string readResult = string.Empty;
+                string sfzhm = "";
+                if (IDR210Helper.Read2(ref sfzhm, ref readResult))
+                {
+                    txtSFZHM.Text = sfzhm;
+                }
+                else
+                {
+                    MessageBox.Show(readResult, MessageBoxStyle.HTOrange);
+                }
+                try
+                {
+                    foreach (string f in new[] { "1.jpg", "2.jpg", "photo.bmp" })
+                    {
+                        if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + f))
+                            File.Delete(AppDomain.CurrentDomain.BaseDirectory + f);
+                    }
+                }
+                catch
+                {
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log(logTitle, ex.ToString());
+            }
+        }
     }
 }

@@ -4,7 +4,6 @@ using MelraFen.Model.lhjyModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -84,35 +83,7 @@ namespace MelraFen
 
         private void btnIDCard_Click(object sender, RoutedEventArgs e)
         {
-            try
-            {
-                string readResult = string.Empty;
-                string sfzhm = "";
-                if (IDR210Helper.Read2(ref sfzhm, ref readResult))
-                {
-                    txtSFZHM.Text = sfzhm;
-                }
-                else
-                {
-                    MessageBox.Show(readResult, MessageBoxStyle.HTOrange);
-                }
-                // 删除读卡生成的照片文件
-                try
-                {
-                    foreach (string f in new[] { "1.jpg", "2.jpg", "photo.bmp" })
-                    {
-                        if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + f))
-                            File.Delete(AppDomain.CurrentDomain.BaseDirectory + f);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            catch (Exception ex)
-            {
-                CommonFun.Log("灵活就业申报页面读取IDCard", ex.ToString());
-            }
+            ReadIDCard(txtSFZHM, "灵活就业申报页面读取IDCard");
         }
 
         /// <summary>

@@ -276,34 +276,7 @@ namespace MelraFen
 
         private void btnIDCard_Click(object sender, RoutedEventArgs e)
         {
-            try
-            {
-                string readResult = string.Empty;
-                string sfzhm = "";
-                if (IDR210Helper.Read2(ref sfzhm, ref readResult))
-                {
-                    this.txtSFZHM.Text = sfzhm;
-                }
-                else
-                {
-                    MessageBox.Show(readResult, MessageBoxStyle.HTOrange);
-                }
-                try
-                {
-                    foreach (string f in new[] { "1.jpg", "2.jpg", "photo.bmp" })
-                    {
-                        if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + f))
-                            File.Delete(AppDomain.CurrentDomain.BaseDirectory + f);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            catch (Exception ex)
-            {
-                CommonFun.Log("养老特殊缴费页面读取IDCard", ex.ToString());
-            }
+            ReadIDCard(txtSFZHM, "养老特殊缴费页面读取IDCard");
         }
 
         private void HTBasePage_Loaded(object sender, RoutedEventArgs e)
