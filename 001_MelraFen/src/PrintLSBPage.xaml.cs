@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using MelraFen.Common;
 using MelraFen.Model;
@@ -7,12 +8,30 @@ using MelraFen.Model.PeopleModel;
 namespace MelraFen
 {
     /// <summary>
+    /// 六大户零申报统计查询：QUERY_CXJM_LDH_LSB_FY，回复与 QUERY_CXJM_LSB_FY 同形，同样按批次分页；没有处理结果查询。
+    /// </summary>
+    public class PrintLDHLSBPage : PrintLSBPage
+    {
+        public PrintLDHLSBPage()
+        {
+            createQuery = UpLoadFactory.CreateQUERY_CXJM_LDH_LSB_FYModel;
+            queryLabel = "六大户零申报统计查询";
+            outputName = "零申报统计查询";
+            txtTitle.Text = outputName;
+            btnResult.Visibility = Visibility.Collapsed;
+        }
+    }
+
+    /// <summary>
     /// 零申报查询：QUERY_CXJM_LSB_FY 分页查询象征计缴历史明细，SDBS_CXJM_LSB 查询处理结果。
     /// </summary>
     public partial class PrintLSBPage : HTBasePage
     {
         private int pcxh = 1;//当前批次
         private int pageCount = 0;//总批次
+        protected Func<UpLoadFiles> createQuery = UpLoadFactory.CreateQUERY_CXJM_LSB_FYModel;
+        protected string queryLabel = "分页查询象征计缴历史明细";
+        protected string outputName = "零申报查询";
 
         public PrintLSBPage()
         {
@@ -35,11 +54,11 @@ namespace MelraFen
                 MessageBox.Show("请先输入纳税人识别号", MessageBoxStyle.HTOrange);
                 return;
             }
-            UpLoadFiles upload = UpLoadFactory.CreateQUERY_CXJM_LSB_FYModel();
+            UpLoadFiles upload = createQuery();
             IxbeRio ixbeRio = new IxbeRio("ROOT");
             ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
             ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", pc.ToString()));
-            HTQueryHelper.Send("分页查询象征计缴历史明细", upload, ixbeRio, obj =>
+            HTQueryHelper.Send(queryLabel, upload, ixbeRio, obj =>
             {
                 QUERY_CXJM_LSB_FY_Response response = upload.Result ? CommonFun.GetModelFromXML<QUERY_CXJM_LSB_FY_Response>(upload.ResponseStr) : null;
                 pageCount = 0;
@@ -105,7 +124,7 @@ namespace MelraFen
 
         private void btnOutput_Click(object sender, RoutedEventArgs e)
         {
-            HTQueryHelper.Output(dgList.Visibility == Visibility.Visible ? dgList : dgResult, "零申报查询");
+            HTQueryHelper.Output(dgList.Visibility == Visibility.Visible ? dgList : dgResult, outputName);
         }
     }
 }

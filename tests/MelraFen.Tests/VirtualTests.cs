@@ -274,7 +274,7 @@ namespace MelraFen.Tests
         [Fact]
         public void LdhZeroDeclarationStatisticsArePaged()
         {
-            // PrintLDHLSBPage：QUERY_CXJM_LDH_LSB_FY，回复与 QUERY_CXJM_LSB_FY 同形
+            // PrintLDHLSBPage（PrintLSBPage 的子类）：QUERY_CXJM_LDH_LSB_FY，回复与 QUERY_CXJM_LSB_FY 同形
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_CXJM_LDH_LSB_FYModel();
             Assert.Equal("1", Text(Sent(upload, Root("NSRSBH", Nsrsbh, "PC_XH", "1")), "PC_XH"));
             Assert.Equal("QUERY_CXJM_LDH_LSB_FY", upload.ServiceId);
