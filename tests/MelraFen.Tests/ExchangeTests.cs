@@ -40,7 +40,10 @@ namespace MelraFen.Tests
         {
             // 同 LoginWindow：岗位账号送 ZH_ID、ZH_JG、VERSION，登录前开 CA
             UpLoadFiles upload = UpLoadFactory.CreateLoginModel();
-            upload.Version = "01.00.0217";
+            // 同 LoginWindow：版本号取自程序集 MelraFen.exe
+            string[] mas = typeof(HTMultSheet).Assembly.GetName().Version.ToString().Split('.');
+            upload.Version = string.Format("{0:00}.{1:00}.{2:00}{3:00}", Convert.ToInt32(mas[0]), Convert.ToInt32(mas[1]), Convert.ToInt32(mas[2]), Convert.ToInt32(mas[3]));
+            Assert.Equal("01.00.0217", upload.Version);
             IxbeRio xn = new IxbeRio("ROOT");
             xn.ChildrenNode.Add(new IxbeRio("ZH_ID", CommonParam.UserInfo.ID));
             xn.ChildrenNode.Add(new IxbeRio("ZH_JG", CommonParam.UserInfo.SBJBJG_DM));
