@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -72,6 +73,9 @@ namespace MelraFen
                 // 灵活就业人员：登记信息（HTFreeSearchSheet）查询后按所属期获取基础数据，可修改缴费基数
                 case "lh-sb":
                     _geoPage = new HTFreePage();
+                    // 登记信息按纳税人识别号查询
+                    rbNSRSBH.IsChecked = true;
+                    rbNSRSBH_Click(rbNSRSBH, null);
                     dpStart.Visibility = dpEnd.Visibility = btnData.Visibility = btnXGJS.Visibility = Visibility.Visible;
                     break;
             }
@@ -154,8 +158,13 @@ namespace MelraFen
         {
             try
             {
-                Worksheet sheet = rgCell.CurrentWorksheet;
-                int index = sheet.SelectionRange.Row - _geoPage.GetHTMultSheet(sheet.Name).StartAddRow;
+                List<int> rows = _geoPage.traversalRow();
+                if (rows.Count == 0)
+                {
+                    MessageBox.Show("请先勾选要缴费的行", MessageBoxStyle.HTOrange);
+                    return;
+                }
+                int index = rows[0];
                 bool yiliao = SheetName.Contains("医疗");
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZBCModel();
                 upload.Djxh = _djxh;
@@ -276,6 +285,8 @@ namespace MelraFen
                                 MessageBox.Show(query.Message, MessageBoxStyle.HTOrange);
                                 return;
                             }
+                            // 缴费人与受理信息先填，受理行随数据行下移
+                            _geoPage.SetRDXXZRRFromDB(query);
                             _geoPage.SetDataToSheet(data);
                             btnXGJS.IsEnabled = data != null;
                         }

@@ -56,6 +56,8 @@ namespace MelraFen
         public override object GetDataFromDB(MelraFen.Model.QueryModel query)
         {
             QUERY_LHJY_Respnose_V1_0 respnose = null;
+            // 查询先走这里：消息清空，页面按 "" 填表（请求失败时再写入错误）
+            query.Message = "";
             IObjectContainer database = DBHelper.GetDBM();
             // Cache entries are keyed by taxpayer id and this interface tag, which must match the
             // tag written in ReadData or cached results are never found.

@@ -62,6 +62,7 @@ namespace MelraFen.Tests
             sheet.Load(ws);
             sheet.Sblx = sblx;
             sheet.Months = new List<DateTime> { new DateTime(2024, 1, 1), new DateTime(2024, 2, 1) };
+            sheet.SetRDXXZRRFromDB(ws, query);
             sheet.SetDataToSheet(ws, sheet.ReadData(query, reply));
             return sheet;
         }
@@ -153,9 +154,14 @@ namespace MelraFen.Tests
             File.Delete(AppDomain.CurrentDomain.BaseDirectory + "dbs.yap");
             DBHelper.Initial();
             CommonParam.UserInfo.SBJBJG_DM = "12010100";
+            CommonParam.UserInfo.JGModel = new JGCode { Name = "和平区税务局" };
+            // 同 CommonPage 的查询：先查缓存再读回执，query.Message 为 "" 才填表
             QueryModel reg = new QueryModel { Nsrsbh = "91120101LHJYJS01" };
-            new HTFreeSearchSheet().ReadData(reg, "<ROOT><LHJY_BZ>Y</LHJY_BZ><DJ_SBF><DJXH>10013</DJXH></DJ_SBF><LHJY_RDXX><CBXX>" +
+            HTFreeSearchSheet search = new HTFreeSearchSheet();
+            search.GetDataFromDB(reg);
+            search.ReadData(reg, "<ROOT><LHJY_BZ>Y</LHJY_BZ><DJ_ZRR><XM>王五</XM><NSRSBH>91120101LHJYJS01</NSRSBH></DJ_ZRR><DJ_SBF><DJXH>10013</DJXH></DJ_SBF><LHJY_RDXX><CBXX>" +
                 "<CBXZ><CBXZ_ID>C1</CBXZ_ID><ZSPM_DM>102010700</ZSPM_DM></CBXZ><CBXZ><CBXZ_ID>C2</CBXZ_ID><ZSPM_DM>102030700</ZSPM_DM></CBXZ></CBXX></LHJY_RDXX></ROOT>");
+            Assert.Equal("", reg.Message);
             string hdxx = "<HDXX><HD_ID>H{0}</HD_ID><SBJBJG_DM>12010100</SBJBJG_DM><SBBM>R9</SBBM><SSSQ_Q>2024-01</SSSQ_Q><SSSQ_Z>2024-03</SSSQ_Z>" +
                 "<ZSXM_DM>{1}</ZSXM_DM><ZSPM_DM>{1}0700</ZSPM_DM><JFJS>4000</JFJS><JFBL>{2}</JFBL><YJFE>{3}</YJFE></HDXX>";
             QueryModel query = new QueryModel { Nsrsbh = reg.Nsrsbh, Djxh = reg.Djxh, StartTime = new DateTime(2024, 1, 1), EndTime = new DateTime(2024, 3, 1) };
@@ -163,11 +169,13 @@ namespace MelraFen.Tests
             HTFreeMultSheet sheet = new HTFreeMultSheet();
             ws.Load(sheet.GetFileName());
             sheet.Load(ws);
+            sheet.SetRDXXZRRFromDB(ws, query);
             sheet.SetDataToSheet(ws, sheet.ReadData(query, "<ROOT><LHJY_JCSJ>" + string.Format(hdxx, 1, "10201", "0.16", "640") + string.Format(hdxx, 2, "10203", "0.08", "320") + "</LHJY_JCSJ></ROOT>"));
 
             Assert.Equal(new object[] { 1, "灵活就业人员基本养老保险", "2024年01月", "4000" }, new[] { ws[6, 0], ws[6, 2], ws[6, 6], ws[6, 8] });
             Assert.Equal(new object[] { 2, "灵活就业人员基本医疗保险" }, new[] { ws[7, 0], ws[7, 2] });
             Assert.Equal((object)960.0, ws[8, 10]);
+            Assert.Equal(new object[] { "缴费人识别号：91120101LHJYJS01", "缴费人名称：王五", "和平区税务局" }, new[] { ws.GetCell("A2").Data, ws.GetCell("G2").Data, ws[9, 1] });
 
             ws[7, 8] = "5000";
             UpLoadFiles upload = UpLoadFactory.CreateUPDATE_LHJY_JFJSModel();
