@@ -1512,6 +1512,8 @@ namespace MelraFen
             // Here the identifier comes from CommonParam, not from a prior Checkdata call, because
             // this entry point is used without one.
             _nsrsbh = CommonParam._nsrsbh.ToString();
+            // 正在处理时再查（申报结果查询按钮）按这一流水号
+            _TRANS_SEQ = seq;
             btnOutput2.Visibility = Visibility.Collapsed;
             dgResult.Visibility = Visibility.Collapsed;
             btnGoOn.Visibility = Visibility.Collapsed;

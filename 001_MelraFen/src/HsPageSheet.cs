@@ -65,6 +65,8 @@ namespace MelraFen
         {
           
             HTSBQuerySheet querySheet = GetHTQuerySheet(RgControl.CurrentWorksheet.Name);
+            // 每次查询从模板填起，不留上次的行
+            RgControl.CurrentWorksheet.Load(querySheet.GetFileName());
             querySheet.SetDataToSheet(RgControl.CurrentWorksheet, data);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using MelraFen.Common;
 
@@ -35,7 +36,15 @@ namespace MelraFen
                     CommonFun.Log("MyProgress后台任务发生异常", e.Error.ToString());
                 }
                 ControlFactory.GetControl("HidStatus");
-                done(_worker);
+                // 完成任务的异常（如查无数据的应答）只记日志，页面保持原样
+                try
+                {
+                    done(_worker);
+                }
+                catch (Exception ex)
+                {
+                    CommonFun.Log("MyProgress完成任务发生异常", ex.ToString());
+                }
             };
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
 using MelraFen.Common;
@@ -31,7 +32,15 @@ namespace MelraFen
                     CommonFun.Log("WaitWindowBar后台任务发生异常", e.Error.ToString());
                 }
                 Close();
-                done(_worker);
+                // 完成任务的异常（如查无数据的应答）只记日志，页面保持原样
+                try
+                {
+                    done(_worker);
+                }
+                catch (Exception ex)
+                {
+                    CommonFun.Log("WaitWindowBar完成任务发生异常", ex.ToString());
+                }
             };
         }
 

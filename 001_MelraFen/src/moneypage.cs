@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.ComponentModel;
 using System.Windows.Threading;
+using System.Xml;
 using unvell.ReoGrid;
 using unvell.ReoGrid.DataFormat;
 using unvell.ReoGrid.Events;
@@ -130,8 +131,39 @@ namespace MelraFen
                 }
                 , delegate(object obj)
                 {
-                    if (item.Result)
+                    try
                     {
+                        if (item.Result)
+                        {
+                            // 同 SFXYMoneyPage：每条 JKJGMX 一个结果，JKJG 为 N 的按序取 TSXX，其余为交款成功
+                            XmlDocument xmlDoc = new XmlDocument();
+                            xmlDoc.XmlResolver = null;
+                            xmlDoc.LoadXml(item.ResponseStr);
+                            XmlNodeList list = xmlDoc.GetElementsByTagName("JKJGMX");
+                            if (list.Count == 0)
+                            {
+                                MessageBox.Show("缺少节点", MessageBoxStyle.HTOrange);
+                                return;
+                            }
+                            string text = "";
+                            int tsxxIndex = 0;
+                            for (int i = 0; i < list.Count; i++)
+                            {
+                                XmlNode jkjg = list[i]["JKJG"];
+                                text += "第" + (i + 1) + "条：" + (jkjg != null && jkjg.InnerText == "N" ? xmlDoc.GetElementsByTagName("TSXX")[tsxxIndex++].InnerText : "交款成功") + "\r\n";
+                            }
+                            MessageBox.Show(text, MessageBoxStyle.HTOrange);
+                        }
+                        else
+                        {
+                            MessageBox.Show(item.Error, MessageBoxStyle.HTOrange);
+                            CommonFun.Log("缴款失败", item.Error);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("请求失败，请重试", MessageBoxStyle.HTOrange);
+                        CommonFun.Log("MoneyPage页面缴款结果发生异常", ex.ToString());
                     }
                 });
             dialog.Start();

@@ -4,6 +4,7 @@ using MelraFen.Model;
 using MelraFen.Model.PeopleModel;
 using MelraFen.Model.PersonalModel;
 using unvell.ReoGrid;
+using unvell.ReoGrid.CellTypes;
 using Xunit;
 
 // 工作表取档次时经 HttpHelper 连 CommonParam.InterfaceAddress，而别的测试类在并行中把它指向自己的 127.0.0.1 服务器；CommonParam 全是静态的，测试类之间不能并行
@@ -92,9 +93,12 @@ namespace MelraFen.Tests
             PickGrade(ws, 5, "300");
             Assert.Equal(300.0, Convert.ToDouble(ws[sht.EndAddRow, 9]));
 
+            // 同 CommonPage 保存：取勾选的行，未勾选时不保存
+            Assert.Empty(sht.traversalRow(ws));
+            ((CheckBoxCell)ws.GetCell(5, 0).Body).IsChecked = true;
             var upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZBCModel();
             upload.Djxh = query.Djxh;
-            var req = Voucher(sht.GetReportData(ws, upload, 0), query);
+            var req = Voucher(sht.GetReportData(ws, upload, Assert.Single(sht.traversalRow(ws))), query);
             Assert.Equal("170", req.XZLX_DM);
             Assert.Equal("2024", req.JFND);
             Assert.Equal("20240101", req.SSSQ_Q);
