@@ -8,7 +8,7 @@ using MelraFen.Model;
 namespace MelraFen
 {
     /// <summary>
-    /// 查询页面共用：角色锁定纳税人识别号、经 MyProgress 发送请求、导出表格。
+    /// 查询页面共用：角色锁定纳税人识别号、经 MyProgress 发送请求、显示应答行、导出表格。
     /// </summary>
     public static class HTQueryHelper
     {
@@ -59,6 +59,16 @@ namespace MelraFen
                 }
             }), true);
             progress.Start();
+        }
+
+        /// <summary>
+        /// 应答的 ROW 行显示到表格；请求失败或没有行时显示“暂无数据”。
+        /// </summary>
+        public static void ShowRows(UpLoadFiles upload, DataGrid dg, Label lblNoOne)
+        {
+            DataTable dt = upload.Result ? CommonFun.GetDTFromXml(upload.ResponseStr, "ROW") : new DataTable();
+            dg.ItemsSource = dt.DefaultView;
+            lblNoOne.Visibility = dt.Rows.Count > 0 ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
         }
 
         /// <summary>

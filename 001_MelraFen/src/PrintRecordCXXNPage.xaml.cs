@@ -51,12 +51,7 @@ namespace MelraFen
             ixbeRio.ChildrenNode.Add(new IxbeRio("NDQ", dpStart.cbxJG.SelectedItem.ToString()));
             ixbeRio.ChildrenNode.Add(new IxbeRio("NDZ", dpEnd.cbxJG.SelectedItem.ToString()));
             ixbeRio.ChildrenNode.Add(new IxbeRio("ZSXM_DM", "10212"));
-            HTQueryHelper.Send("查询虚拟户汇总申报信息", upload, ixbeRio, obj =>
-            {
-                DataTable dt = upload.Result ? CommonFun.GetDTFromXml(upload.ResponseStr, "ROW") : new DataTable();
-                dgUserList.ItemsSource = dt.DefaultView;
-                lblNoOne.Visibility = dt.Rows.Count > 0 ? Visibility.Collapsed : Visibility.Visible;
-            });
+            HTQueryHelper.Send("查询虚拟户汇总申报信息", upload, ixbeRio, obj => HTQueryHelper.ShowRows(upload, dgUserList, lblNoOne));
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)

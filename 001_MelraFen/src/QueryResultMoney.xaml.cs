@@ -1,4 +1,3 @@
-using System.Data;
 using System.Windows;
 using MelraFen.Common;
 using MelraFen.Model;
@@ -39,12 +38,7 @@ namespace MelraFen
             UpLoadFiles upload = UpLoadFactory.CreateSBF_XNH_JFJG_QUERY_Model();
             IxbeRio ixbeRio = new IxbeRio("ROOT");
             ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            HTQueryHelper.Send("虚拟户缴费结果查询", upload, ixbeRio, obj =>
-            {
-                DataTable dt = upload.Result ? CommonFun.GetDTFromXml(upload.ResponseStr, "ROW") : new DataTable();
-                dgList.ItemsSource = dt.DefaultView;
-                lblNoOne.Visibility = dt.Rows.Count > 0 ? Visibility.Collapsed : Visibility.Visible;
-            });
+            HTQueryHelper.Send("虚拟户缴费结果查询", upload, ixbeRio, obj => HTQueryHelper.ShowRows(upload, dgList, lblNoOne));
         }
 
         private void btnOutput_Click(object sender, RoutedEventArgs e)

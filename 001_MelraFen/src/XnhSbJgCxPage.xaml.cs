@@ -27,12 +27,7 @@ namespace MelraFen
             UpLoadFiles upload = UpLoadFactory.CreateSBF_XNH_SLJGCX();
             IxbeRio ixbeRio = new IxbeRio("ROOT");
             ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            HTQueryHelper.Send("虚拟户受理结果查询", upload, ixbeRio, obj =>
-            {
-                DataTable dt = upload.Result ? CommonFun.GetDTFromXml(upload.ResponseStr, "ROW") : new DataTable();
-                dgList.ItemsSource = dt.DefaultView;
-                lblNoOne.Visibility = dt.Rows.Count > 0 ? Visibility.Collapsed : Visibility.Visible;
-            });
+            HTQueryHelper.Send("虚拟户受理结果查询", upload, ixbeRio, obj => HTQueryHelper.ShowRows(upload, dgList, lblNoOne));
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
