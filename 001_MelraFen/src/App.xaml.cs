@@ -144,7 +144,7 @@ namespace MelraFen
         {
             //判断dll文件是否正确
             Dictionary<string, string> dict = new Dictionary<string, string>();
-            string m_WorkPath = Directory.GetCurrentDirectory();
+            string m_WorkPath = AppDomain.CurrentDomain.BaseDirectory;
             DirectoryInfo folderInfo = new DirectoryInfo(m_WorkPath);
             foreach (FileInfo file in folderInfo.GetFiles("*.dll"))
             {
