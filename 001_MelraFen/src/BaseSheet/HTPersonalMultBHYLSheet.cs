@@ -82,18 +82,18 @@ namespace MelraFen.BaseSheet
                     }
                         
 
-                    // Every tier and amount cell from row 5 down is cleared before the dialog
+                    // Every tier and amount cell in the data rows is cleared before the dialog
                     // opens, so at most one row holds a tier at a time. The clicked cell itself is
                     // skipped so its Tag can seed the dialog.
-                    for (int i = 5; i < sheet.RowCount; i++)
+                    for (int i = _startAddRow; i < _endAddRow; i++)
                     {
                         var cell1 = sheet.GetCell(new CellPosition(i, 8));
                         var cell2 = sheet.GetCell(new CellPosition(i, 9));
-                        if (cell1 != cell)
+                        if (cell1 != null && cell1 != cell)
                         {
                             cell1.Data = null;
                         }
-                        if (cell2 != cell)
+                        if (cell2 != null && cell2 != cell)
                         {
                             cell2.Data = null;
                         }
@@ -510,6 +510,7 @@ namespace MelraFen.BaseSheet
                 }
             }
 
+            if (result.CXJM_CHECKS != null && result.CXJM_CHECKS.CXJM_CHECK != null)
             foreach (var item in result.CXJM_CHECKS.CXJM_CHECK)
             {
                 if (zsxmCache.Contains(item.ZSXM_DM))
@@ -596,8 +597,8 @@ namespace MelraFen.BaseSheet
                     document.ChildNodes[1].Attributes.RemoveAll();
                 }
                 document.Save(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
-                HttpCommon.SetReport(upload);
                 upload.Result = true;
+                HttpCommon.SetReport(upload);
             }
             //把数据挂在完成后门，报表界面要拿数据
             upload.Tag = save;
