@@ -203,6 +203,7 @@ namespace MelraFen
             try
             {
                 UpLoadFiles upload = UpLoadFactory.CreateSBCX_02Model();
+                bool workFailed = false;
                 // Both callbacks close over this one upload object, so the result step reads the
                 // Result value that GetReportData and UpLoad leave on it. UpLoad runs only when
                 // Result is true after GetReportData.
@@ -222,13 +223,14 @@ namespace MelraFen
                                 }
                                 catch (Exception ex)
                                 {
+                                    workFailed = true;
                                     CommonFun.Log("CancelPage页面发送取消申报信息", ex.ToString());
                                 }
                             },
                             (obj) =>
                             {
                                 //弹出提示信息
-                                if (upload.Result)
+                                if (upload.Result && !workFailed)
                                 {
                                     MessageBox.Show("取消申报成功。", MessageBoxStyle.HTBlue);
                                 }
