@@ -208,10 +208,9 @@ namespace MelraFen
                                                 || (cbxz[j].ZSZM_DM == "1021200012120008" && cbxz[j].ZSZM_MC == "高中以下学生儿童,一般人员"))
                                                 && (cbxz[j].CBRYXZ == "2" || cbxz[j].CBRYXZ == "3" || cbxz[j].CBRYXZ == "4"))
                                             {
-                                                // break only leaves the current CBXX entry. Items
-                                                // after the first allowed one in the same entry are
-                                                // not checked.
-                                                break;
+                                                // An allowed item moves on to the next item in the
+                                                // same entry, so every item is checked.
+                                                continue;
                                             }
 
                                             // The first item that is not allowed stops the whole
