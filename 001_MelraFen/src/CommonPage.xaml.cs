@@ -585,6 +585,7 @@ namespace MelraFen
                         catch (Exception ex)
                         {
                             CommonFun.Log("CommonPage页面登记信息数据请求", ex.ToString());
+                            query.Message = "读取数据失败";
                         }
                     }, (obj) =>
                     {
