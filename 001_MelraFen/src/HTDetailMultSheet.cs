@@ -598,7 +598,7 @@ namespace MelraFen
             IList<QueryModel> all = null;
             IObjectContainer oC = DBHelper.GetDBM();
             // Only the first cached record for this taxpayer and interface is used. response stays
-            // null when none exists, and the reads of ZGSWJG_DM below then throw.
+            // null when none exists, and the declaration then stops with a message.
             all = oC.Query<QueryModel>(delegate(QueryModel s) { return s.Nsrsbh == upload.Nsrsbh && s.InterfaceName == "QUERY_SBF_DJXX:XNH"; }).ToList();
 
             if (all.Count > 0)
@@ -609,6 +609,12 @@ namespace MelraFen
             // The database container is closed right after the query, so response must not be read
             // back through it afterwards.
             oC.Close();
+            if (response == null)
+            {
+                upload.Result = false;
+                upload.Error = "信息获取出现问题，请重新获取信息";
+                return upload;
+            }
              upload.Sbbdm ="12704";
             upload.SbbdmList = new List<string>();
             upload.SbbdmList.Add("12704001");
@@ -764,9 +770,15 @@ namespace MelraFen
                         zszm = item1.zszmDm;
                     }
 
-                    // i advances only when the row's first cell has a Tag. Sheet rows and DTO
-                    // order line up only while every data row is tagged.
+                    // A row whose first cell has no Tag stops the declaration with a message, so
+                    // sheet rows and DTO order stay lined up.
                     Cell cell_fwqsj = sheet.GetCell(new CellPosition((int)_startAddRow + i, (int)0));
+                    if (cell_fwqsj == null || cell_fwqsj.Tag == null)
+                    {
+                        upload.Result = false;
+                        upload.Error = "信息获取出现问题，请重新获取信息";
+                        break;
+                    }
                     if (cell_fwqsj != null)
                     {
                         if (cell_fwqsj.Tag != null)
