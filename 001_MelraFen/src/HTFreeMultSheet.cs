@@ -559,9 +559,9 @@ namespace MelraFen
                     item.ZSXM_DM = model.ZSXM_DM;
                     item.ZSPM_DM = model.ZSPM_DM;
                     // SingleOrDefault throws if two coverage entries share the code. A null result
-                    // makes the next line throw.
+                    // leaves CBXZ_ID unset.
                     var temp = listRDXX.LHJY_RDXX.CBXX.CBXZ.Where(c => c.ZSPM_DM == item.ZSPM_DM).SingleOrDefault();
-                    item.CBXZ_ID = temp.CBXZ_ID;
+                    if (temp != null) item.CBXZ_ID = temp.CBXZ_ID;
                 }
                 item.XZQRFS = "1";
                 item.JFJSQR_JE = "";
