@@ -754,6 +754,7 @@ namespace MelraFen
             {
                 sheet[index, i] = "";
             }
+            sheet.GetCell(index, 0).Tag = null;
             sheet.GetCell(index, 0).ExpandRowHeight();
         }
 
