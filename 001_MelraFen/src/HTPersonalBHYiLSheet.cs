@@ -61,8 +61,8 @@ namespace MelraFen
 
         /// <summary>
         /// Latest date the current year may still be paid. ReadData computes it for newborns, and
-        /// the adult branch of SetDataToSheet overwrites it. It starts as the construction time
-        /// when nothing sets it.
+        /// the adult branch of SetDataToSheet overwrites it. Each ReadData call resets it to the
+        /// current time before anything sets it.
         /// </summary>
         private DateTime _ylxjrq = DateTime.Now;
 
@@ -132,18 +132,18 @@ namespace MelraFen
 
                     Cell currCell = sheet.GetCell(new CellPosition(e.Cell.Row, 2));
                     int i = 5;
-                    // Clears tier and amount in columns 8 and 9 from row 5 to the end of the sheet
+                    // Clears tier and amount in columns 8 and 9 from row 5 down to the total row
                     // before a new pick. The comparisons are against the column-2 cell of the
                     // clicked row, so no cell in columns 8 or 9 ever equals it.
-                    for (; i < sheet.RowCount; i++)
+                    for (; i < _endAddRow; i++)
                     {
                         var cell1 = sheet.GetCell(new CellPosition(i, 8));
                         var cell2 = sheet.GetCell(new CellPosition(i, 9));
-                        if (cell1 != currCell)
+                        if (cell1 != null && cell1 != currCell)
                         {
                             cell1.Data = null;
                         }
-                        if (cell2 != currCell)
+                        if (cell2 != null && cell2 != currCell)
                         {
                             cell2.Data = null;
                         }
@@ -418,7 +418,7 @@ namespace MelraFen
         {
             QUERY_CXJM_Response_V1_0 response = null;
             IObjectContainer db = DBHelper.GetDBM();
-            List<QueryModel> queryModels = db.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").ToList();
+            List<QueryModel> queryModels = db.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && (!string.IsNullOrEmpty(query.Nsrsbh) || s.Sfzjhm == query.Sfzjhm) && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").OrderByDescending(s => s.SaveTime).ToList();
             if (queryModels.Count > 0)
             {
                 response = queryModels[0].Data as QUERY_CXJM_Response_V1_0;
@@ -556,11 +556,14 @@ namespace MelraFen
             SBF_CXJM_YJFKPZBC_Request request = model.GetModel();
 
             // With a single enrollment record, every row maps to record 0. Otherwise the row index
-            // must equal the record index.
-            if (response.CXJM_RDXX.CBXX.Length == 1)//统账
+            // is mapped to the record whose items hold that row, in sheet order.
+            int rec = 0;
+            while (rec < response.CXJM_RDXX.CBXX.Length - 1 && index >= response.CXJM_RDXX.CBXX[rec].CBXZ.Length)//统账
             {
-                index = 0;
+                index -= response.CXJM_RDXX.CBXX[rec].CBXZ.Length;
+                rec++;
             }
+            index = rec;
 
 
             request.CBRLX = "1";
@@ -1011,8 +1014,9 @@ namespace MelraFen
         /// </summary>
         public override object ReadData(QueryModel query, string httpdata)
         {
-            // Resets the category flags, message counter and message text left over from the
-            // previous person.
+            // Resets the category flags, message counter, message text and last-payable date left
+            // over from the previous person.
+            _ylxjrq = DateTime.Now;
             XSE_DM = false;
             GZYXET = false;
             YXXS = false;
