@@ -102,20 +102,20 @@ namespace MelraFen
                     unvell.ReoGrid.Cell cellzs = sheet.GetCell(new unvell.ReoGrid.CellPosition(e.Cell.Row, 2));
                     int count = 5;
 
-                    // Clears columns 8 and 9 in every row from row 5 down, the clicked cell
+                    // Clears columns 8 and 9 in every added row from row 5 down, the clicked cell
                     // included, so only one tier stays chosen on the sheet. If the dialog is
                     // cancelled, the clicked row is left empty too.
-                    for (; count < sheet.RowCount; count++)
+                    for (; count < _endAddRow; count++)
                     {
                         unvell.ReoGrid.Cell cell1 = sheet.GetCell(new unvell.ReoGrid.CellPosition(count, 8));
                         unvell.ReoGrid.Cell cell2 = sheet.GetCell(new unvell.ReoGrid.CellPosition(count, 9));
 
-                        if (cell1 != cellzs)
+                        if (cell1 != null && cell1 != cellzs)
                         {
                             cell1.Data = null;
                         }
 
-                        if (cell2 != cellzs)
+                        if (cell2 != null && cell2 != cellzs)
                         {
                             cell2.Data = null;
                         }
@@ -1634,13 +1634,13 @@ namespace MelraFen
 							}
 
                             // Tiers are fetched only when this row raised no message. With several
-                            // registrations, only the registration whose position equals rowIndex
+                            // registrations, only the registration this row belongs to
                             // is queried.
                             if (map.CXJM_RDXX.CBXX.Length > 1)
                             {
                                 for (int c = 0; c < map.CXJM_RDXX.CBXX.Length; c++)
                                 {
-                                    if (c == rowIndex)
+                                    if (c == i)
                                         if (sheet[_startAddRow + rowIndex, 7] != null)
                                         {
                                             if (sheet[_startAddRow + rowIndex, 7].ToString() == "本年" && string.IsNullOrEmpty(boxmsg))
