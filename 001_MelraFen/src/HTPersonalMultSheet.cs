@@ -76,13 +76,13 @@ namespace MelraFen
                         }
 
                         //清空各行的档次和实缴额
-                        for (int i = 5; i < sheet.RowCount; i++)
+                        for (int i = _startAddRow; i < _endAddRow; i++)
                         {
                             Cell cellDCZL = sheet.GetCell(new CellPosition(i, 8));
                             Cell cellDCJE = sheet.GetCell(new CellPosition(i, 9));
-                            if (cellDCZL != cell)
+                            if (cellDCZL != null && i != e.Cell.Row)
                                 cellDCZL.Data = null;
-                            if (cellDCJE != cell)
+                            if (cellDCJE != null && i != e.Cell.Row)
                                 cellDCJE.Data = null;
                         }
 
@@ -585,8 +585,7 @@ namespace MelraFen
                 doc.Save(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
 
                 HttpCommon.SetReport(upload);
-                // Result is forced back to true after SetReport, whatever SetReport left in it.
-                upload.Result = true;
+                // Result keeps whatever SetReport left in it.
             }
             // The request object is always attached, even on failure, so callers can inspect it.
             upload.Tag = req;
