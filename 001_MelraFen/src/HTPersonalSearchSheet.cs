@@ -110,7 +110,7 @@ namespace MelraFen
                         // Each fixed field is looked up first on the response, then on DJ_ZRR,
                         // then on CBXX, and the first non-null value wins.
                         if (cell.Data == null) cell.Data = SaveModelUtil.GetObjectValue(resp.DJ_ZRR, jdmc);
-                        if (cell.Data == null && resp.CXJM_RDXX.CBXX != null) cell.Data = SaveModelUtil.GetObjectValue(resp.CXJM_RDXX.CBXX, jdmc);
+                        if (cell.Data == null && resp.CXJM_RDXX.CBXX != null && resp.CXJM_RDXX.CBXX.Any()) cell.Data = SaveModelUtil.GetObjectValue(resp.CXJM_RDXX.CBXX[0], jdmc);
                         if (cell.Data != null)
                         {
                             cell.Data = CommonFun.GetValueFromCode(jdmc, cell.Data.ToString());
