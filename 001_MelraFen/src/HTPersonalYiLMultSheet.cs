@@ -99,16 +99,16 @@ namespace MelraFen
                     // amount cell equal to it is left alone.
                     Cell cell = sheet.GetCell(new CellPosition(e.Cell.Row, 2));
                     //清空所有计算结果
-                    for (int i = 5; i < sheet.RowCount; i++)
+                    for (int i = 5; i < _endAddRow; i++)
                     {
                         Cell dcCell = sheet.GetCell(new CellPosition(i, 8));
                         Cell jebzCell = sheet.GetCell(new CellPosition(i, 9));
 
-                        if (dcCell != cell)
+                        if (dcCell != null && dcCell != cell)
                         {
                             dcCell.Data = null;
                         }
-                        if (jebzCell != cell)
+                        if (jebzCell != null && jebzCell != cell)
                         {
                             jebzCell.Data = null;
                         }
