@@ -184,9 +184,9 @@ namespace MelraFen
 
                                //获取对应的单元格
                                Cell start = sheet.GetCell(elementName);
-                               // Cells are offset by j within the entry, while numbering uses the
-                               // running index.
-                               Cell cell = sheet.GetCell(new CellPosition(start.Row + j, start.Column));
+                               // Cells are offset by the running index, as is the
+                               // numbering.
+                               Cell cell = sheet.GetCell(new CellPosition(start.Row + index, start.Column));
                                if (cell != null)
                                {
                                    cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX.CBXX[i], propertyName);
