@@ -160,8 +160,8 @@ namespace MelraFen
                 //加载动态的
                 if (info.XNH_RDXX != null && info.XNH_RDXX.CBXX != null)
                 {
-                    // index only decides when to insert a row; it plays no part in cell positions
-                    // or numbering.
+                    // index counts rows across all groups; it decides row insertion, cell positions
+                    // and numbering.
                     int index= 0 ;
                     for (int i = 0; i < info.XNH_RDXX.CBXX.Length; i++)
                     {
@@ -179,7 +179,7 @@ namespace MelraFen
 
                                 //获取对应的单元格
                                 Cell start = sheet.GetCell(elementName);
-                                Cell cell = sheet.GetCell(new CellPosition(start.Row + j, start.Column));
+                                Cell cell = sheet.GetCell(new CellPosition(start.Row + index, start.Column));
                                 if (cell != null)
                                 {
                                     cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX.CBXX[i], propertyName);
@@ -199,9 +199,9 @@ namespace MelraFen
                             }
                             index++;
                             //赋值 序号。
-                            Cell bh = sheet.GetCell(new CellPosition(_startAddRow + j, 0));
+                            Cell bh = sheet.GetCell(new CellPosition(_startAddRow + index - 1, 0));
                             if (bh != null)
-                                bh.Data = j+1;
+                                bh.Data = index;
 
 
                         }
