@@ -121,7 +121,8 @@ namespace MelraFen
                    IObjectContainer db = DBHelper.GetDBM();
                    query.InterfaceName = "QUERY_SBF_DJXX:XNH";
                    query.Data = result;
-                   query.Djxh = result.DJ_SBF.DJXH;
+                   if (result.DJ_SBF != null)
+                       query.Djxh = result.DJ_SBF.DJXH;
                    query.SaveTime = DateTime.Now;
                    db.Store(query);
                    db.Close();
@@ -212,10 +213,9 @@ namespace MelraFen
 
                             //获取对应的单元格
                             Cell start = sheet.GetCell(elementName);
-                            // The row offset is j, the position inside the current CBXX entry, not
-                            // the running index, so items of a later entry are written from the
-                            // template row again.
-                            Cell cell = sheet.GetCell(new CellPosition(start.Row + j, start.Column));
+                            // The row offset is the running index across all CBXX entries, so
+                            // items of a later entry follow those of earlier entries.
+                            Cell cell = sheet.GetCell(new CellPosition(start.Row + index, start.Column));
                             if (cell != null)
                             {
                                 // Values are looked up on the CBXX entry first and fall back to
