@@ -367,13 +367,13 @@ namespace MelraFen
                                     break;
                             }
                         }
-                        // On success the check grid, both exports, the submit button and the
-                        // duplicate heading are hidden, so a second submission cannot be started
-                        // from this view.
+                        // On success the check grid, the check export, the submit button and the
+                        // duplicate heading are hidden and the result export is shown, so a second
+                        // submission cannot be started from this view.
                         this.dgDetail.ItemsSource = dt.DefaultView;
                         this.dgDetail.Visibility = System.Windows.Visibility.Visible;
                         this.dgResult.Visibility = System.Windows.Visibility.Collapsed;
-                        this.btnOutput2.Visibility = System.Windows.Visibility.Collapsed;
+                        this.btnOutput2.Visibility = System.Windows.Visibility.Visible;
                         this.btnGoOn.Visibility = System.Windows.Visibility.Collapsed;
                         this.jyjg.Visibility = System.Windows.Visibility.Collapsed;
                         this.sbjg.Visibility = System.Windows.Visibility.Visible;
@@ -676,6 +676,8 @@ namespace MelraFen
             dt_cfryxx.Columns["SBHM"].ColumnName = "社保号码";
             dt_cfryxx.Columns["SFZJLX_DM"].ColumnName = "身份证件类型代码";
             dt_cfryxx.Columns["SFZJHM"].ColumnName = "身份证件号码";
+            try
+            {
             // An .xls sheet holds at most 65536 rows, so a larger table goes to CSV, which has no
             // such limit.
             if (dt_cfryxx.Rows.Count > 65536)//超过65536行 一个sheet装不下
@@ -702,12 +704,21 @@ namespace MelraFen
                     MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
                 }
             }
+            }
+            catch (Exception ex)
+            {
+                CommonFun.Log("PrintRecordPage页面数据赋值发生异常", ex.ToString());
+                MessageBox.Show("导出失败", MessageBoxStyle.HTOrange);
+            }
+            finally
+            {
             // Restores the names the duplicate grid binds to. The Chinese names above exist only
             // so the exported file carries readable headers.
             dt_cfryxx.Columns["缴费人姓名"].ColumnName = "JFRXM";
             dt_cfryxx.Columns["社保号码"].ColumnName = "SBHM";
             dt_cfryxx.Columns["身份证件类型代码"].ColumnName = "SFZJLX_DM";
             dt_cfryxx.Columns["身份证件号码"].ColumnName = "SFZJHM";
+            }
             this.dgResult.ItemsSource = dt_ryxxdt.DefaultView;
         }
     }
