@@ -438,7 +438,11 @@ namespace MelraFen
                 // built.
                 for (int i = 3; i < _ryxxdt.Rows.Count; i++)
                 {
-                    _ryxxdt.Rows[i][2] = fromNameToId(_ryxxdt.Rows[i][2].ToString());
+                    string code = fromNameToId(_ryxxdt.Rows[i][2].ToString());
+                    if (!string.IsNullOrEmpty(code))
+                    {
+                        _ryxxdt.Rows[i][2] = code;
+                    }
                 }
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_LDH_RETURN();
                 upload.Nsrsbh = _nsrsbh;
@@ -928,7 +932,7 @@ namespace MelraFen
 
         public void Reload1()
         {
-            txtXNDJXH.Text = string.Empty;
+            txtXNDJXH.Text = MelraFen.Common.CommonParam.UserInfo.ID;
 
             _role = "";
             _cbrytslb_dm = string.Empty;
