@@ -127,7 +127,7 @@ namespace MelraFen
                 string str_ver = CommonFun.IniReadValue(cfg, "Update", "Ver");
 
                 // Inputs stay disabled for the whole request and are re-enabled only on the
-                // failure path of the completed handler.
+                // failure paths.
                 gdLogin.IsEnabled = false;
                 tbSetting.IsEnabled = false;
 
@@ -194,6 +194,9 @@ namespace MelraFen
             catch (Exception ex)
             {
                 CommonFun.Log("登录报错", ex.Message);
+                MessageBox.Show("登录失败", MessageBoxStyle.HTOrange);
+                gdLogin.IsEnabled = true;
+                tbSetting.IsEnabled = true;
             }
         }
         private void TimerUp(object value)
@@ -262,7 +265,12 @@ namespace MelraFen
             try
             {
                 //是否登录成功
-                if (e.Result == null) return;
+                if (e.Result == null)
+                {
+                    gdLogin.IsEnabled = true;
+                    tbSetting.IsEnabled = true;
+                    return;
+                }
                 UpLoadFiles upload = e.Result as UpLoadFiles;
                 if (upload == null) return;
                 if (!upload.Result)
