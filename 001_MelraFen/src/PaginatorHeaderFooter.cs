@@ -96,7 +96,8 @@ namespace MelraFen
             }
 
             // 添加到页面
-            isLHJY = true;
+            if (pageNumber + 1 >= m_paginator.PageCount)
+                isLHJY = true;
              var pageContainer = new ContainerVisual();
 
             pageContainer.Children.Add(page.Visual);
