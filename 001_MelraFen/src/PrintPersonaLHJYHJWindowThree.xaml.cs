@@ -57,6 +57,10 @@ namespace MelraFen
             dynamic p = 0;
             for (num3 = 0; num3 < list2.Count; num3++)
             {
+                if (object.Equals(list2[num3].ZSZM_DM, CommonParam.dbzczszmDM))
+                {
+                    continue;
+                }
                 int num6 = Convert.ToInt32(Convert.ToString(list2[num3].JFJS));
                 decimal num4 = Convert.ToDecimal(Convert.ToString(list2[num3].JFBL));
                 // Each item's amount is rounded to two places before it is added to the total, so
@@ -70,6 +74,10 @@ namespace MelraFen
             dynamic local = 0;
             for (num3 = 0; num3 < list.Count; num3++)
             {
+                if (object.Equals(list[num3].ZSZM_DM, CommonParam.dbzczszmDM))
+                {
+                    continue;
+                }
                 int num8 = Convert.ToInt32(Convert.ToString(list[num3].JFJS));
                 decimal num7 = Convert.ToDecimal(Convert.ToString(list[num3].JFBL));
                 decimal num5 = num8 * num7;
@@ -95,9 +103,9 @@ namespace MelraFen
             string str = DateTime.ParseExact(request.XJRQ, "yyyyMMdd", provider).ToString("yyyy年MM月dd日");
             this.xjrq.Text = "限缴日期：" + str;
             this.zhu.Text = sbjkyh;
-            // Only the first item's ZSZM_DM is checked. When it matches dbzczszmDM, both total
-            // lines of this voucher are rewritten to zero, whatever the computed sum was.
-            if ((list2.Count > 0) && object.Equals(list2[0].ZSZM_DM, CommonParam.dbzczszmDM))
+            // When every item's ZSZM_DM matches dbzczszmDM, both total lines of this voucher
+            // are rewritten to zero.
+            if ((list2.Count > 0) && list2.TrueForAll(x => object.Equals(x.ZSZM_DM, CommonParam.dbzczszmDM)))
             {
                 this.jehj.Text = "金额合计（小写）：￥0.00";
                 this.jehjdx.Text = "金额合计（大写）：零圆整";
@@ -174,9 +182,9 @@ namespace MelraFen
             string str2 = DateTime.ParseExact(request.XJRQ, "yyyyMMdd", provider).ToString("yyyy年MM月dd日");
             this.xjrq2.Text = "限缴日期：" + str2;
             this.zhu2.Text = sbjkyh;
-            // This applies the same first-item zero rule as the first voucher, here to the second
+            // This applies the same all-items zero rule as the first voucher, here to the second
             // voucher's totals.
-            if ((list.Count > 0) && object.Equals(list[0].ZSZM_DM, CommonParam.dbzczszmDM))
+            if ((list.Count > 0) && list.TrueForAll(x => object.Equals(x.ZSZM_DM, CommonParam.dbzczszmDM)))
             {
                 this.jehj2.Text = "金额合计（小写）：￥0.00";
                 this.jehjdx2.Text = "金额合计（大写）：零圆整";
