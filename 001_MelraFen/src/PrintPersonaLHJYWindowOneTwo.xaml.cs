@@ -49,7 +49,7 @@ namespace MelraFen
                 // page (tbMain2).
                 if (jfny < tzyf)
                 {
-                    jf_list2.Insert(i, request.PZXXLIST[i]);
+                    jf_list2.Add(request.PZXXLIST[i]);
                 }
                 else
                 {
@@ -68,6 +68,10 @@ namespace MelraFen
                 // Each row is rounded to cents before adding, so the total matches the sum of the
                 // printed rounded figures. For example, 3333 × 0.16 = 533.28 per row.
                 dwjferje = Math.Round(dwjferje, 2);
+                if ((jf_list2[i] as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM)
+                {
+                    dwjferje = 0;
+                }
                 jfrs1 += dwjferje;
             }
             decimal jfrs2 = 0;
@@ -77,6 +81,10 @@ namespace MelraFen
                 var dwjfbl = decimal.Parse((jf_list1[i] as PZXXLIST).JFBL.ToString());
                 var dwjferje = (decimal)dwjfjs * dwjfbl;
                 dwjferje = Math.Round(dwjferje, 2);
+                if ((jf_list1[i] as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM)
+                {
+                    dwjferje = 0;
+                }
                 jfrs2 += dwjferje;
             }
 
