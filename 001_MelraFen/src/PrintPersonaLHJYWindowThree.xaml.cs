@@ -42,7 +42,7 @@ namespace MelraFen
                 // second.
                 if (Convert.ToInt32(request.PZXXLIST[i].JFNY.Substring(4, 2)) < Convert.ToInt32(request.TZYF))
                 {
-                    qyptkkPZ.Insert(i, request.PZXXLIST[i]);
+                    qyptkkPZ.Add(request.PZXXLIST[i]);
                 }
                 else
                 {
@@ -58,6 +58,10 @@ namespace MelraFen
 
             for (int i = 0; i < qyptkkPZ.Count; i++)
             {
+                if (qyptkkPZ[i].ZSZM_DM == CommonParam.dbzczszmDM)
+                {
+                    continue;
+                }
                 // Each line is rounded to 2 places before summing, so the total equals the sum of
                 // the rounded lines. For example, base 3000 × rate 0.16 gives 480.00. Math.Round
                 // uses banker's rounding here, so 0.125 becomes 0.12.
@@ -72,6 +76,10 @@ namespace MelraFen
 
             for (int i = 0; i < qtptkkPZ.Count; i++)
             {
+                if (qtptkkPZ[i].ZSZM_DM == CommonParam.dbzczszmDM)
+                {
+                    continue;
+                }
                 int appro = int.Parse(qtptkkPZ[i].JFJS.ToString());
                 decimal jfbl = decimal.Parse(qtptkkPZ[i].JFBL.ToString());
                 decimal appamt = (appro * jfbl);
@@ -96,9 +104,9 @@ namespace MelraFen
 
             if (qyptkkPZ.Count > 0)
             {
-                // Only the first item's ZSZM_DM is checked. When it matches dbzczszmDM, the
-                // computed totals are overwritten with zero.
-                if (qyptkkPZ[0].ZSZM_DM == CommonParam.dbzczszmDM)
+                // When every item's ZSZM_DM matches dbzczszmDM, the computed totals are
+                // overwritten with zero.
+                if (qyptkkPZ.All(p => p.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     jehj.Text = "金额合计（小写）：￥0.00";
                     jehjdx.Text = "金额合计（大写）：零圆整";
@@ -165,11 +173,10 @@ namespace MelraFen
             xjrq2.Text = "限缴日期：" + DateTime.ParseExact(request.XJRQ, "yyyyMMdd", new System.Globalization.CultureInfo("zh-CN", true)).ToString("yyyy年MM月dd日");
             zhu2.Text = sbjkyh;
 
-            // Same zeroing rule as the first notice, applied only to the second notice's own first
-            // item.
+            // Same zeroing rule as the first notice, applied to the second notice's own items.
             if (qtptkkPZ.Count > 0)
             {
-                if (qtptkkPZ[0].ZSZM_DM == CommonParam.dbzczszmDM)
+                if (qtptkkPZ.All(p => p.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     jehj2.Text = "金额合计（小写）：￥0.00";
                     jehjdx2.Text = "金额合计（大写）：零圆整";
