@@ -881,7 +881,8 @@ namespace MelraFen
         private void OutputTable(DataTable output, int dc_Pc)
         {
             // maxPc is the ceiling of totalCount / 5000, using the total from the last search.
-            // Each recursive call recomputes it from totalCount, which every response updates.
+            // Each recursive call recomputes it from totalCount, which export responses leave as
+            // the search set it.
             int maxPc = 0;
             if (totalCount % pc_Number == 0)
             {
@@ -985,7 +986,11 @@ namespace MelraFen
                             {
                                 // Each batch gets the same code and date conversion as the grid,
                                 // so exported values match what is displayed.
+                                int savedTotalCount = totalCount;
+                                int savedPcResponse = pc_response;
                                 DataTable dt = GetDTFromXml(upload.ResponseStr, "JFTZD");
+                                totalCount = savedTotalCount;
+                                pc_response = savedPcResponse;
 
                                 foreach (DataRow row in dt.Rows)
                                 {
