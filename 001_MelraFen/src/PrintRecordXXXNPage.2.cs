@@ -408,7 +408,7 @@ namespace MelraFen
                                 row["FKSSQQ"] = DateTime.ParseExact(row["FKSSQQ"].ToString(), "yyyy-MM-dd", culture).ToString("yyyy年MM月dd日");
                                 row["FKSSQZ"] = DateTime.ParseExact(row["FKSSQZ"].ToString(), "yyyy-MM-dd", culture).ToString("yyyy年MM月dd日");
                             }
-                            pageIndex = 1;
+                            pageIndexMX = 1;
                             if (_dtDetail != null && _dtDetail.Rows.Count > 0)
                             {
                                 lblNoOne.Visibility = System.Windows.Visibility.Collapsed;
@@ -431,19 +431,19 @@ namespace MelraFen
                             }
                             // The first detail page is sliced with pageSize. The MX handlers use
                             // pageSizeMX for later pages.
-                            System.Data.DataTable dt = GetPagedTable(_dtDetail, pageIndex, pageSize);
+                            System.Data.DataTable dt = GetPagedTable(_dtDetail, pageIndexMX, pageSize);
                             dgDetail.ItemsSource = dt.DefaultView;
                             if (pageCount == 0)
                             {
-                                // This resets the list index, not pageIndexMX. The detail page
-                                // variable keeps whatever value it had from earlier navigation.
-                                pageIndex = 0;
+                                // This resets the detail index, not pageIndex. The list page
+                                // variable keeps its value.
+                                pageIndexMX = 0;
                             }
                             // Export works on a copy because btnOutPut_Click renames and removes
                             // columns. Renaming _dtDetail itself would break the grid bindings,
                             // which use the code names such as RYBH.
                             doutput = _dtDetail.Copy();
-                            txtMXPage.Text = "第" + pageIndex.ToString() + "页 ,共" + pageCount.ToString() + "页 ,总共" + totalCount + "条";
+                            txtMXPage.Text = "第" + pageIndexMX.ToString() + "页 ,共" + pageCount.ToString() + "页 ,总共" + totalCount + "条";
                             if (_dtDetail.Rows.Count > 0)
                             {
                                 txtMXPage3.Visibility = System.Windows.Visibility.Visible;
@@ -459,9 +459,9 @@ namespace MelraFen
                         }
                         else
                         {
-                            txtPage3.Visibility = System.Windows.Visibility.Collapsed;
-                            dgUserList.ItemsSource = new System.Data.DataTable().DefaultView;
-                            lblNoOne.Visibility = System.Windows.Visibility.Visible;
+                            txtMXPage3.Visibility = System.Windows.Visibility.Collapsed;
+                            dgDetail.ItemsSource = new System.Data.DataTable().DefaultView;
+                            lblDetailNoOne.Visibility = System.Windows.Visibility.Visible;
                         }
                     }
                     catch (Exception ex)
