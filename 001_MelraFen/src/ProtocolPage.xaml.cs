@@ -91,9 +91,12 @@ namespace MelraFen
                 }
                 catch (Exception ex)
                 {
-                    // A thrown exception leaves upload as it was, possibly null if the DB lookup
-                    // itself threw, and the completion callback reads it regardless.
+                    // A thrown exception replaces upload with a failed result carrying the error,
+                    // so the completion callback can report it.
                     CommonFun.Log("UserManagerPage页面新增用户请求", ex.ToString());
+                    upload = new UpLoadFiles();
+                    upload.Result = false;
+                    upload.Error = ex.Message;
                 }
             }, obj =>
             {
