@@ -152,14 +152,14 @@ namespace MelraFen
             request.JKZH = this.jkzh.Text.Trim();
             request.JKZHMC = this.jkzhmc.Text.Trim();
             request.KHYHHH = this.khyhhh.Text.Trim();
-            // All four combo boxes need a selection here. A null SelectedValue throws on ToString.
+            // All four combo boxes need a selection here. A null SelectedValue is sent as an empty string.
             // pkbz yields its item Tag, "Y" or "N".
-            request.PKBZ = this.pkbz.SelectedValue.ToString();
+            request.PKBZ = Convert.ToString(this.pkbz.SelectedValue);
             request.QSYHHH = this.qsyhhh.Text.Trim();
             request.SFXYH = this.sfxyh.Text.Trim();
-            request.XZQHSZ_DM = this.xzqhszDm.SelectedValue.ToString();
-            request.YHHB_DM = this.yhhbDm.SelectedValue.ToString();
-            request.YHYYWD_DM = this.yhyywdDm.SelectedValue.ToString();
+            request.XZQHSZ_DM = Convert.ToString(this.xzqhszDm.SelectedValue);
+            request.YHHB_DM = Convert.ToString(this.yhhbDm.SelectedValue);
+            request.YHYYWD_DM = Convert.ToString(this.yhyywdDm.SelectedValue);
             // The "Y"/"N" choice is written back into the passed model in place, before any server
             // reply.
             if (_model != null)
