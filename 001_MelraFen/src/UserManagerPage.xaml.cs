@@ -940,7 +940,7 @@ namespace MelraFen
                // A new search always starts from the first page, so a stale index from earlier
                // paging cannot point past the filtered result.
                this.pageindex = 1;
-                DataTable dt = this.GetSearch();
+                DataTable dt = this.GetSearch() ?? new DataTable();
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     lblNoOne.Visibility = Visibility.Hidden;
@@ -1372,12 +1372,15 @@ namespace MelraFen
                 this.txtRole.Text = result["SFZJHM"].ToString();
                 this.txtRole.Text = result["USERROLE"].ToString();
                 string qxbz = result["ZH_QX"].ToString();
-                // An account with no stored permissions leaves the tree as it was, and the
-                // previous user's boxes stay checked.
+                // An account with no stored permissions gets every box unchecked.
                 if (!string.IsNullOrEmpty(qxbz))
                 {
                     string[] qxs = qxbz.Split('|');
                     SetValueToCheck(spQXList, qxs);
+                }
+                else
+                {
+                    SetValueToCheck(spQXList, new string[0]);
                 }
                 this.bdEdit.Visibility = Visibility.Visible;
             }
