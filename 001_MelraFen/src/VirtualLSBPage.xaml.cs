@@ -1987,9 +1987,13 @@ namespace MelraFen
                     }
                     catch (Exception exp)
                     {
-                        // Any exception during validation or filling ends here, logged with no
-                        // message shown. The sheet keeps whatever was filled so far.
+                        // Any exception during validation or filling ends here. It is logged, a
+                        // message is shown and save stays blocked. The sheet keeps whatever was
+                        // filled so far.
                         CommonFun.Log("CommonPage页面获取基础数据赋值控件部分", exp.ToString());
+                        isInput = false;
+                        ischeck = true;
+                        MessageBox.Show("导入数据格式有误，请检查缴费金额等填写内容后重新导入。", MessageBoxStyle.HTOrange);
                     }
 
                 }, true);
