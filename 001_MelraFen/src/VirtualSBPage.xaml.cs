@@ -29,8 +29,8 @@ namespace MelraFen
         private string _zgswskfj_dm = string.Empty;//主管税务科所
         private string _sqcz_dm = string.Empty;//税区操作代码
         /// <summary>
-        /// Set to false by any failed row check. It is reset to true only after errors are written
-        /// back and by Reload or Reload1.
+        /// Set to false by any failed row check. It is reset to true at the start of each import,
+        /// after errors are written back and by Reload or Reload1.
         /// </summary>
         private bool ischeck = true; //校验参保人员失败
         private string _cbryxz = string.Empty; //人员性质
@@ -478,6 +478,7 @@ namespace MelraFen
         {
             try
             {
+                this.ischeck = true;
                 // Any previous import is discarded before the new file is read.
                 if (this._ryxxdt != null)
                 {
@@ -1809,6 +1810,7 @@ namespace MelraFen
                                                                         if (this._ryxxdt.Rows[j][7] != null)
                                                                             if (!this._ryxxdt.Rows[j][7].ToString().Contains("特殊人员满18周岁，不在学校不允许申报;"))
                                                                                 this._ryxxdt.Rows[j][7] += "特殊人员满18周岁，不在学校不允许申报;";
+                                                                        this.ischeck = false;
                                                                     }
                                                                     else
                                                                     {
@@ -1898,8 +1900,8 @@ namespace MelraFen
                                                                                 if (!this._ryxxdt.Rows[j][7].ToString().Contains("缴费年度只能填写本年;"))
                                                                                 {
                                                                                     this._ryxxdt.Rows[j][7] += "缴费年度只能填写本年;";
-                                                                                    this.ischeck = false;
                                                                                 }
+                                                                            this.ischeck = false;
                                                                         }
                                                                     }
                                                                 }
@@ -2023,7 +2025,7 @@ namespace MelraFen
                                                                                 zuihou1 = zuihou2;
                                                                                 if (zuihou3 < zuihou1) zuihou1 = zuihou3;
                                                                                 if (zuihou4 < zuihou1) zuihou1 = zuihou4;
-                                                                                if (zuihou1 <= csq && zuihou1 >= csz)
+                                                                                if (zuihou1 < csq || zuihou1 > csz)
                                                                                 {
                                                                                     if (this._ryxxdt.Rows[j][7] == null) this._ryxxdt.Rows[j][7] += "不在缴费时间内不允许缴费;";
                                                                                     if (this._ryxxdt.Rows[j][7] != null)
