@@ -876,6 +876,12 @@ namespace MelraFen
                             MessageBox.Show("服务器时间返回错误。", MessageBoxStyle.HTOrange);
                             return;
                         }
+                        // Column 8 is reset before the row is checked, so every message added for
+                        // this row stays in the row that is written back to the file.
+                        if (i >= 4)
+                        {
+                            dt.Rows[i][8] = "";
+                        }
                         for (int j = 0; j < dt.Columns.Count; j++)
                         {
                             // The grid grows on demand, so a file with more rows than the sheet
@@ -997,7 +1003,7 @@ namespace MelraFen
                                                                     }
                                                                 }
                                                             }
-                                                            if (new DateTime(servertime3.Year, 8, 31) < servertime3 && servertime3 < new DateTime(servertime3.Year, 1, 1))
+                                                            if (new DateTime(servertime3.Year, 8, 31) < servertime3 && servertime3 < new DateTime(servertime3.Year + 1, 1, 1))
                                                             {
                                                                 if (!XSE_DM)
                                                                 {
@@ -1067,7 +1073,7 @@ namespace MelraFen
                                                                     dt.Rows[i][8] += "1月到8月除新生儿外，不允许申报次年;";
                                                                 }
                                                             }
-                                                            if (new DateTime(servertime3.Year, 8, 31) < servertime3 && servertime3 < new DateTime(servertime3.Year, 1, 1))
+                                                            if (new DateTime(servertime3.Year, 8, 31) < servertime3 && servertime3 < new DateTime(servertime3.Year + 1, 1, 1))
                                                             {
                                                                 if (!GZYXET || !YXXSBZ)
                                                                 {
@@ -1119,9 +1125,6 @@ namespace MelraFen
                         }
                         if (i >= 4)
                         {
-                            // Column 8 is reset here. Only the messages added from this point on
-                            // stay in the row that is written back to the file.
-                            dt.Rows[i][8] = "";
                             #region 校验参保档次金额
                             // The key is the category text from column 6 and must match a dirBz
                             // key exactly, comma included. Anything else is reported as an unknown
@@ -1130,17 +1133,13 @@ namespace MelraFen
                             {
                                 // The amount in column 5 must equal one of the listed values. For
                                 // example, "成年居民,一般人员" accepts 220, 500 or 850, and every key
-                                // whose list is only { 0 } accepts only 0. double.Parse throws on
-                                // blank or non-numeric text, and the outer catch then ends the
-                                // whole import with only a log entry.
-                                if (!dirBz[dm].Contains(double.Parse(sbje)))
+                                // whose list is only { 0 } accepts only 0. Blank or non-numeric
+                                // text is reported as a wrong amount.
+                                double je;
+                                if (!double.TryParse(sbje, out je) || !dirBz[dm].Contains(je))
                                 {
                                     dt.Rows[i][8] += "金额填写错误;";
                                     bl = false;
-                                }
-                                else
-                                {
-                                    dt.Rows[i][8] = "";
                                 }
                             }
                             else
@@ -1153,10 +1152,10 @@ namespace MelraFen
                             bool flage = false;
                             foreach (DJXX dJXX in this._response.XNPL_DJXX.DJXX)
                             {
-                                // CSRQ is parsed here as yyyy-MM-dd, but btnMesssage_Click parses
-                                // it as yyyyMMdd. ParseExact throws if the text does not match the
-                                // pattern, and the outer catch only logs the error.
-                                DateTime csrq = DateTime.ParseExact(dJXX.CSRQ, "yyyy-MM-dd", format);
+                                // CSRQ is accepted here as yyyy-MM-dd or as yyyyMMdd, the form
+                                // btnMesssage_Click parses. ParseExact throws if the text matches
+                                // neither pattern, and the outer catch only logs the error.
+                                DateTime csrq = DateTime.ParseExact(dJXX.CSRQ, new string[] { "yyyy-MM-dd", "yyyyMMdd" }, format, DateTimeStyles.None);
                                 foreach (CBXX cBXX in dJXX.CXJM_CBXX.CBXX)
                                 {
                                     if (rybh.Trim() == cBXX.RYBH.Trim())
