@@ -62,6 +62,7 @@ namespace MelraFen
             // details on screen.
             tableNsrsbh.Text = "";
             tableXM.Text = "";
+            this.btnSelectMonth.Visibility = Visibility.Collapsed;
             tableSfzjlx.Text = "";
             tableSfzjhm.Text = "";
             // Culture used to parse the server's month strings.
