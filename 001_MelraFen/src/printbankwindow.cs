@@ -83,7 +83,7 @@ namespace MelraFen
             TableRowGroup rowGroup = new TableRowGroup();
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                for (int columni = 0; columni < dt.Columns.Count; columni++)
+                for (int columni = 0; i == 0 && columni < dt.Columns.Count; columni++)
                 {
                     var tc = new TableColumn();
                     if (!isjf)
