@@ -34,14 +34,35 @@ namespace MelraFen
             System.Drawing.Bitmap Bitmap = Code(msg1);
 
             // An empty Int32Rect takes the whole bitmap.
-            img1.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(Bitmap.GetHbitmap(), IntPtr.Zero,
-            new System.Windows.Int32Rect(), BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap = Bitmap.GetHbitmap();
+            try
+            {
+                img1.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
+                new System.Windows.Int32Rect(), BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+                Bitmap.Dispose();
+            }
 
              System.Drawing.Bitmap Bitmap2 = Code(msg2);
 
-            img2.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(Bitmap2.GetHbitmap(), IntPtr.Zero,
-            new System.Windows.Int32Rect(), BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap2 = Bitmap2.GetHbitmap();
+            try
+            {
+                img2.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap2, IntPtr.Zero,
+                new System.Windows.Int32Rect(), BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap2);
+                Bitmap2.Dispose();
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public QRCodeWindow(IxbeRio ixbeRio)
         {
