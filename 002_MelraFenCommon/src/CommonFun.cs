@@ -164,9 +164,9 @@ namespace MelraFen.Common
         {
             string crcValue = "";
             StringBuilder strb = new StringBuilder();
-            // Expects a name with a lower-case ".xml" extension; the certificate is written next
-            // to it with ".CERT".
-            string certFile = fileName.Replace(".xml", ".CERT");
+            // The certificate is written next to the file, with its extension replaced by
+            // ".CERT".
+            string certFile = Path.ChangeExtension(fileName, ".CERT");
             // The old certificate is removed first, so a failure below leaves no file holding an
             // earlier CRC.
             if (File.Exists(certFile)) File.Delete(certFile);
@@ -386,7 +386,7 @@ namespace MelraFen.Common
                     if (string.IsNullOrEmpty(code) || !DateTime.TryParse(code, out dt_ssq_z))
                     {
                         //yyyyMM ==>yyyy-MM
-                        if (code.Length == 6)
+                        if (code != null && code.Length == 6)
                         {
                             code = code.Substring(0, 4) + "-" + code.Substring(4);
                             if (DateTime.TryParse(code, out dt_ssq_z))
@@ -409,7 +409,7 @@ namespace MelraFen.Common
                     if (string.IsNullOrEmpty(code) || !DateTime.TryParse(code, out dt_sbrq))
                     {
                         //yyyyMMdd ==>yyyy-MM-dd
-                        if (code.Length == 8)
+                        if (code != null && code.Length == 8)
                         {
                             code = code.Substring(0, 4) + "-" + code.Substring(4, 2) + "-" + code.Substring(6);
                             if (DateTime.TryParse(code, out dt_sbrq))
