@@ -53,9 +53,10 @@ namespace MelraFen.Common
         /// <returns></returns>
         public static void Clear()
         {
+            IObjectContainer db = null;
             try
             {
-                IObjectContainer db = DBHelper.GetDBM();
+                db = DBHelper.GetDBM();
 
                 IStoredClass[] objClass = db.Ext().StoredClasses();
 
@@ -107,6 +108,13 @@ namespace MelraFen.Common
             catch (Exception ex)
             {
                 CommonFun.Log("清除缓存库发生异常", ex.ToString());
+            }
+            finally
+            {
+                if (db != null)
+                {
+                    db.Close();
+                }
             }
         }
     }
