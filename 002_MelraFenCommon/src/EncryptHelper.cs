@@ -133,7 +133,7 @@ namespace MelraFen.Common
             var str256 = new SHA256Managed();
             byte[] byt = str256.ComputeHash(str);
             str.Close();
-            string hash = Bytes2Str(byt, "{0:X2}").TrimStart('0');
+            string hash = Bytes2Str(byt, "{0:X2}");
 
             return hash;
         }
