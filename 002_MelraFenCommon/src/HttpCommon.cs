@@ -400,10 +400,23 @@ namespace MelraFen.Common
 
             //需要的数据
             string symEncryptKey = CAHelper.getKey();//对称密钥
+            if (string.IsNullOrEmpty(symEncryptKey))
+            {
+                upload.Result = false;
+                upload.Error = "获取key失败";
+                return upload;
+            }
             string cert = EncryptHelper.GetCertFromCerFile(AppDomain.CurrentDomain.BaseDirectory + "\\tjsw_zsnew.cer");
+            string envelope = CAHelper.envelope(cert, symEncryptKey);
+            if (string.IsNullOrEmpty(envelope))
+            {
+                upload.Result = false;
+                upload.Error = "公钥加信封失败";
+                return upload;
+            }
             // Here the id comes from ControlFile.Nsrsbh, padded with '0' to at least 22
             // characters.
-            string head = upload.ControlFile.Nsrsbh.PadLeft(22, '0') + version + "||" + CAHelper.envelope(cert, symEncryptKey) + "||";//22位
+            string head = upload.ControlFile.Nsrsbh.PadLeft(22, '0') + version + "||" + envelope + "||";//22位
 
             string zipName = upload.Filename.Replace(".xml", ".zip"); ;//需要的数据
             //生成XML文件
@@ -428,7 +441,13 @@ namespace MelraFen.Common
 
             //压缩文件
             string error = string.Empty;
-            ZipHelper.ZipFile(AppDomain.CurrentDomain.BaseDirectory+upload.DirName, Files, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + zipName, ref error);
+            bool zipResult = ZipHelper.ZipFile(AppDomain.CurrentDomain.BaseDirectory+upload.DirName, Files, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + zipName, ref error);
+            if (!zipResult)
+            {
+                upload.Result = false;
+                upload.Error = "文件压缩失败";
+                return upload;
+            }
             string datName = zipName.Replace(".zip", ".dat");
             //加密压缩文件
             byte[] zipData = CAHelper.dsekey_byte_ca(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + zipName, symEncryptKey);
