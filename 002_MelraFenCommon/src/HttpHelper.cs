@@ -122,6 +122,11 @@ namespace MelraFen.Common
             string url = hd.InterfaceName;
             if (string.IsNullOrEmpty(hd.InterfaceName))
             {
+                if (_upload != null)
+                {
+                    _upload.Result = false;
+                    _upload.Error = "网络请求失败，请重试";
+                }
                 if (analysisInterfaceJson != null)
                 {
                     analysisInterfaceJson(string.Empty, string.Empty);
@@ -134,6 +139,7 @@ namespace MelraFen.Common
                 {
                     analysisInterfaceUpload(_upload);
                 }
+                return;
             }
    
             try
@@ -165,8 +171,11 @@ namespace MelraFen.Common
             {
                 if (newStream != null) newStream.Close();
                 if (request != null) request.Abort();
-                _upload.Result = false;
-                _upload.Error = "网络请求失败，请重试";
+                if (_upload != null)
+                {
+                    _upload.Result = false;
+                    _upload.Error = "网络请求失败，请重试";
+                }
                 if (analysisInterfaceJson != null)
                 {
                     analysisInterfaceJson("", ex.Message);
@@ -213,7 +222,7 @@ namespace MelraFen.Common
             catch (Exception ex)
             {
                 CommonFun.Log("接口异常Response：" + this.interfaceName, ex.ToString());
-                _upload.Result = false;
+                if (_upload != null) _upload.Result = false;
                 if (ex is WebException)
                 {
                     // This matches the localized exception message text, so it depends on the
@@ -237,6 +246,8 @@ namespace MelraFen.Common
                                     GetResponse(ref restr);
                                     if (!string.IsNullOrEmpty(restr))
                                     {
+                                        try
+                                        {
                                         // Keeps the text up to the first '}'. For example,
                                         // "{...}abc" becomes "{...}".
                                         if (restr.Length > restr.IndexOf("}") + 1)
@@ -249,6 +260,12 @@ namespace MelraFen.Common
                                         sbErr.Append("Message:" + jsonObj["returnMessage"].ToString());
                                         errstr = sbErr.ToString();
                                         restr = string.Empty;
+                                        }
+                                        catch (Exception)
+                                        {
+                                            errstr = ex.Message;
+                                            restr = string.Empty;
+                                        }
                                     }
                                     break;
                                 default:
@@ -256,12 +273,13 @@ namespace MelraFen.Common
                                     break;
                             }
                         }
+                        else errstr = ex.Message;
                     }
                 }
                 else errstr = ex.Message;
                 if (newStream != null) newStream.Close();
                 if (request != null) request.Abort();
-                _upload.Error = errstr;
+                if (_upload != null) _upload.Error = errstr;
             }
             finally
             {
