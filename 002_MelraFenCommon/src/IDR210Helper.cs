@@ -105,8 +105,16 @@ namespace MelraFen.Common
 
             IFormatProvider provider = new System.Globalization.CultureInfo("zh-CN", true);
             // Both validity dates are expected as yyyyMMdd text.
-            card.ExpireStart = DateTime.ParseExact(ExpireStart.ToString(), "yyyyMMdd", provider);
-            card.ExpireEnd = DateTime.ParseExact(ExpireEnd.ToString(), "yyyyMMdd", provider);
+            try
+            {
+                card.ExpireStart = DateTime.ParseExact(ExpireStart.ToString(), "yyyyMMdd", provider);
+                card.ExpireEnd = DateTime.ParseExact(ExpireEnd.ToString(), "yyyyMMdd", provider);
+            }
+            catch
+            {
+                CloseComm();
+                throw;
+            }
 
             // ExpireEnd is midnight of its day. A card ending today therefore counts as expired as
             // soon as that day starts, since DateTime.Now is later than midnight.
@@ -152,6 +160,12 @@ namespace MelraFen.Common
             byte[] aa = new byte[256];
 
             int zz = ReadBaseMsg(aa,ref len);
+            if (zz != 1)
+            {
+                error = "读卡失败";
+                CloseComm();
+                return false;
+            }
 
             // The slice is 0x13 bytes starting at offset 0x7c of the 256-byte buffer.
             card = Encoding.GetEncoding("GBK").GetString(aa, 0x7c, 0x13).Trim('\0');
