@@ -89,7 +89,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFZS_ZS_00039_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
@@ -109,7 +109,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFZS_ZS_00996_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
@@ -127,7 +127,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFGL_DJ_00105_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
@@ -145,7 +145,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFGL_SB_00110_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
@@ -163,7 +163,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFZS_ZS_00193_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
@@ -181,7 +181,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFGL_SB_00118_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
@@ -199,7 +199,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFZS_ZS_00042_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
@@ -266,7 +266,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFGL_DJ_00104_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
@@ -284,7 +284,7 @@ namespace MelraFen.Common
         public override void SetAttribute()
         {
             base.SetAttribute();
-            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi:schemaLocation");
+            XmlAttribute xmlns1 = _doc.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns1.Value = "http://www.chinatax.gov.cn/dataspec/ TaxMLBw_SBFZS_ZS_00040_Request_V1.0.xsd";
             _doc.GetElementsByTagName("taxML")[0].Attributes.Append(xmlns1);
 
