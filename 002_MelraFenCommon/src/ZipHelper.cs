@@ -167,11 +167,10 @@ namespace MelraFen.Common
             }
 
             string[] filenames;
-            // An empty list zips every top-level entry in the folder. A subfolder among them makes
-            // File.OpenRead throw, which fails the whole call.
+            // An empty list zips every top-level file in the folder. Subfolders are not included.
             if (infiles.Count == 0)
             {
-                filenames = System.IO.Directory.GetFileSystemEntries(inpath);
+                filenames = System.IO.Directory.GetFiles(inpath);
             }
             else
             {
