@@ -76,12 +76,11 @@ namespace MelraFen.Model.FreeModel.Respnose
     public class HoldingRecordResult
     {
         /// <summary>
-        /// Only a single HDXX entry is read here, unlike the request's array; if the response
-        /// repeats HDXX, only one entry is kept and the rest are not captured.
+        /// Every HDXX entry of the response, as in the request's array
         /// </summary>
-        private HoldingRecordResultEntry _hDXX;
+        private HoldingRecordResultEntry[] _hDXX;
         [XmlElement("HDXX")]
-        public HoldingRecordResultEntry Entry
+        public HoldingRecordResultEntry[] Entries
         {
             get { return _hDXX; }
             set { _hDXX = value; }
