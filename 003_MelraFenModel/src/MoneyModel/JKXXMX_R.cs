@@ -370,6 +370,7 @@ namespace MelraFen.Model.MoneyModel
     /// <summary>
     /// 代扣请求明细.协议数据包.
     /// </summary>
+    [Serializable]
     public class YZPZMX
     {
         private string _yZPZMXXH;
