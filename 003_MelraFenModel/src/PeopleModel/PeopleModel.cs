@@ -448,9 +448,10 @@ namespace MelraFen.Model.PeopleModel
         }
 
         /// <summary>
-        /// The XML element name comes from the property name, not from the field, so this property
-        /// reads an element whose name matches the property exactly.
+        /// The XML element name is set by the XmlElement attribute, so this property reads the
+        /// zgswksMc element.
         /// </summary>
+        [System.Xml.Serialization.XmlElement("zgswksMc")]
         public string zgswksMc1
         {
             get { return this._zgswksMc; }
