@@ -379,6 +379,7 @@ namespace MelraFen.Model.ProtocolModel
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlRootAttribute("taxML")]
     public class HXZGZS00996Response : taxDoc
     {
         private HXZGZS00996ResponseSfxyxxGrid sfxyxxGridField;
