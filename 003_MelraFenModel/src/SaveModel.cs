@@ -100,8 +100,9 @@ namespace MelraFen.Model
             {
                 // This matches any type whose full name contains the model namespace, including
                 // arrays and generic lists of model types. It is the branch SetList relies on. The
-                // value is assigned as is, so its runtime type must already fit the property.
-                obj.GetType().GetProperty(fieldname).SetValue(obj, value, null);
+                // value is assigned as is (an empty string as null), so its runtime type must
+                // already fit the property.
+                obj.GetType().GetProperty(fieldname).SetValue(obj, "".Equals(value) ? null : value, null);
                 // Properties whose type matches none of the branches above are left untouched.
                 return;
             }
