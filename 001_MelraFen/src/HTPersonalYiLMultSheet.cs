@@ -258,8 +258,8 @@ namespace MelraFen
 
         /// <summary>
         /// This is the insurance cut-off date. It is recomputed by ReadData for newborn codes and
-        /// overwritten again in SetDataToSheet for family-continuation residents. It starts as the
-        /// moment the sheet object was created.
+        /// overwritten again in SetDataToSheet for family-continuation residents. Each ReadData call
+        /// resets it to the current time before anything sets it.
         /// </summary>
         DateTime _ylxjrq = DateTime.Now;
 
@@ -403,8 +403,10 @@ namespace MelraFen
         /// </summary>
         public override object ReadData(QueryModel query, string httpdata)
         {
-            // The flags and the tip counter are instance state shared with SetDataToSheet. They
-            // are reset here so a previous person's values do not leak into this lookup.
+            // The flags, the tip counter and the cut-off date are instance state shared with
+            // SetDataToSheet. They are reset here so a previous person's values do not leak into
+            // this lookup.
+            _ylxjrq = DateTime.Now;
             XSE_DM = false;
             GZYXET = false;
             YXXS = false;
@@ -777,10 +779,10 @@ namespace MelraFen
                         cell.Data = Model.SaveModelUtil.GetObjectValue(response, value);
 
                         // Each fixed cell is looked up first on the response, then on DJ_ZRR, then
-                        // on the CBXX array, and the first non-null value wins. Code values are
-                        // then turned into display text by two lookups.
+                        // on the first CBXX detail, and the first non-null value wins. Code values
+                        // are then turned into display text by two lookups.
                         if (cell.Data == null) cell.Data = Model.SaveModelUtil.GetObjectValue(response.DJ_ZRR, value);
-                        if (cell.Data == null && response.CXJM_RDXX.CBXX!=null) cell.Data = Model.SaveModelUtil.GetObjectValue(response.CXJM_RDXX.CBXX, value);
+                        if (cell.Data == null && response.CXJM_RDXX.CBXX!=null && response.CXJM_RDXX.CBXX.Length > 0) cell.Data = Model.SaveModelUtil.GetObjectValue(response.CXJM_RDXX.CBXX[0], value);
                         if (cell.Data != null)
                         {
                             cell.Data = CommonFun.GetValueFromCode(value, cell.Data.ToString());
@@ -1356,16 +1358,14 @@ namespace MelraFen
                             #endregion
 
                             #region 档次
-                            // With several details, only the detail whose index equals the current
-                            // row is used. This pairs row n with CBXX[n], and rows past the detail
-                            // count fetch nothing.
+                            // With several details, only the detail this row belongs to is used.
                             if (response.CXJM_RDXX.CBXX.Length > 1)
                             {
                                 //  多参保险种
                                 for (int k = 0; k < response.CXJM_RDXX.CBXX.Length; k++)
                                 {
                                     //  每一个缴费险种
-                                    if (k == row)
+                                    if (k == i)
                                     {
                                         // 缴费年度
                                         if (sheet[_startAddRow + row, 7] != null)
@@ -1532,15 +1532,16 @@ namespace MelraFen
         }
 
         /// <summary>
-        /// This restores header cells from the first cached record for the taxpayer ID and returns
-        /// that record in place of the caller's query. If none is found, the caller's query comes
-        /// back unchanged and only the footer is filled.
+        /// This restores header cells from the newest cached record for the taxpayer ID (for the
+        /// ID number when the taxpayer ID is empty) and returns that record in place of the
+        /// caller's query. If none is found, the caller's query comes back unchanged and only the
+        /// footer is filled.
         /// </summary>
         public override QueryModel SetRDXXZRRFromDB(Worksheet sheet, QueryModel query)
         {
             QUERY_CXJM_Response_V1_0 rsp = null;
             IObjectContainer dbm = DBHelper.GetDBM();
-            IList<QueryModel> list = dbm.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").ToList<QueryModel>();
+            IList<QueryModel> list = dbm.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && (!string.IsNullOrEmpty(query.Nsrsbh) || s.Sfzjhm == query.Sfzjhm) && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").OrderByDescending(s => s.SaveTime).ToList<QueryModel>();
             if (list.Count > 0)
             {
                 rsp = list[0].Data as QUERY_CXJM_Response_V1_0;
@@ -1682,12 +1683,15 @@ namespace MelraFen
 
 
 
-            // With a single detail, the row index no longer picks the detail, so every row submits
-            // CBXX[0]'s agency fields.
-            if (rsp.CXJM_RDXX.CBXX.Length == 1)
+            // The row index is mapped to the detail whose items hold that row, in sheet order, so
+            // with a single detail every row submits CBXX[0]'s agency fields.
+            int rec = 0;
+            while (rec < rsp.CXJM_RDXX.CBXX.Length - 1 && index >= rsp.CXJM_RDXX.CBXX[rec].CBXZ.Length)
             {
-                index = 0;
+                index -= rsp.CXJM_RDXX.CBXX[rec].CBXZ.Length;
+                rec++;
             }
+            index = rec;
 
             model.CBRLX = "1";
             model.DJXH = upload.Djxh;
@@ -1834,8 +1838,6 @@ namespace MelraFen
                 doc.Save(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
 
                 HttpCommon.SetReport(upload);
-                // Result is forced true after SetReport has run, whatever SetReport set.
-                upload.Result = true;
             }
             upload.Tag = model;
             return upload;
@@ -1870,10 +1872,13 @@ namespace MelraFen
 
 
 
-            if (rsp.CXJM_RDXX.CBXX.Length == 1)
+            int rec = 0;
+            while (rec < rsp.CXJM_RDXX.CBXX.Length - 1 && index >= rsp.CXJM_RDXX.CBXX[rec].CBXZ.Length)
             {
-                index = 0;
+                index -= rsp.CXJM_RDXX.CBXX[rec].CBXZ.Length;
+                rec++;
             }
+            index = rec;
 
             model.CBRLX = "1";
             model.DJXH = upload.Djxh;
@@ -2004,7 +2009,6 @@ namespace MelraFen
                 doc.Save(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
 
                 HttpCommon.SetReport(upload);
-                upload.Result = true;
             }
             upload.Tag = model;
             return upload;
