@@ -298,8 +298,9 @@ namespace MelraFen
         }
 
         /// <summary>
-        /// Refills fixed cells from the first cached record for this taxpayer number and returns
-        /// that record in place of the query. With no record, only the acceptance cells are filled.
+        /// Refills fixed cells from the newest cached record for this taxpayer number (for the ID
+        /// number when it is empty) and returns that record in place of the query. With no record,
+        /// only the acceptance cells are filled.
         /// </summary>
         public override QueryModel SetRDXXZRRFromDB(Worksheet sheet, QueryModel query)
         {
@@ -307,7 +308,7 @@ namespace MelraFen
             var db = DBHelper.GetDBM();
 
             //查询返回的数据  利用DataList保存
-            var list = db.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").ToList();
+            var list = db.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && (!string.IsNullOrEmpty(query.Nsrsbh) || s.Sfzjhm == query.Sfzjhm) && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").OrderByDescending(s => s.SaveTime).ToList();
             if (list.Count > 0)
             {
                 response = list[0].Data as QUERY_CXJM_Response_V1_0;
@@ -417,9 +418,8 @@ namespace MelraFen
         }
 
         /// <summary>
-        /// Builds and saves the voucher request for one row. index picks both the sheet row and the
-        /// matching CBXX entry, so the rows must keep the order of CBXX as returned. That is one
-        /// row per CBXX only when each entry has a single CBXZ.
+        /// Builds and saves the voucher request for one row. index picks the sheet row, and the
+        /// CBXX entry is the one whose CBXZ rows hold that row, in the order of CBXX as returned.
         /// </summary>
         public override UpLoadFiles GetReportData(Worksheet sheet, UpLoadFiles upload, int index)
         {
@@ -442,6 +442,14 @@ namespace MelraFen
             SaveModel<SBF_CXJM_YJFKPZBC_Request, PZXXLIST> save = new SaveModel<SBF_CXJM_YJFKPZBC_Request, PZXXLIST>();
             save.SetList(dvalue, "PZXXLIST", false);
             var req = save.GetModel();
+
+            int rec = 0;
+            while (rec < response.CXJM_RDXX.CBXX.Length - 1 && index >= response.CXJM_RDXX.CBXX[rec].CBXZ.Length)
+            {
+                index -= response.CXJM_RDXX.CBXX[rec].CBXZ.Length;
+                rec++;
+            }
+            index = rec;
 
             req.CBRLX = "1";
             req.DJXH = upload.Djxh;
@@ -843,8 +851,8 @@ namespace MelraFen
         {
             SetDateCells();
             QUERY_CXJM_Response_V1_0 response = data as QUERY_CXJM_Response_V1_0;
-            // Fixed cells are filled from the response first, then DJ_ZRR, then the CBXX array,
-            // and are made read-only.
+            // Fixed cells are filled from the response first, then DJ_ZRR, then the first CBXX
+            // entry, and are made read-only.
             if (response != null && response.CXJM_BZ.ToUpper() == "Y")
             {
                 //固定的数据
@@ -858,8 +866,8 @@ namespace MelraFen
                         cell.Data = SaveModelUtil.GetObjectValue(response, jdzdm);
                         if (cell.Data == null)
                             cell.Data = SaveModelUtil.GetObjectValue(response.DJ_ZRR, jdzdm);
-                        if (cell.Data == null && response.CXJM_RDXX.CBXX != null)
-                            cell.Data = SaveModelUtil.GetObjectValue(response.CXJM_RDXX.CBXX, jdzdm);
+                        if (cell.Data == null && response.CXJM_RDXX.CBXX != null && response.CXJM_RDXX.CBXX.Length > 0)
+                            cell.Data = SaveModelUtil.GetObjectValue(response.CXJM_RDXX.CBXX[0], jdzdm);
 
                         if (cell.Data != null)
                         {
