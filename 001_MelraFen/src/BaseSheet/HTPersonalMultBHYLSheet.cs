@@ -331,9 +331,10 @@ namespace MelraFen.BaseSheet
         {
             MelraFen.Model.PeopleModel.CXJM.Response.QUERY_CXJM_Response_V1_0 result = null;
             Db4objects.Db4o.IObjectContainer dbm = DBHelper.GetDBM();
-            // Only the first cached record with the same taxpayer id is used; the query model
-            // passed in is replaced by that record when one exists.
-            IList<QueryModel> ds = dbm.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").ToList();
+            // Only the newest cached record with the same taxpayer id (the same id number when the
+            // taxpayer id is empty) is used; the query model passed in is replaced by that record
+            // when one exists.
+            IList<QueryModel> ds = dbm.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && (!string.IsNullOrEmpty(query.Nsrsbh) || s.Sfzjhm == query.Sfzjhm) && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").OrderByDescending(s => s.SaveTime).ToList();
             if (ds.Count > 0)
             {
                 result = ds[0].Data as MelraFen.Model.PeopleModel.CXJM.Response.QUERY_CXJM_Response_V1_0;
@@ -468,14 +469,21 @@ namespace MelraFen.BaseSheet
             SaveModel<SBF_CXJM_YJFKPZBC_Request, PZXXLIST> saveData = new SaveModel<SBF_CXJM_YJFKPZBC_Request, PZXXLIST>();
             saveData.SetList(paramsList, "PZXXLIST", false);
             var save = saveData.GetModel();
+            int rec = 0;
+            while (rec < result.CXJM_RDXX.CBXX.Length - 1 && index >= result.CXJM_RDXX.CBXX[rec].CBXZ.Length)
+            {
+                index -= result.CXJM_RDXX.CBXX[rec].CBXZ.Length;
+                rec++;
+            }
+            index = rec;
             save.CBRLX = "1";
             save.DJXH = upload.Djxh;
             save.JBR = CommonParam.UserInfo.XM;
             save.NSRMC = result.DJ_ZRR.XM;
             save.NSRSBH = upload.Nsrsbh;
-            // index selects both the sheet row and the matching CBXX entry, so row order must
-            // match the order of CBXX. Only the first CBXZ of that entry feeds XJRQ, FWQSJ and the
-            // other per-item fields.
+            // index is mapped to the CBXX entry whose CBXZ rows hold the sheet row, in the order of
+            // CBXX. Only the first CBXZ of that entry feeds XJRQ, FWQSJ and the other per-item
+            // fields.
             save.SBJBJG_DM = result.CXJM_RDXX.CBXX[index].SBJBJG_DM;
             save.SBJBJG_MC = result.CXJM_RDXX.CBXX[index].SBJBJG_MC;
             save.SFZJHM = result.DJ_ZRR.SFZJHM;
@@ -892,8 +900,8 @@ namespace MelraFen.BaseSheet
                         cell.Data = SaveModelUtil.GetObjectValue(result, property);
                         if (cell.Data == null)
                             cell.Data = SaveModelUtil.GetObjectValue(result.DJ_ZRR, property);
-                        if (cell.Data == null && result.CXJM_RDXX.CBXX != null)
-                            cell.Data = SaveModelUtil.GetObjectValue(result.CXJM_RDXX.CBXX, property);
+                        if (cell.Data == null && result.CXJM_RDXX.CBXX != null && result.CXJM_RDXX.CBXX.Length > 0)
+                            cell.Data = SaveModelUtil.GetObjectValue(result.CXJM_RDXX.CBXX[0], property);
                         if (cell.Data != null)
                         {
                             cell.Data = CommonFun.GetValueFromCode(property, cell.Data.ToString());
