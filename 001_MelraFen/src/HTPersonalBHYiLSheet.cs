@@ -705,8 +705,6 @@ namespace MelraFen
                 }
                 document.Save(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
                 HttpCommon.SetReport(upload);
-                // Result is forced to true here, overriding whatever SetReport left in it.
-                upload.Result = true;
             }
             upload.Tag = request;
             return upload;
@@ -738,11 +736,15 @@ namespace MelraFen
             model.SetList(param, "PZXXLIST", false);
             SBF_CXJM_YJFKPZBC_Request request = model.GetModel();
 
-            // With a single enrollment record, every row maps to record 0.
-            if (response.CXJM_RDXX.CBXX.Length == 1)//统账
+            // With a single enrollment record, every row maps to record 0. Otherwise the row index
+            // is mapped to the record whose items hold that row, in sheet order.
+            int rec = 0;
+            while (rec < response.CXJM_RDXX.CBXX.Length - 1 && index >= response.CXJM_RDXX.CBXX[rec].CBXZ.Length)//统账
             {
-                index = 0;
+                index -= response.CXJM_RDXX.CBXX[rec].CBXZ.Length;
+                rec++;
             }
+            index = rec;
 
 
             request.CBRLX = "1";
@@ -873,7 +875,6 @@ namespace MelraFen
                 }
                 document.Save(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
                 HttpCommon.SetReport(upload);
-                upload.Result = true;
             }
             upload.Tag = request;
             return upload;
@@ -1324,8 +1325,8 @@ namespace MelraFen
                         if (cell.Data == null)
                             cell.Data = SaveModelUtil.GetObjectValue(response.DJ_ZRR, v);
                         // Fixed cells are looked up on the response root first, then on DJ_ZRR,
-                        // then on the CBXX array.
-                        if (cell.Data == null && response.CXJM_RDXX.CBXX != null) cell.Data = SaveModelUtil.GetObjectValue(response.CXJM_RDXX.CBXX, v);
+                        // then on the first CBXX record.
+                        if (cell.Data == null && response.CXJM_RDXX.CBXX != null && response.CXJM_RDXX.CBXX.Length > 0) cell.Data = SaveModelUtil.GetObjectValue(response.CXJM_RDXX.CBXX[0], v);
                         if (cell.Data != null)
                         {
                             cell.Data = CommonFun.GetValueFromCode(v, cell.Data.ToString());
@@ -1782,15 +1783,15 @@ namespace MelraFen
                                 }
 
                                 // Tiers are fetched for the base year and the next so the picker
-                                // can serve either choice. With several records, only record i1 ==
-                                // currrow is fetched, which ties the record index to the row
-                                // number. With one record it is fetched for every row.
+                                // can serve either choice. With several records, only the record
+                                // this row belongs to is fetched. With one record it is fetched
+                                // for every row.
                                 if (response.CXJM_RDXX.CBXX.Length > 1)
                                 {
                                     //统账
                                     for (int i1 = 0; i1 < response.CXJM_RDXX.CBXX.Length; i1++)
                                     {
-                                        if (i1 == currrow)
+                                        if (i1 == i)
                                             if (sheet[_startAddRow + currrow, 7] != null)
                                             {
                                                 GetDCXX(response.CXJM_RDXX.CBXX[i1].SBJBJG_DM, response.CXJM_RDXX.CBXX[i1].ZGSWJG_DM,
