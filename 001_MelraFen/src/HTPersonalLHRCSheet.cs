@@ -374,8 +374,9 @@ namespace MelraFen
         }
 
         /// <summary>
-        /// Only the first cached record with a matching Nsrsbh is used. When one is found, the
-        /// stored QueryModel is returned in place of the argument.
+        /// Only the newest cached record with a matching Nsrsbh (a matching Sfzjhm when Nsrsbh is
+        /// empty) is used. When one is found, the stored QueryModel is returned in place of the
+        /// argument.
         /// </summary>
         public override QueryModel SetRDXXZRRFromDB(unvell.ReoGrid.Worksheet sheet, QueryModel query)
         {
@@ -383,7 +384,7 @@ namespace MelraFen
 
             IObjectContainer db = DBHelper.GetDBM();
 
-            IList<QueryModel> result = db.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").ToList();
+            IList<QueryModel> result = db.Query<QueryModel>(s => s.Nsrsbh == query.Nsrsbh && (!string.IsNullOrEmpty(query.Nsrsbh) || s.Sfzjhm == query.Sfzjhm) && s.InterfaceName == "QUERY_SBF_DJXX:CXJM").OrderByDescending(s => s.SaveTime).ToList();
 
             if (result.Count > 0)
             {
@@ -687,8 +688,6 @@ namespace MelraFen
                 doc1.Save(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
 
                 HttpCommon.SetReport(upload);
-                // Result is set back to true after SetReport, whatever SetReport left in it.
-                upload.Result = true;
             }
 
             upload.Tag = curData;
@@ -863,7 +862,6 @@ namespace MelraFen
                 doc1.Save(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
 
                 HttpCommon.SetReport(upload);
-                upload.Result = true;
             }
 
             upload.Tag = curData;
@@ -1062,8 +1060,8 @@ namespace MelraFen
 						if (cell.Data == null)
 							cell.Data = SaveModelUtil.GetObjectValue(((QUERY_CXJM_Response_V1_0)map).DJ_ZRR, jdmc);
 
-						if (cell.Data == null && map.CXJM_RDXX.CBXX != null)
-							cell.Data = SaveModelUtil.GetObjectValue(map.CXJM_RDXX.CBXX, jdmc);
+						if (cell.Data == null && map.CXJM_RDXX.CBXX != null && map.CXJM_RDXX.CBXX.Length > 0)
+							cell.Data = SaveModelUtil.GetObjectValue(map.CXJM_RDXX.CBXX[0], jdmc);
 
 						if (cell.Data != null)
 						{
