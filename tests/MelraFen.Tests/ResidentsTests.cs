@@ -132,6 +132,22 @@ namespace MelraFen.Tests
         }
 
         [Fact]
+        public void BinhaiPensionReplyWithoutChecksStillBuildsTheVoucher()
+        {
+            var sht = new MelraFen.BaseSheet.HTPersonalMultBHYLSheet();
+            var query = new QueryModel { Nsrsbh = "", Sfzjlx_dm = "201", Sfzjhm = "120116197005050066" };
+            // 回复里没有 CXJM_CHECKS：读取照收，凭证照样生成
+            string reply = Reply(query.Sfzjhm, "10210", "1021000002120001", "", "20250301", "N");
+            reply = reply.Remove(reply.IndexOf("<CXJM_CHECKS>"), reply.IndexOf("</ROOT>") - reply.IndexOf("<CXJM_CHECKS>"));
+            var ws = Fill(sht, query, reply);
+            PickGrade(ws, 5, "600");
+
+            var upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZBCModel();
+            upload.Djxh = query.Djxh;
+            Assert.Equal("600", Voucher(sht.GetReportData(ws, upload, 0), query).FEHJ);
+        }
+
+        [Fact]
         public void MedicalDeclarationAfterAugustIsForTheNextYear()
         {
             var sht = new HTPersonalYiLMultSheet();
@@ -174,6 +190,28 @@ namespace MelraFen.Tests
             Assert.Equal("390", req.XZLX_DM);
             Assert.Equal("2024", req.JFND);
             Assert.Equal("20240801", req.XJRQ);
+        }
+
+        [Fact]
+        public void BinhaiMedicalRowOfTheSecondRecordCarriesThatRecordsAgency()
+        {
+            var sht = new HTPersonalBHYiLSheet();
+            var query = new QueryModel { Nsrsbh = "", Sfzjlx_dm = "201", Sfzjhm = "120103198502020055" };
+            // 两条参保记录：第一条两个险种占第1、2行，第二条属另一经办机构，占第3行
+            string reply = Reply(query.Sfzjhm, "10212", "1021200012120020", "102120000310", "20240301", "N").Replace("<CBRYXZ>2</CBRYXZ>", "<CBRYXZ>5</CBRYXZ>");
+            string cbxx = reply.Substring(reply.IndexOf("<CBXX>"), reply.IndexOf("</CBXX>") + 7 - reply.IndexOf("<CBXX>"));
+            string cbxz = cbxx.Substring(cbxx.IndexOf("<CBXZ>"), cbxx.IndexOf("</CBXZ>") + 7 - cbxx.IndexOf("<CBXZ>"));
+            reply = reply.Replace(cbxx, cbxx.Replace(cbxz, cbxz + cbxz) + cbxx.Replace("<SBJBJG_DM>11201030000</SBJBJG_DM>", "<SBJBJG_DM>11201160000</SBJBJG_DM>"));
+            var ws = Fill(sht, query, reply);
+
+            Assert.Equal("本年", ws[7, 7]);
+            PickGrade(ws, 7, "390");
+
+            var upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZBCModel();
+            upload.Djxh = query.Djxh;
+            sht.GetReportData(ws, upload, 2, query.YLXJRQ);
+            Assert.True(upload.Result, upload.Error);
+            Assert.Equal("11201160000", ((SBF_CXJM_YJFKPZBC_Request)upload.Tag).SBJBJG_DM);
         }
 
         [Fact]
