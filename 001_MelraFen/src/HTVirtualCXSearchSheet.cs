@@ -107,7 +107,8 @@ namespace MelraFen
                    IObjectContainer db = DBHelper.GetDBM();
                    query.InterfaceName = "QUERY_SBF_DJXX:XNH";
                    query.Data = result;
-                   query.Djxh = result.DJ_SBF.DJXH;
+                   if (result.DJ_SBF != null)
+                       query.Djxh = result.DJ_SBF.DJXH;
                    query.SaveTime = DateTime.Now;
                    db.Store(query);
                    db.Close();
@@ -150,8 +151,8 @@ namespace MelraFen
                            cell.Data = SaveModelUtil.GetObjectValue(info.DJ_SBF, propertyName);
                        if (cell.Data == null && info.XNH_RDXX != null)
                            cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX, propertyName);
-                       if (cell.Data == null && info.XNH_RDXX != null && info.XNH_RDXX.CBXX != null)
-                           cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX.CBXX, propertyName);
+                       if (cell.Data == null && info.XNH_RDXX != null && info.XNH_RDXX.CBXX != null && info.XNH_RDXX.CBXX.Length > 0)
+                           cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX.CBXX[0], propertyName);
 
                        if (cell.Data != null)
                        {
