@@ -106,7 +106,8 @@ namespace MelraFen
                    IObjectContainer db = DBHelper.GetDBM();
                    query.InterfaceName = "QUERY_SBF_DJXX:XNH";
                    query.Data = result;
-                   query.Djxh = result.DJ_SBF.DJXH;
+                   if (result.DJ_SBF != null)
+                       query.Djxh = result.DJ_SBF.DJXH;
                    query.SaveTime = DateTime.Now;
                    db.Store(query);
                    db.Close();
@@ -145,8 +146,8 @@ namespace MelraFen
                             cell.Data = SaveModelUtil.GetObjectValue(info.DJ_NSR, propertyName);
                         if (cell.Data == null && info.XNH_RDXX != null)
                             cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX, propertyName);
-                        if (cell.Data == null && info.XNH_RDXX != null && info.XNH_RDXX.CBXX != null)
-                            cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX.CBXX, propertyName);
+                        if (cell.Data == null && info.XNH_RDXX != null && info.XNH_RDXX.CBXX != null && info.XNH_RDXX.CBXX.Length > 0)
+                            cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX.CBXX[0], propertyName);
 
                         if (cell.Data != null)
                         {
