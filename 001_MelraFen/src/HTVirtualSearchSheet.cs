@@ -155,8 +155,8 @@ namespace MelraFen
         /// <returns></returns>
         public override void SetDataToSheet(Worksheet sheet, object data)
         {
-            // Fixed cells are searched on the reply, then DJ_SBF, XNH_RDXX and the CBXX array, and
-            // the first non-null value wins.
+            // Fixed cells are searched on the reply, then DJ_SBF, XNH_RDXX and the first CBXX
+            // entry, and the first non-null value wins.
             SetDateCells();
 
             Model.PeopleModel.XNH.Respnose.QUERY_XNH_Respnose_V1_0 info = data as Model.PeopleModel.XNH.Respnose.QUERY_XNH_Respnose_V1_0;
@@ -176,8 +176,8 @@ namespace MelraFen
                             cell.Data = SaveModelUtil.GetObjectValue(info.DJ_SBF, propertyName);
                         if (cell.Data == null && info.XNH_RDXX != null)
                             cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX, propertyName);
-                        if (cell.Data == null && info.XNH_RDXX != null && info.XNH_RDXX.CBXX != null)
-                            cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX.CBXX, propertyName);
+                        if (cell.Data == null && info.XNH_RDXX != null && info.XNH_RDXX.CBXX != null && info.XNH_RDXX.CBXX.Length > 0)
+                            cell.Data = SaveModelUtil.GetObjectValue(info.XNH_RDXX.CBXX[0], propertyName);
 
                         if (cell.Data != null)
                         {
