@@ -235,7 +235,8 @@ namespace MelraFen
                                 // The response is read through its ZRR base type to get the tax
                                 // office code from DJ_SBF. The import and export requests below
                                 // need this code.
-                                _zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)respond).DJ_SBF.ZGSWSKFJ_DM;
+                                if (respond.DJ_SBF != null)
+                                    _zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)respond).DJ_SBF.ZGSWSKFJ_DM;
                                 if (respond.XNH_RDXX.CBXX != null && respond.XNH_RDXX.CBXX[0].CBXZ != null)
                                 {
                                     // Only the first insurance entry and its first item supply
