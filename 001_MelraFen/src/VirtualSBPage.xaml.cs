@@ -230,7 +230,8 @@ namespace MelraFen
                                 {
                                     if (respons.XNH_RDXX.CBXX != null)
                                     {
-                                        this._zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)respons).DJ_SBF.ZGSWSKFJ_DM;
+                                        if (respons.DJ_SBF != null)
+                                            this._zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)respons).DJ_SBF.ZGSWSKFJ_DM;
                                         if (respons.XNH_RDXX.CBXX != null)
                                         {
                                             // Only the first CBXX and its first CBXZ supply
@@ -774,8 +775,8 @@ namespace MelraFen
                                                         if (!this._ryxxdt.Rows[j][7].ToString().Contains("身份证不允许为空"))
                                                         {
                                                             this._ryxxdt.Rows[j][7] += "身份证不允许为空;";
-                                                            this.ischeck = false;
                                                         }
+                                                    this.ischeck = false;
                                                 }
                                                 // The Contains test keeps a reason from being added
                                                 // twice when it repeats across response rows.
@@ -1000,6 +1001,7 @@ namespace MelraFen
                                                                 this.ischeck = false;
                                                                 continue;
                                                             }
+                                                        this.ischeck = false;
                                                     }
                                                     if (dsCBRY > 1)
                                                     {
@@ -1012,6 +1014,7 @@ namespace MelraFen
                                                                     this.ischeck = false;
                                                                     continue;
                                                                 }
+                                                            this.ischeck = false;
                                                         }
                                                     }
                                                     // Text in column 4 overrides the flags derived from
@@ -1035,8 +1038,8 @@ namespace MelraFen
                                                             if (!this._ryxxdt.Rows[j][7].ToString().Contains("身份证不允许为空"))
                                                             {
                                                                 this._ryxxdt.Rows[j][7] += "身份证不允许为空;";
-                                                                this.ischeck = false;
                                                             }
+                                                        this.ischeck = false;
                                                     }
                                                     // _cbryxz is set from each CBXX in turn. The checks
                                                     // below use it as the person's community type.
@@ -1050,8 +1053,8 @@ namespace MelraFen
                                                             if (!this._ryxxdt.Rows[j][7].ToString().Contains("返回特殊人员类别名称不对;"))
                                                             {
                                                                 this._ryxxdt.Rows[j][7] += "返回特殊人员类别名称不对;";
-                                                                this.ischeck = false;
                                                             }
+                                                        this.ischeck = false;
                                                     }
                                                     if (dJXX.SFZJHM == idCardNo)
                                                     {
@@ -1072,8 +1075,8 @@ namespace MelraFen
                                                         // A zero amount is rejected. Only the message text
                                                         // depends on isschool. A non-numeric amount makes
                                                         // Double.Parse throw, and the outer catch of the
-                                                        // callback only logs it. Validation then stops
-                                                        // without writing the errors back.
+                                                        // callback logs it and shows a message. Validation
+                                                        // then stops without writing the errors back.
                                                         if (this.isschool)
                                                         {
                                                             if (!string.IsNullOrEmpty(this._ryxxdt.Rows[j][5].ToString().Trim()))
@@ -1218,9 +1221,9 @@ namespace MelraFen
                                                             // KSJFYF and TZJFYF must be exactly yyyy-MM. Any
                                                             // other form makes ParseExact throw, which ends the
                                                             // whole completion callback in its outer catch with
-                                                            // only a log entry: no errors are written back and
-                                                            // the grid is not filled. csq is the first day of
-                                                            // the start month.
+                                                            // a log entry and a message: no errors are written
+                                                            // back and the grid is not filled. csq is the first
+                                                            // day of the start month.
                                                             DateTime csq = DateTime.ParseExact(cBXZ.KSJFYF, "yyyy-MM", enUS);
                                                             DateTime csz = DateTime.ParseExact(cBXZ.TZJFYF, "yyyy-MM", enUS);
                                                             // A stop month in year 9999 marks an open-ended
@@ -1844,8 +1847,8 @@ namespace MelraFen
                                                                                                 if (!this._ryxxdt.Rows[j][7].ToString().Contains("缴费年度只能填写本年;"))
                                                                                                 {
                                                                                                     this._ryxxdt.Rows[j][7] += "缴费年度只能填写本年;";
-                                                                                                    this.ischeck = false;
                                                                                                 }
+                                                                                            this.ischeck = false;
                                                                                         }
                                                                                     }
                                                                                 }
@@ -1874,8 +1877,8 @@ namespace MelraFen
                                                                                             if (!this._ryxxdt.Rows[j][7].ToString().Contains("缴费年度只能填写次年;"))
                                                                                             {
                                                                                                 this._ryxxdt.Rows[j][7] += "缴费年度只能填写次年;";
-                                                                                                this.ischeck = false;
                                                                                             }
+                                                                                        this.ischeck = false;
                                                                                     }
                                                                                 }
                                                                             }
@@ -1914,8 +1917,8 @@ namespace MelraFen
                                                                                 if (!this._ryxxdt.Rows[j][7].ToString().Contains("缴费年度只能填写次年;"))
                                                                                 {
                                                                                     this._ryxxdt.Rows[j][7] += "缴费年度只能填写次年;";
-                                                                                    this.ischeck = false;
                                                                                 }
+                                                                            this.ischeck = false;
                                                                         }
                                                                 }
                                                             }
@@ -1991,8 +1994,8 @@ namespace MelraFen
                                                                                 if (!this._ryxxdt.Rows[j][7].ToString().Contains("只能缴本年"))
                                                                                 {
                                                                                     this._ryxxdt.Rows[j][7] += "只能缴本年";
-                                                                                    this.ischeck = false;
                                                                                 }
+                                                                            this.ischeck = false;
                                                                         }
                                                                     }
                                                                 }
@@ -2145,6 +2148,9 @@ namespace MelraFen
                     catch (Exception ex)
                     {
                         MelraFen.Common.CommonFun.Log("CommonPage页面获取基础数据赋值控件部分", ex.ToString());
+                        this.isInput = false;
+                        this.ischeck = true;
+                        MessageBox.Show("导入数据格式有误，请检查缴费金额等填写内容后重新导入。", MessageBoxStyle.HTOrange);
                     }
                 }, true
                 );
