@@ -50,8 +50,8 @@ namespace MelraFen
         private string _zgswskfj_dm = string.Empty;
         private string _sqcz_dm = string.Empty;
         /// <summary>
-        /// Any failed row check clears it. It is reset after errors are written back and by Reload
-        /// and Reload1.
+        /// Any failed row check clears it. It is reset at the start of each import, after errors
+        /// are written back and by Reload and Reload1.
         /// </summary>
         private bool ischeck = true;
         /// <summary>
@@ -257,7 +257,8 @@ namespace MelraFen
                                 QUERY_XNH_Respnose_V1_0 query_xnh_respnose_v1_0 = data as QUERY_XNH_Respnose_V1_0;
                                 if (query_xnh_respnose_v1_0 != null && query_xnh_respnose_v1_0.XNH_RDXX != null && query_xnh_respnose_v1_0.XNH_RDXX.CBXX != null)
                                 {
-                                    _zgswskfj_dm = query_xnh_respnose_v1_0.DJ_SBF.ZGSWSKFJ_DM;
+                                    if (query_xnh_respnose_v1_0.DJ_SBF != null)
+                                        _zgswskfj_dm = query_xnh_respnose_v1_0.DJ_SBF.ZGSWSKFJ_DM;
                                     // Only the first CBXX and its first CBXZ supply SQCZ_DM, which
                                     // the import request sends.
                                     if (query_xnh_respnose_v1_0.XNH_RDXX.CBXX != null && query_xnh_respnose_v1_0.XNH_RDXX.CBXX[0].CBXZ != null)
@@ -490,6 +491,7 @@ namespace MelraFen
         {
             try
             {
+                ischeck = true;
                 // The old table is dropped, and the column setup below rebuilds it.
                 if (_ryxxdt != null)
                 {
@@ -786,8 +788,8 @@ namespace MelraFen
                                                 if (_ryxxdt.Rows[i][7] != null && !_ryxxdt.Rows[i][7].ToString().Contains("身份证不允许为空"))
                                                 {
                                                     _ryxxdt.Rows[i][7] = _ryxxdt.Rows[i][7] + "身份证不允许为空;";
-                                                    ischeck = false;
                                                 }
+                                                ischeck = false;
                                             }
                                             if (sfzhm == row.SFZJHM)
                                             {
@@ -991,6 +993,7 @@ namespace MelraFen
                                                                     ischeck = false;
                                                                     continue;
                                                                 }
+                                                                ischeck = false;
                                                             }
                                                         }
                                                     }
@@ -1005,6 +1008,7 @@ namespace MelraFen
                                                             ischeck = false;
                                                             continue;
                                                         }
+                                                        ischeck = false;
                                                     }
 
                                                     //查询到多条参保登记
@@ -1016,6 +1020,7 @@ namespace MelraFen
                                                             ischeck = false;
                                                             continue;
                                                         }
+                                                        ischeck = false;
 
                                                     }
                                                     // The column 4 text overrides the code-based flags.
@@ -1040,8 +1045,8 @@ namespace MelraFen
                                                         if (_ryxxdt.Rows[i][7] != null && !_ryxxdt.Rows[i][7].ToString().Contains("身份证不允许为空"))
                                                         {
                                                             _ryxxdt.Rows[i][7] = _ryxxdt.Rows[i][7] + "身份证不允许为空;";
-                                                            ischeck = false;
                                                         }
+                                                        ischeck = false;
                                                     }
                                                     //判断参保人员性质
                                                     if (row1.CBRYXZ != null && !string.IsNullOrEmpty(row1.CBRYXZ))
@@ -1053,8 +1058,8 @@ namespace MelraFen
                                                         if (_ryxxdt.Rows[i][7] != null && !_ryxxdt.Rows[i][7].ToString().Contains("返回特殊人员类别名称不对;"))
                                                         {
                                                             _ryxxdt.Rows[i][7] = _ryxxdt.Rows[i][7] + "返回特殊人员类别名称不对;";
-                                                            ischeck = false;
                                                         }
+                                                        ischeck = false;
                                                     }
 
                                                     // Column 6 holds the 学制 (length of study). Only the
