@@ -229,7 +229,8 @@ namespace MelraFen
                                          zsxm_dm = result.XNH_RDXX.CBXX[0].CBXZ[0].ZSXM_DM;
                                          sqcz_dm = result.XNH_RDXX.CBXX[0].CBXZ[0].SQCZ_DM;
                                          tcq_bm = result.XNH_RDXX.CBXX[0].CBXZ[0].TCQ_BM;
-                                         _zgswskfj_dm = ((ZRR)result).DJ_SBF.ZGSWSKFJ_DM;
+                                         if (result.DJ_SBF != null)
+                                             _zgswskfj_dm = ((ZRR)result).DJ_SBF.ZGSWSKFJ_DM;
 
                                          if (result.XNH_RDXX.CBXX != null && result.XNH_RDXX.CBXX[0].CBXZ != null)
                                          {
@@ -367,7 +368,8 @@ namespace MelraFen
                                      zsxm_dm = result.XNH_RDXX.CBXX[0].CBXZ[0].ZSXM_DM;
                                      sqcz_dm = result.XNH_RDXX.CBXX[0].CBXZ[0].SQCZ_DM;
                                      tcq_bm = result.XNH_RDXX.CBXX[0].CBXZ[0].TCQ_BM;
-                                     _zgswskfj_dm = ((ZRR)result).DJ_SBF.ZGSWSKFJ_DM;
+                                     if (result.DJ_SBF != null)
+                                         _zgswskfj_dm = ((ZRR)result).DJ_SBF.ZGSWSKFJ_DM;
 
                                      if (result.XNH_RDXX.CBXX != null && result.XNH_RDXX.CBXX[0].CBXZ != null)
                                      {
