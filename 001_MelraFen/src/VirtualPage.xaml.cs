@@ -212,7 +212,8 @@ namespace MelraFen
                             //校验是否是院校类型
                             if (data1 != null && null != data1.XNH_RDXX && null != data1.XNH_RDXX.CBXX)
                             {
-                                _zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)data1).DJ_SBF.ZGSWSKFJ_DM;
+                                if (data1.DJ_SBF != null)
+                                    _zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)data1).DJ_SBF.ZGSWSKFJ_DM;
                                 // The page-wide flags are taken from the first CBXX and its first
                                 // CBXZ only.
                                 _fwqsj = data1.XNH_RDXX.CBXX[0].CBXZ[0].FWQSJ;
@@ -727,6 +728,12 @@ namespace MelraFen
                             return;
                         }
 
+                        // Column 8 is reset before the row is checked, so every message added for
+                        // this row stays in the row that is written back to the file.
+                        if (row >= 4)
+                        {
+                            dt.Rows[row][8] = "";
+                        }
                         for (int col = 0; col < dt.Columns.Count; col++)
                         {
                             if (row >= sheet.Rows)
@@ -976,24 +983,16 @@ namespace MelraFen
 
                         if (row >= 4)
                         {
-                            // Clears the messages that the year and period checks above added for
-                            // this row, so only the amount and payment-period results that follow
-                            // are kept in column 8.
-                            dt.Rows[row][8] = "";
                             //检验金额填写错误
                             if (dic.ContainsKey(JEbm))
                             {
-                                // brjhm comes from column 5 and must parse as a number. A blank or
-                                // non-numeric cell throws here, and the outer catch logs it and
-                                // ends the whole import.
-                                if (!dic[JEbm].Contains(double.Parse(brjhm)))
+                                // brjhm comes from column 5. A blank or non-numeric cell is
+                                // reported as a wrong amount.
+                                double je;
+                                if (!double.TryParse(brjhm, out je) || !dic[JEbm].Contains(je))
                                 {
                                     dt.Rows[row][8] += "金额填写错误;";
                                     result = false;
-                                }
-                                else
-                                {
-                                    dt.Rows[row][8] = "";
                                 }
                             }
                             else
