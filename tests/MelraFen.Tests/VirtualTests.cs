@@ -91,6 +91,18 @@ namespace MelraFen.Tests
         /// </summary>
         static XmlDocument Declare(string amount, string fileName)
         {
+            UpLoadFiles upload = Declare(amount, true);
+            Assert.True(upload.Result, upload.Error);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Base + upload.DirName + string.Format(fileName, Nsrsbh, DateTime.Now.ToString("yyyyMM")));
+            return doc;
+        }
+
+        /// <summary>
+        /// 同上，到明细申报表取申报数据为止；tagEveryRow 为假时第二个好行首列不带回复（Tag）
+        /// </summary>
+        static UpLoadFiles Declare(string amount, bool tagEveryRow)
+        {
             // 查询：登记信息表
             HTVirtualSearchSheet search = new HTVirtualSearchSheet();
             Worksheet reg = new Worksheet();
@@ -147,15 +159,14 @@ namespace MelraFen.Tests
                 {
                     ws[i, y] = back.Rows[i][y];
                 }
-                ws.GetCell(i, 0).Tag = response;
+                if (tagEveryRow || i == 3)
+                {
+                    ws.GetCell(i, 0).Tag = response;
+                }
             }
             UpLoadFiles upload = new UpLoadFiles { Nsrsbh = Nsrsbh, Djxh = query.Djxh };
             UpLoadFactory.SetSBF_SCJYModel(upload);
-            upload = detail.GetReportData(ws, upload);
-            Assert.True(upload.Result, upload.Error);
-            XmlDocument doc = new XmlDocument();
-            doc.Load(Base + upload.DirName + string.Format(fileName, Nsrsbh, DateTime.Now.ToString("yyyyMM")));
-            return doc;
+            return detail.GetReportData(ws, upload);
         }
 
         static DataTable NewTable()
@@ -192,6 +203,35 @@ namespace MelraFen.Tests
             Assert.Equal(DateTime.Now.Year + "0101", rows[0]["SSSQ_Q"].InnerText);
             Assert.Equal(DateTime.Now.Year + "1231", rows[0]["SSSQ_Z"].InnerText);
             Assert.Equal("11201030100", rows[0]["ZGSWKS_DM"].InnerText);
+        }
+
+        [Fact]
+        public void DeclarationStopsAtARowWithoutItsReply()
+        {
+            // 首列 Tag 为空的数据行使申报停下并给出提示，不丢下该行
+            UpLoadFiles upload = Declare("350", false);
+            Assert.False(upload.Result);
+            Assert.Equal("信息获取出现问题，请重新获取信息", upload.Error);
+        }
+
+        [Fact]
+        public void RegistrationWithoutDJ_SBFListsEveryEntryInOrder()
+        {
+            // 回复标 Y 而无 DJ_SBF，且有两个 CBXX：照样存下并填表，第二个 CBXX 接在第一个之后
+            HTVirtualSearchSheet search = new HTVirtualSearchSheet();
+            Worksheet reg = new Worksheet();
+            reg.Load(search.GetFileName());
+            search.Load(reg);
+            QueryModel query = new QueryModel { Nsrsbh = Nsrsbh };
+            Assert.Null(search.GetDataFromDB(query));
+            string reply = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ROOT><SBDJ_SBF_CODE>00000</SBDJ_SBF_CODE><XNH_BZ>Y</XNH_BZ>"
+                + "<XNH_RDXX><DJXH>20012000000000001</DJXH><ZGSWJG_DM>11201030000</ZGSWJG_DM>"
+                + "<CBXX><CBRYXZ>6</CBRYXZ><SBBM>SB001</SBBM><CBXZ><ZSXM_DM>10212</ZSXM_DM></CBXZ></CBXX>"
+                + "<CBXX><CBRYXZ>6</CBRYXZ><SBBM>SB002</SBBM><CBXZ><ZSXM_DM>10212</ZSXM_DM></CBXZ></CBXX></XNH_RDXX></ROOT>";
+            search.SetDataToSheet(reg, search.ReadData(query, reply));
+            Assert.Null(query.Djxh);
+            Assert.Equal(new object[] { "SB001", "SB002" }, new[] { reg.GetCell("C6").Data, reg.GetCell("C7").Data });
+            Assert.Equal(new object[] { 1, 2 }, new[] { reg[5, 0], reg[6, 0] });
         }
 
         [Fact]
