@@ -107,11 +107,11 @@ namespace MelraFen
             xjrq.Text = "限缴日期：" + xjrqString;  
             zhu.Text = sbjkyh;
 
-            // Only the first period of the page is checked. If it carries the dbzczszmDM subitem,
-            // both total lines are replaced with zero, whatever the computed sum was.
+            // Only when every period of the page carries the dbzczszmDM subitem are both total
+            // lines replaced with zero.
             if (jf_list2.Count > 0)
             {
-                if ((jf_list2[0] as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM)
+                if (jf_list2.All(x => (x as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     jehj.Text = "金额合计（小写）：￥0.00";
                     jehjdx.Text = "金额合计（大写）：零圆整";
@@ -203,7 +203,7 @@ namespace MelraFen
 
             if (jf_list1.Count > 0)
             {
-                if ((jf_list1[0] as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM)
+                if (jf_list1.All(x => (x as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     jehj2.Text = "金额合计（小写）：￥0.00";
                     jehjdx2.Text = "金额合计（大写）：零圆整";
