@@ -57,6 +57,10 @@ namespace MelraFen
             dynamic heji = 0;
             for (int i = 0; i < bookNOlist.Count; i++)
             {
+                if (bookNOlist[i].ZSZM_DM == CommonParam.dbzczszmDM)
+                {
+                    continue;
+                }
                 // JFJS must parse as a whole number and JFBL as a decimal, or this throws. Each
                 // row is rounded to 2 places before summing, for example 5000 × 0.16 = 800.00. The
                 // total comes from base × rate, while the rows below display YJFE.
@@ -70,6 +74,10 @@ namespace MelraFen
             dynamic heji2 = 0;
             for (int i = 0; i < booklist.Count; i++)
             {
+                if (booklist[i].ZSZM_DM == CommonParam.dbzczszmDM)
+                {
+                    continue;
+                }
                 int v1 = int.Parse(booklist[i].JFJS.ToString());
                 decimal v2 = decimal.Parse(booklist[i].JFBL.ToString());
                 decimal v3 = v1 * v2;
@@ -105,9 +113,9 @@ namespace MelraFen
 
             if (bookNOlist.Count > 0)
             {
-                // Only the first row's ZSZM_DM is checked. A match replaces the whole total text,
-                // prefix included, with zero.
-                if (bookNOlist[0].ZSZM_DM == CommonParam.dbzczszmDM)
+                // Only when every row's ZSZM_DM matches is the whole total text, prefix
+                // included, replaced with zero.
+                if (bookNOlist.TrueForAll(x => x.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     this.jehj.Text = "金额合计（小写）：￥0.00";
                     this.jehjdx.Text = "金额合计（大写）：零圆整";
@@ -187,7 +195,7 @@ namespace MelraFen
             if (booklist.Count > 0)
             {
                 // This is the same zero-total rule, applied to the second table.
-                if (booklist[0].ZSZM_DM == CommonParam.dbzczszmDM)
+                if (booklist.TrueForAll(x => x.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     this.jehj2.Text = "金额合计（小写）：￥0.00";
                     this.jehjdx2.Text = "金额合计（大写）：零圆整";
