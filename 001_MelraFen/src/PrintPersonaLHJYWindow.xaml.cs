@@ -2,6 +2,7 @@ using MelraFen.Common;
 using MelraFen.Model.lhjyModel;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Text;
@@ -43,10 +44,11 @@ namespace MelraFen
             zgswjgdm.Text = request.ZGSWJG_DM;
             zgswjgmc.Text = request.ZGSWJG_MC;
 
+            decimal fehj = Convert.ToDecimal(request.FEHJ) - request.PZXXLIST.Where(p => p.ZSZM_DM == CommonParam.dbzczszmDM).Sum(p => Convert.ToDecimal(p.YJFE));
             // Appends to the label text set in XAML, so the prefix stays and the amount follows
             // with two decimals.
-            jehj.Text = jehj.Text + Convert.ToDecimal(request.FEHJ).ToString("0.00");
-            jehjdx.Text = jehjdx.Text + CommonFun.MoneyToUpper(request.FEHJ);
+            jehj.Text = jehj.Text + fehj.ToString("0.00");
+            jehjdx.Text = jehjdx.Text + CommonFun.MoneyToUpper(fehj.ToString());
             jbr.Text = jbr.Text + CommonParam.UserInfo.XM;
 
             dyrq.Text = "打印日期：" + operTime.ToString("yyyy年MM月dd日 HH:mm:ss");
@@ -61,11 +63,10 @@ namespace MelraFen
 
             zhu.Text = sbjkyh;
 
-            // When the first item carries the dbzczszmDM code, both totals are forced to zero,
-            // overriding FEHJ set above.
+            // When every item carries the dbzczszmDM code, both totals are forced to zero.
             if (request.PZXXLIST.Length > 0)
             {
-                if (request.PZXXLIST[0].ZSZM_DM == CommonParam.dbzczszmDM)
+                if (request.PZXXLIST.All(p => p.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     jehj.Text = "金额合计（小写）：￥0.00";
                     jehjdx.Text = "金额合计（大写）：零圆整";
