@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Printing;
 using System.Text;
@@ -40,10 +41,11 @@ namespace MelraFen
             this.sbbm.Text = request.LHJYSBBH;
             this.zgswjgdm.Text = request.ZGSWJG_DM;
             this.zgswjgmc.Text = request.ZGSWJG_MC;
+            decimal fehj = Convert.ToDecimal(request.FEHJ) - request.PZXXLIST.Where(p => p.ZSZM_DM == CommonParam.dbzczszmDM).Sum(p => Convert.ToDecimal(p.YJFE));
             // Appends to the XAML text "金额合计（小写）：￥", so the constructor must run only once per
-            // window; the total comes from FEHJ, not from summing the rows.
-            this.jehj.Text = jehj.Text + Convert.ToDecimal(request.FEHJ).ToString("0.00");
-            this.jehjdx.Text = jehjdx.Text + CommonFun.MoneyToUpper(request.FEHJ);
+            // window; the total is FEHJ less the items printed as 0.00.
+            this.jehj.Text = jehj.Text + fehj.ToString("0.00");
+            this.jehjdx.Text = jehjdx.Text + CommonFun.MoneyToUpper(fehj.ToString());
             this.jbr.Text = jbr.Text + CommonParam.UserInfo.XM;
             this.dyrq.Text = "打印日期：" + operTime.ToString("yyyy年MM月dd日 HH:mm:ss");
 
@@ -55,11 +57,11 @@ namespace MelraFen
 
             this.zhu.Text = sbjkyh;
 
-            // When the first item's sub-item code equals dbzczszmDM, both totals are overwritten
-            // with zero, whatever FEHJ holds.
+            // When every item's sub-item code equals dbzczszmDM, both totals are overwritten
+            // with zero.
             if(request.PZXXLIST.Length>0)
             {
-                if (request.PZXXLIST[0].ZSZM_DM == CommonParam.dbzczszmDM)
+                if (request.PZXXLIST.All(p => p.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     this.jehj.Text = "金额合计（小写）：￥0.00";
                     this.jehjdx.Text =  "金额合计（大写）：零圆整";
