@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -49,10 +50,11 @@ namespace MelraFen
             sbbm.Text = request.LHJYSBBH;
             zgswjgdm.Text = request.ZGSWJG_DM;
             zgswjgmc.Text = request.ZGSWJG_MC;
+            decimal fehj = Convert.ToDecimal(request.FEHJ) - request.PZXXLIST.Where(p => p.ZSZM_DM == CommonParam.dbzczszmDM).Sum(p => Convert.ToDecimal(p.YJFE));
             // Appends to the "￥" prefix set in XAML; FEHJ must parse as a decimal or the
             // constructor throws before any rows are built.
-            jehj.Text = jehj.Text + Convert.ToDecimal(request.FEHJ).ToString("0.00");
-            jehjdx.Text = jehjdx.Text + CommonFun.MoneyToUpper(request.FEHJ);
+            jehj.Text = jehj.Text + fehj.ToString("0.00");
+            jehjdx.Text = jehjdx.Text + CommonFun.MoneyToUpper(fehj.ToString());
             jbr.Text = jbr.Text + CommonParam.UserInfo.XM;
             dyrq.Text = "打印日期：" + operTime.ToString("yyyy年MM月dd日 HH:mm:ss");
             CultureInfo provider = new CultureInfo("zh-CN", true);
@@ -62,11 +64,11 @@ namespace MelraFen
             xjrq.Text = "限缴日期：" + strDate;
             zhu.Text = sbjkyh;
 
-            // The first item alone decides the totals: when it carries the dbzczszmDM item code,
-            // both totals are forced to zero, overriding FEHJ.
+            // Only when every item carries the dbzczszmDM item code are both totals forced to
+            // zero.
             if (request.PZXXLIST.Length>0)
             {
-                if (request.PZXXLIST[0].ZSZM_DM==CommonParam.dbzczszmDM)
+                if (request.PZXXLIST.All(p => p.ZSZM_DM==CommonParam.dbzczszmDM))
                 {
                     jehj.Text = "金额合计（小写）：￥0.00";
                     jehjdx.Text = "金额合计（大写）：零圆整";
