@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -45,8 +46,9 @@ namespace MelraFen
             sbbm.Text = request.LHJYSBBH;
             zgswjgdm.Text = request.ZGSWJG_DM;
             zgswjgmc.Text = request.ZGSWJG_MC;
-            jehj.Text = jehj.Text + Convert.ToDecimal(request.FEHJ).ToString("0.00"); ;
-            jehjdx.Text = jehjdx.Text + CommonFun.MoneyToUpper(request.FEHJ);
+            decimal fehj = Convert.ToDecimal(request.FEHJ) - request.PZXXLIST.Where(p => p.ZSZM_DM == CommonParam.dbzczszmDM).Sum(p => Convert.ToDecimal(p.YJFE));
+            jehj.Text = jehj.Text + fehj.ToString("0.00"); ;
+            jehjdx.Text = jehjdx.Text + CommonFun.MoneyToUpper(fehj.ToString());
             jbr.Text = jbr.Text + CommonParam.UserInfo.XM;
             dyrq.Text = "打印日期：" + operTime.ToString("yyyy年MM月dd日 HH:mm:ss");
             CultureInfo provider = new CultureInfo("zh-CN", true);
@@ -55,11 +57,10 @@ namespace MelraFen
             string strDate = DateTime.ParseExact(request.XJRQ, "yyyyMMdd", provider).ToString("yyyy年MM月dd日");
             xjrq.Text = "限缴日期：" + strDate;
             zhu.Text = sbjkyh;
-            // Only the first item's code is checked: a dbzczszmDM code there forces both totals to
-            // zero regardless of FEHJ.
+            // Only when every item's code is dbzczszmDM are both totals forced to zero.
             if (request.PZXXLIST.Length > 0)
             {
-                if (request.PZXXLIST[0].ZSZM_DM == CommonParam.dbzczszmDM)
+                if (request.PZXXLIST.All(p => p.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     jehj.Text = "金额合计（小写）：￥0.00";
                     jehjdx.Text = "金额合计（大写）：零圆整";
