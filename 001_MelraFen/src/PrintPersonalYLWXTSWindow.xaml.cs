@@ -99,11 +99,23 @@ namespace MelraFen
             // CreateQRCode returns a blank 100x100 bitmap on failure, so this assignment still
             // runs.
             System.Drawing.Bitmap image = CreateQRCode(_erweima);
-            this.img2.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(),
-            IntPtr.Zero, System.Windows.Int32Rect.Empty,
-            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap = image.GetHbitmap();
+            try
+            {
+                this.img2.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
+                IntPtr.Zero, System.Windows.Int32Rect.Empty,
+                System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+                image.Dispose();
+            }
 
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
        
         
