@@ -965,7 +965,11 @@ namespace MelraFen
                     {
                         if (upload.Result)
                         {
+                            int savedTotalCount = totalCount;
+                            int savedPcResponse = pc_response;
                             DataTable dt = GetDTFromXml(upload.ResponseStr, "JFTZD");
+                            totalCount = savedTotalCount;
+                            pc_response = savedPcResponse;
 
                             foreach (DataRow dr in dt.Rows)
                             {
