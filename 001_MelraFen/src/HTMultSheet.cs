@@ -589,12 +589,25 @@ namespace MelraFen
             string Ver = string.Format("{0:00}.{1:00}.{2:00}{3:00}", Convert.ToInt32(s[0]), Convert.ToInt32(s[1]), Convert.ToInt32(s[2]), Convert.ToInt32(s[3]));
 
             string key = CAHelper.getKey();
+            if (string.IsNullOrEmpty(key))
+            {
+                upload.Result = false;
+                upload.Error = "获取key失败";
+                return upload;
+            }
             string cerpath = AppDomain.CurrentDomain.BaseDirectory + "\\tjsw_zsnew.cer";
             string publicKey = EncryptHelper.GetCertFromCerFile(cerpath);
             if (!string.IsNullOrEmpty(upload.ControlFile.Nsrsbh))
                 upload.ControlFile.Nsrsbh = upload.ControlFile.Nsrsbh.PadLeft(22, '0');
+            string envelope = CAHelper.envelope(publicKey, key);
+            if (string.IsNullOrEmpty(envelope))
+            {
+                upload.Result = false;
+                upload.Error = "公钥加信封失败";
+                return upload;
+            }
             // The generated key travels in the password, sealed with the certificate's public key.
-            string password = upload.ControlFile.Nsrsbh + Ver + "||" + CAHelper.envelope(publicKey, key) + "||";
+            string password = upload.ControlFile.Nsrsbh + Ver + "||" + envelope + "||";
             string zipfile = upload.Filename.Replace(".xml", ".zip");
             ArrayList files = new ArrayList();
             foreach (UpLoadFileItem item in upload.ControlFile.FileItems)
@@ -612,7 +625,12 @@ namespace MelraFen
             files.Add(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + "CONTROL.xml");
 
             string errInfo = string.Empty;
-            ZipHelper.ZipFile(AppDomain.CurrentDomain.BaseDirectory + upload.DirName, files, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + zipfile, ref errInfo);
+            if (!ZipHelper.ZipFile(AppDomain.CurrentDomain.BaseDirectory + upload.DirName, files, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + zipfile, ref errInfo))
+            {
+                upload.Result = false;
+                upload.Error = "文件压缩失败";
+                return upload;
+            }
 
             string file = zipfile.Replace(".zip", ".dat");
             byte[] cerByteLen = CAHelper.dsekey_byte_ca(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + zipfile, key);
@@ -1002,8 +1020,6 @@ namespace MelraFen
                 http.GetFromServer();
 
             }
-            // Result is set to true whatever the server replied.
-            upload.Result = true;
             return base.UpLoad(upload);
         }
 
