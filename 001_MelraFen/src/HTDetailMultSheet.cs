@@ -951,16 +951,29 @@ namespace MelraFen
             String[] versions = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString().Split('.');
             String version = string.Format("{0:00}.{1:00}.{2:00}{3:00}", Convert.ToInt32(versions[0]), Convert.ToInt32(versions[1]), Convert.ToInt32(versions[2]), Convert.ToInt32(versions[3]));
             String secret_key = CAHelper.getKey();
+            if (string.IsNullOrEmpty(secret_key))
+            {
+                upload.Result = false;
+                upload.Error = "获取key失败";
+                return upload;
+            }
 
             String cerPath = "";
             cerPath = AppDomain.CurrentDomain.BaseDirectory + "\\" + "tjsw_zsnew.cer";
             String cer_text = EncryptHelper.GetCertFromCerFile(cerPath);
+            String envelope = CAHelper.envelope(cer_text, secret_key);
+            if (string.IsNullOrEmpty(envelope))
+            {
+                upload.Result = false;
+                upload.Error = "公钥加信封失败";
+                return upload;
+            }
 
 
             // Header layout: the taxpayer ID left-padded with zeros to 22 characters, the version,
             // "||", the enveloped key, then "||". The header is written in the system default
             // encoding.
-            String key = upload.ControlFile.Nsrsbh.PadLeft(22, '0') + version + "||" + CAHelper.envelope(cer_text, secret_key) + "||";
+            String key = upload.ControlFile.Nsrsbh.PadLeft(22, '0') + version + "||" + envelope + "||";
 
             String zipname = upload.Filename.Replace(".xml", ".zip");
             ArrayList fls = new ArrayList();
@@ -980,9 +993,14 @@ namespace MelraFen
             fls.Add(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + "CONTROL.xml");
 
             String reStr = String.Empty;
-            ZipHelper.ZipFile(AppDomain.CurrentDomain.BaseDirectory + upload.DirName,
+            if (!ZipHelper.ZipFile(AppDomain.CurrentDomain.BaseDirectory + upload.DirName,
                     fls,
-                    AppDomain.CurrentDomain.BaseDirectory + upload.DirName + zipname, ref reStr);
+                    AppDomain.CurrentDomain.BaseDirectory + upload.DirName + zipname, ref reStr))
+            {
+                upload.Result = false;
+                upload.Error = "文件压缩失败";
+                return upload;
+            }
 
             String datname = zipname.Replace(".zip", ".dat");
             // The zip is encrypted with the same key that was enveloped into the header.
