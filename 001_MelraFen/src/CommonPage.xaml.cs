@@ -275,6 +275,7 @@ namespace MelraFen
                         catch (Exception ex)
                         {
                             CommonFun.Log("CommonPage页面获取基础数据", ex.ToString());
+                            query.Message = "读取数据失败";
                         }
                     }, (obj) =>
                     {
