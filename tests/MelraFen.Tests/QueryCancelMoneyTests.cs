@@ -114,6 +114,52 @@ namespace MelraFen.Tests
             Assert.Null(cancel.PostData);
         }
 
+        /// <summary>
+        /// 同 HTCancelPage.Init 与 CancelPage 查询：作废单载入一条申报记录
+        /// </summary>
+        HTCancelMultSheet OneRecord(Worksheet ws)
+        {
+            CommonParam.UserInfo.ZH_QX = "LH_JYSB|LH_SBQX";
+            var sht = new HTCancelMultSheet { Tag = "lh-qx" };
+            ws.Load(sht.GetFileName());
+            sht.Load(ws);
+            sht.SetDataToSheet(ws, new SBCX_01_Response_V1_0 { SBCXLIST = new[] { new SBCX_01_SBCXLIST { YZPZXH = "Y1", DJXH = "D1", SKSSQQ = "2024-01-01", SKSSQZ = "2024-12-31", BBLX_DM = "SB_01" } } });
+            HttpCommon.StartCA();
+            return sht;
+        }
+
+        [Fact]
+        public void DeletedRecordIsNotSentForCancellation()
+        {
+            var ws = new Worksheet();
+            HTCancelMultSheet sht = OneRecord(ws);
+
+            // 同 CancelPage 删除：选中这一行删去（只剩一行时清空）
+            ws.SelectionRange = new RangePosition(new CellPosition(3, 0), new CellPosition(3, 0));
+            sht.DeleteRow(ws);
+
+            Assert.DoesNotContain(sht.GetDynamicValues(ws), v => v.ContainsKey("SBCXLIST"));
+            UpLoadFiles cancel = sht.GetReportData(ws, UpLoadFactory.CreateSBCX_02Model());
+            Answer(req => "<ROOT><RESULT>true</RESULT></ROOT>");
+            sht.UpLoad(cancel);
+            Assert.DoesNotContain("D1", server.received);
+        }
+
+        [Fact]
+        public void CancelRefusedByTheServerIsNotReportedAsDone()
+        {
+            var ws = new Worksheet();
+            HTCancelMultSheet sht = OneRecord(ws);
+            UpLoadFiles cancel = sht.GetReportData(ws, UpLoadFactory.CreateSBCX_02Model());
+            Assert.True(cancel.Result, cancel.Error);
+            server.Serve(post => Tuple.Create(200, "<tiripPackage><returnState><returnCode>99</returnCode><returnMessage>不予作废</returnMessage></returnState></tiripPackage>"));
+
+            sht.UpLoad(cancel);
+
+            Assert.False(cancel.Result);
+            Assert.Equal("不予作废", cancel.Error);
+        }
+
         [Fact]
         public void PaymentListIsPaidByAgreement()
         {
