@@ -92,6 +92,35 @@ namespace MelraFen.Tests
         }
 
         [Fact]
+        public void ServerErrorThatIsNotJsonStillGivesAnError()
+        {
+            UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
+            Serve(post => Tuple.Create(500, "服务内部错误"));
+            string err = null;
+
+            Send("申报存库", upload, new IxbeRio("ROOT"), http => http.analysisInterfaceJson = (data, e) => err = e);
+
+            Assert.False(upload.Result);
+            Assert.Contains("500", err);
+            Assert.Equal(err, upload.Error);
+        }
+
+        [Fact]
+        public void AddressThatIsEmptyAnswersOnceWithAFailure()
+        {
+            UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
+            // Config.ini 没有 HttpServer：接口地址为空
+            CommonParam.InterfaceAddress = "";
+            int calls = 0;
+
+            Send("申报存库", upload, new IxbeRio("ROOT"), http => http.analysisInterfaceUpload = u => calls++);
+
+            Assert.Equal(1, calls);
+            Assert.False(upload.Result);
+            Assert.Equal("网络请求失败，请重试", upload.Error);
+        }
+
+        [Fact]
         public void ReplyNotSignedByTheServerIsRefused()
         {
             UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
@@ -114,15 +143,16 @@ namespace MelraFen.Tests
         }
 
         /// <summary>
-        /// 页面的做法：开 CA，打包，发送
+        /// 页面的做法：开 CA，打包，挂上回调（callbacks 给出时），发送
         /// </summary>
-        internal static void Send(string label, UpLoadFiles upload, IxbeRio tree)
+        internal static void Send(string label, UpLoadFiles upload, IxbeRio tree, Action<HttpHelper> callbacks = null)
         {
             HttpCommon.StartCA();
             HttpCommon.SetReport(upload, tree);
             Assert.True(upload.Result, upload.Error);
             using (HttpHelper http = new HttpHelper(label, upload))
             {
+                if (callbacks != null) callbacks(http);
                 http.GetFromServer();
             }
         }
