@@ -529,12 +529,15 @@ namespace MelraFen
 
             SBF_CXJM_YJFKPZBC_Request curData = saveModel.GetModel();
 
-            // With a single registration every row maps to it, so index is forced to 0 whichever
-            // sheet row is being reported.
-            if (map.CXJM_RDXX.CBXX.Length == 1)
+            // With a single registration every row maps to it. Otherwise the row index is mapped
+            // to the registration whose items hold that row, in sheet order.
+            int rec = 0;
+            while (rec < map.CXJM_RDXX.CBXX.Length - 1 && index >= map.CXJM_RDXX.CBXX[rec].CBXZ.Length)
             {
-                index = 0;
+                index -= map.CXJM_RDXX.CBXX[rec].CBXZ.Length;
+                rec++;
             }
+            index = rec;
 
             curData.CBRLX = "1";
             curData.DJXH = upload.Djxh;
@@ -719,10 +722,13 @@ namespace MelraFen
 
             SBF_CXJM_YJFKPZBC_Request curData = saveModel.GetModel();
 
-            if (map.CXJM_RDXX.CBXX.Length == 1)
+            int rec = 0;
+            while (rec < map.CXJM_RDXX.CBXX.Length - 1 && index >= map.CXJM_RDXX.CBXX[rec].CBXZ.Length)
             {
-                index = 0;
+                index -= map.CXJM_RDXX.CBXX[rec].CBXZ.Length;
+                rec++;
             }
+            index = rec;
 
             curData.CBRLX = "1";
             curData.DJXH = upload.Djxh;
