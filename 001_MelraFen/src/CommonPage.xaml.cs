@@ -188,8 +188,8 @@ namespace MelraFen
                             {
                                 ((BackgroundWorker)obj).ReportProgress(70, "正在生成二维码，请等待...");
                                 UpLoadFiles ewm = UpLoadFactory.CreateSbf_Jk_ScylewmbwModel();
-                                IxbeRio rootNode = new IxbeRio("ROOT");
-                                rootNode.ChildrenNode.Add(new IxbeRio("PZXH", upload.PZXH));
+                                XmlTreeNode rootNode = new XmlTreeNode("ROOT");
+                                rootNode.ChildrenNode.Add(new XmlTreeNode("PZXH", upload.PZXH));
                                 HttpCommon.SetReport(ewm, rootNode);
                                 if (ewm.Result)
                                 {

@@ -652,16 +652,16 @@ namespace MelraFen
 
         private void btnGoOn_Click2(object sender, RoutedEventArgs e)
         {
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", _nsrsbh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("LS_XLH", _LS_XLH));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", _nsrsbh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("LS_XLH", _LS_XLH));
             UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
             upload.Nsrsbh = _nsrsbh;
             WaitWindowBar s = new WaitWindowBar("正在发送数据,请等待...", obj =>
             {
 
                 (obj as BackgroundWorker).ReportProgress(0, "正在发送数据，请等待...");
-                HttpCommon.SetReport(upload, ixbeRio);
+                HttpCommon.SetReport(upload, xmlTreeNode);
                 (obj as BackgroundWorker).ReportProgress(50, string.Format("正在发送数据，请等待..."));
                 using (HttpHelper http = new HttpHelper("申报存库", upload))
                 {
@@ -732,15 +732,15 @@ namespace MelraFen
             // through btnNextCaseClick.
             if (isLSB)
             {
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
-                ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", _nsrsbh));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("LS_XLH", _LS_XLH));
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", _nsrsbh));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("LS_XLH", _LS_XLH));
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
                 upload.Nsrsbh = _nsrsbh;
                 WaitWindowBar s = new WaitWindowBar("正在发送数据,请等待...", obj =>
                 {
                     (obj as BackgroundWorker).ReportProgress(0, "正在发送数据，请等待...");
-                    HttpCommon.SetReport(upload, ixbeRio);
+                    HttpCommon.SetReport(upload, xmlTreeNode);
                     (obj as BackgroundWorker).ReportProgress(50, string.Format("正在发送数据，请等待..."));
                     using (HttpHelper http = new HttpHelper("申报存库", upload))
                     {
@@ -819,16 +819,16 @@ namespace MelraFen
                 // Cleared before the request so that a failed call leaves no stale sequence number
                 // for btnNextCaseClick.
                 _TRANS_SEQ = string.Empty;
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
-                ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", _nsrsbh));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("LS_XLH", _LS_XLH));
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", _nsrsbh));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("LS_XLH", _LS_XLH));
 
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
                 upload.Nsrsbh = _nsrsbh;
                 WaitWindowBar s = new WaitWindowBar("正在发送数据,请等待...", obj =>
                 {
                     (obj as BackgroundWorker).ReportProgress(0, "正在发送数据，请等待...");
-                    HttpCommon.SetReport(upload, ixbeRio);
+                    HttpCommon.SetReport(upload, xmlTreeNode);
                     (obj as BackgroundWorker).ReportProgress(50, string.Format("正在发送数据，请等待..."));
                     using (HttpHelper http = new HttpHelper("申报存库", upload))
                     {
@@ -1282,16 +1282,16 @@ namespace MelraFen
             btnClose.Visibility = Visibility.Visible;
             slts.Visibility = Visibility.Collapsed;
             firstHeight.Height = new GridLength(300);
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", _nsrsbh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("TRANS_SEQ", _TRANS_SEQ));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", _nsrsbh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("TRANS_SEQ", _TRANS_SEQ));
 
             UpLoadFiles upload = UpLoadFactory.SBF_XNH_SBJGCXModel();
             upload.Nsrsbh = _nsrsbh;
             WaitWindowBar s = new WaitWindowBar("请等待...", obj =>
             {
                 (obj as BackgroundWorker).ReportProgress(0, "正在获取核心征管申报结果...");
-                HttpCommon.SetReport(upload, ixbeRio);
+                HttpCommon.SetReport(upload, xmlTreeNode);
                 (obj as BackgroundWorker).ReportProgress(50, string.Format("正在获取核心征管申报结果..."));
                 using (HttpHelper http = new HttpHelper("申报存库", upload))
                 {
@@ -1522,16 +1522,16 @@ namespace MelraFen
             btnOutput1.Visibility = Visibility.Collapsed;
             slts.Visibility = Visibility.Collapsed;
             firstHeight.Height = new GridLength(300);
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", nsrsbh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("TRANS_SEQ", seq));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", nsrsbh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("TRANS_SEQ", seq));
 
             UpLoadFiles upload = UpLoadFactory.SBF_XNH_SBJGCXModel();
             upload.Nsrsbh = _nsrsbh;
             WaitWindowBar s = new WaitWindowBar("请等待...", obj =>
             {
                 (obj as BackgroundWorker).ReportProgress(0, "正在获取核心征管申报结果...");
-                HttpCommon.SetReport(upload, ixbeRio);
+                HttpCommon.SetReport(upload, xmlTreeNode);
                 (obj as BackgroundWorker).ReportProgress(50, string.Format("正在获取核心征管申报结果..."));
                 using (HttpHelper http = new HttpHelper("申报存库", upload))
                 {

@@ -338,13 +338,13 @@ namespace MelraFen
         public override UpLoadFiles GetDataFromWeb(QueryModel search)
         {
             UpLoadFiles upload1 = UpLoadFactory.CreateQUERY_LHJY_JCSJModel();
-            IxbeRio node1 = new IxbeRio("ROOT");
-            node1.ChildrenNode.Add(new IxbeRio("DJXH", search.Djxh));
+            XmlTreeNode node1 = new XmlTreeNode("ROOT");
+            node1.ChildrenNode.Add(new XmlTreeNode("DJXH", search.Djxh));
             // The period is sent as year-month only, so any day part of the query dates is
             // dropped.
-            node1.ChildrenNode.Add(new IxbeRio("SSSQ_Q", search.StartTime.ToString("yyyy-MM")));
-            node1.ChildrenNode.Add(new IxbeRio("SSSQ_Z", search.EndTime.ToString("yyyy-MM")));
-            node1.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", CommonParam.UserInfo.JGModel.SWJGDM));
+            node1.ChildrenNode.Add(new XmlTreeNode("SSSQ_Q", search.StartTime.ToString("yyyy-MM")));
+            node1.ChildrenNode.Add(new XmlTreeNode("SSSQ_Z", search.EndTime.ToString("yyyy-MM")));
+            node1.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", CommonParam.UserInfo.JGModel.SWJGDM));
             HttpCommon.SetReport(upload1, node1);
             using (var httphelper = new HttpHelper("查询灵活就业人员社保费申报的基础数据接口", upload1))
             {

@@ -77,10 +77,10 @@ namespace MelraFen
         public override UpLoadFiles GetDataFromWeb(MelraFen.Model.QueryModel query)
         {
             UpLoadFiles upLoadFiles = UpLoadFactory.CreateQUERY_SBF_DJXXModel();
-            IxbeRio ht = new IxbeRio("ROOT");
-            ht.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
+            XmlTreeNode ht = new XmlTreeNode("ROOT");
+            ht.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
             // CBRLX is fixed to "3" for every request made from this sheet.
-            ht.ChildrenNode.Add(new IxbeRio("CBRLX", "3"));
+            ht.ChildrenNode.Add(new XmlTreeNode("CBRLX", "3"));
             HttpCommon.SetReport(upLoadFiles, ht);
             // The request is sent only when the report was built successfully; otherwise the
             // unsent object is returned as is.

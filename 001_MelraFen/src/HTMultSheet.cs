@@ -806,15 +806,15 @@ namespace MelraFen
         {
             UpLoadFiles upload = UpLoadFactory.CreateSBCX_01Model();
 
-            IxbeRio IxbeRio = new IxbeRio("ROOT");
+            XmlTreeNode XmlTreeNode = new XmlTreeNode("ROOT");
 
-            IxbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            IxbeRio.ChildrenNode.Add(new IxbeRio("SKSSQQ", query.StartTime.ToString("yyyyMMdd")));
-            IxbeRio.ChildrenNode.Add(new IxbeRio("SKSSQZ", query.EndTime.ToString("yyyyMMdd")));
+            XmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            XmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SKSSQQ", query.StartTime.ToString("yyyyMMdd")));
+            XmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SKSSQZ", query.EndTime.ToString("yyyyMMdd")));
 
             // The request XML holds the taxpayer number and the tax period start and end as
             // yyyyMMdd. The server reply is left on upload.
-            HttpCommon.SetReport(upload,IxbeRio);
+            HttpCommon.SetReport(upload,XmlTreeNode);
 
             using (HttpHelper http = new HttpHelper("获取撤销列表", upload))
             {

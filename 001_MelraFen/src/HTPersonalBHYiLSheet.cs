@@ -389,12 +389,12 @@ namespace MelraFen
         {
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_SBF_DJXXModel();
             //组织报文内容
-            IxbeRio node = new IxbeRio("ROOT");
-            node.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh)); //纳税人识别号
-            node.ChildrenNode.Add(new IxbeRio("CBRLX", "1")); // 参保人类型 1 自然人
-            node.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm)); // 身份证件类型代码
-            node.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm)); // 身份证件号码
-            node.ChildrenNode.Add(new IxbeRio("ZSXMDM", "10212")); // 征收项目代码 
+            XmlTreeNode node = new XmlTreeNode("ROOT");
+            node.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh)); //纳税人识别号
+            node.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1")); // 参保人类型 1 自然人
+            node.ChildrenNode.Add(new XmlTreeNode("SFZJLX_DM", query.Sfzjlx_dm)); // 身份证件类型代码
+            node.ChildrenNode.Add(new XmlTreeNode("SFZJHM", query.Sfzjhm)); // 身份证件号码
+            node.ChildrenNode.Add(new XmlTreeNode("ZSXMDM", "10212")); // 征收项目代码 
 
             HttpCommon.SetReport(upload, node);
             if (upload.Result)
@@ -892,10 +892,10 @@ namespace MelraFen
         {
             try
             {
-                IxbeRio node = new IxbeRio("ROOT");
-                node.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", sbjbjgdm));
-                node.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", zgswjgdm));
-                node.ChildrenNode.Add(new IxbeRio("ND", nd));
+                XmlTreeNode node = new XmlTreeNode("ROOT");
+                node.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", sbjbjgdm));
+                node.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", zgswjgdm));
+                node.ChildrenNode.Add(new XmlTreeNode("ND", nd));
 
                 _sbjbjgdm = sbjbjgdm;
                 _zgswjgdm = zgswjgdm;

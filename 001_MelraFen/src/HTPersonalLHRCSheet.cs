@@ -354,11 +354,11 @@ namespace MelraFen
         public override UpLoadFiles GetDataFromWeb(QueryModel query)
         {
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_SBF_LHJY_DJXX();
-            IxbeRio node = new IxbeRio("ROOT");
-            node.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            node.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm));
-            node.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm));
-            node.ChildrenNode.Add(new IxbeRio("SBLX", Sblx));
+            XmlTreeNode node = new XmlTreeNode("ROOT");
+            node.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            node.ChildrenNode.Add(new XmlTreeNode("SFZJLX_DM", query.Sfzjlx_dm));
+            node.ChildrenNode.Add(new XmlTreeNode("SFZJHM", query.Sfzjhm));
+            node.ChildrenNode.Add(new XmlTreeNode("SBLX", Sblx));
 
             HttpCommon.SetReport(upload, node);
 
@@ -883,10 +883,10 @@ namespace MelraFen
         {
             try
             {
-                IxbeRio node = new IxbeRio("ROOT");
-                node.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", sbjbjgdm));
-                node.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", zgswjgdm));
-                node.ChildrenNode.Add(new IxbeRio("ND", nd));
+                XmlTreeNode node = new XmlTreeNode("ROOT");
+                node.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", sbjbjgdm));
+                node.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", zgswjgdm));
+                node.ChildrenNode.Add(new XmlTreeNode("ND", nd));
 
                 _sbjbjgdm = sbjbjgdm;
                 _zgswjgdm = zgswjgdm;

@@ -278,12 +278,12 @@ namespace MelraFen
         {
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_SBF_DJXXModel();
 
-            IxbeRio rootNode = new IxbeRio("ROOT");
-            rootNode.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            rootNode.ChildrenNode.Add(new IxbeRio("CBRLX", "1"));
-            rootNode.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm));
-            rootNode.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm));
-            rootNode.ChildrenNode.Add(new IxbeRio("ZSXMDM", "10210"));//如果是人员类型为灵活就业人员的话，就传入为70
+            XmlTreeNode rootNode = new XmlTreeNode("ROOT");
+            rootNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            rootNode.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1"));
+            rootNode.ChildrenNode.Add(new XmlTreeNode("SFZJLX_DM", query.Sfzjlx_dm));
+            rootNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", query.Sfzjhm));
+            rootNode.ChildrenNode.Add(new XmlTreeNode("ZSXMDM", "10210"));//如果是人员类型为灵活就业人员的话，就传入为70
             HttpCommon.SetReport(upload, rootNode);
             // The request is sent only if building the report succeeded; otherwise the upload
             // object comes back with its Result unchanged.
@@ -604,10 +604,10 @@ namespace MelraFen
         {
             try
             {
-                IxbeRio rootNode = new IxbeRio("ROOT");
-                rootNode.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", sbjbjgdm));
-                rootNode.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", zgswjgdm));
-                rootNode.ChildrenNode.Add(new IxbeRio("ND", nd));
+                XmlTreeNode rootNode = new XmlTreeNode("ROOT");
+                rootNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", sbjbjgdm));
+                rootNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", zgswjgdm));
+                rootNode.ChildrenNode.Add(new XmlTreeNode("ND", nd));
 
                 UpLoadFiles upload = UpLoadFactory.CreateQUERY_SBF_XTCSModel();
                 // The agency and tax office codes travel in the Tag as "SBJBJG_DM,ZGSWJG_DM" so

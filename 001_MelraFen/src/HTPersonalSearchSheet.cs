@@ -54,10 +54,10 @@ namespace MelraFen
         public override UpLoadFiles GetDataFromWeb(QueryModel query)
         {
             UpLoadFiles uf = UpLoadFactory.CreateQUERY_SBF_DJXXModel();
-            IxbeRio parent = new IxbeRio("ROOT");
-            parent.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
+            XmlTreeNode parent = new XmlTreeNode("ROOT");
+            parent.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
             //单位职工
-            parent.ChildrenNode.Add(new IxbeRio("CBRLX", "1"));
+            parent.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1"));
             HttpCommon.SetReport(uf, parent);
             // The request goes to the server only if building the report succeeded; otherwise uf
             // comes back with its failed Result.

@@ -270,10 +270,10 @@ namespace MelraFen
         {
             try
             {
-                IxbeRio node = new IxbeRio("ROOT");
-                node.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", sbjbjgdm));
-                node.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", zgswjgdm));
-                node.ChildrenNode.Add(new IxbeRio("ND", nd));
+                XmlTreeNode node = new XmlTreeNode("ROOT");
+                node.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", sbjbjgdm));
+                node.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", zgswjgdm));
+                node.ChildrenNode.Add(new XmlTreeNode("ND", nd));
                 // The request keys are kept in fields because the callback takes only the upload.
                 // AnalysisParamMessage relies on these fields still holding this call's values
                 // when it runs, so the callback must finish before the next GetDCXX call
@@ -1510,14 +1510,14 @@ namespace MelraFen
         public override UpLoadFiles GetDataFromWeb(QueryModel query)
         {
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_SBF_DJXXModel();
-            IxbeRio node = new IxbeRio("ROOT");
-            node.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
+            XmlTreeNode node = new XmlTreeNode("ROOT");
+            node.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
             // CBRLX "1" and ZSXMDM "10212" are sent as fixed values. The same CBRLX is written
             // into the submitted model.
-            node.ChildrenNode.Add(new IxbeRio("CBRLX", "1"));
-            node.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm));
-            node.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm));
-            node.ChildrenNode.Add(new IxbeRio("ZSXMDM", "10212"));
+            node.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1"));
+            node.ChildrenNode.Add(new XmlTreeNode("SFZJLX_DM", query.Sfzjlx_dm));
+            node.ChildrenNode.Add(new XmlTreeNode("SFZJHM", query.Sfzjhm));
+            node.ChildrenNode.Add(new XmlTreeNode("ZSXMDM", "10212"));
             HttpCommon.SetReport(upload, node);
             // The request is sent only when SetReport left Result true. The upload is returned
             // either way so the caller sees the error state.

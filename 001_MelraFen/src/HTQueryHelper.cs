@@ -28,14 +28,14 @@ namespace MelraFen
         /// <summary>
         /// 后台发送请求，完成后回调 done，由其读取 upload.Result 与 upload.ResponseStr。
         /// </summary>
-        public static void Send(string label, UpLoadFiles upload, IxbeRio ixbeRio, dojob done)
+        public static void Send(string label, UpLoadFiles upload, XmlTreeNode xmlTreeNode, dojob done)
         {
             MyProgress progress = new MyProgress("正在读取查询信息,请等待...", new dojob(obj =>
             {
                 try
                 {
                     (obj as BackgroundWorker).ReportProgress(0, "正在读取查询信息，请等待...");
-                    HttpCommon.SetReport(upload, ixbeRio);
+                    HttpCommon.SetReport(upload, xmlTreeNode);
                     using (HttpHelper helper = new HttpHelper(label, upload))
                     {
                         helper.GetFromServer();

@@ -29,11 +29,11 @@ namespace MelraFen
             // The request is an XML ROOT holding the taxpayer id, the levy item and the year range
             // NDQ to NDZ.
             UpLoadFiles uploadFiles = UpLoadFactory.CreateQUERY_CXJMSBMXModel();
-            IxbeRio root = new IxbeRio("ROOT");
-            root.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            root.ChildrenNode.Add(new IxbeRio("ZSXM_DM", query.ZSXM_DM));
-            root.ChildrenNode.Add(new IxbeRio("NDQ", query.NDQ));
-            root.ChildrenNode.Add(new IxbeRio("NDZ", query.NDZ));
+            XmlTreeNode root = new XmlTreeNode("ROOT");
+            root.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            root.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", query.ZSXM_DM));
+            root.ChildrenNode.Add(new XmlTreeNode("NDQ", query.NDQ));
+            root.ChildrenNode.Add(new XmlTreeNode("NDZ", query.NDZ));
             HttpCommon.SetReport(uploadFiles, root);
             // The request is sent only when SetReport reported success. Otherwise the unsent
             // uploadFiles is returned so the caller can inspect its result.

@@ -28,9 +28,9 @@ namespace MelraFen
         {
             // The request is an XML ROOT holding the registration number SBDJXH and the name XM.
             UpLoadFiles uploadFiles = UpLoadFactory.CreateQUERY_LHJYJFJSXXModel();
-            IxbeRio root = new IxbeRio("ROOT");
-            root.ChildrenNode.Add(new IxbeRio("SBDJXH", query.SBDJXH));
-            root.ChildrenNode.Add(new IxbeRio("XM", query.XM));
+            XmlTreeNode root = new XmlTreeNode("ROOT");
+            root.ChildrenNode.Add(new XmlTreeNode("SBDJXH", query.SBDJXH));
+            root.ChildrenNode.Add(new XmlTreeNode("XM", query.XM));
             HttpCommon.SetReport(uploadFiles, root);
             // The request is sent only when SetReport reported success. Otherwise the unsent
             // uploadFiles is returned with its result.

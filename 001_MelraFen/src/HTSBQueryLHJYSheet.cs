@@ -28,10 +28,10 @@ namespace MelraFen
         {
             // The request is an XML ROOT holding SBDJXH and the period range SSSQQ to SSSQZ.
             UpLoadFiles uploadFiles = UpLoadFactory.CreateQUERY_LHJYSBMXModel();
-            IxbeRio root = new IxbeRio("ROOT");
-            root.ChildrenNode.Add(new IxbeRio("SBDJXH", query.SBDJXH));
-            root.ChildrenNode.Add(new IxbeRio("SSSQQ", query.SSSQQ));
-            root.ChildrenNode.Add(new IxbeRio("SSSQZ", query.SSSQZ));
+            XmlTreeNode root = new XmlTreeNode("ROOT");
+            root.ChildrenNode.Add(new XmlTreeNode("SBDJXH", query.SBDJXH));
+            root.ChildrenNode.Add(new XmlTreeNode("SSSQQ", query.SSSQQ));
+            root.ChildrenNode.Add(new XmlTreeNode("SSSQZ", query.SSSQZ));
             HttpCommon.SetReport(uploadFiles, root);
             // The request is sent only when SetReport reported success. Otherwise the unsent
             // uploadFiles is returned so its result can be shown.

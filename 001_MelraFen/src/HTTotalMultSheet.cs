@@ -107,11 +107,11 @@ namespace MelraFen
         public override UpLoadFiles GetDataFromWeb(QueryModel search)
         {
             UpLoadFiles uploadFiles = UpLoadFactory.CreateQUERY_XNPLCXJM_DJXXModel();
-            IxbeRio root = new IxbeRio("ROOT");
-            root.ChildrenNode.Add(new IxbeRio("DJXH", search.Djxh));
-            root.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM",search.ZGSWSKFJ_DM));
-            root.ChildrenNode.Add(new IxbeRio("SQCZ_DM",search.SQCZ_DM));
-            root.ChildrenNode.Add(new IxbeRio("CBCXJM_SFZJHM", search.CBCXJM_SFZJHM));
+            XmlTreeNode root = new XmlTreeNode("ROOT");
+            root.ChildrenNode.Add(new XmlTreeNode("DJXH", search.Djxh));
+            root.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM",search.ZGSWSKFJ_DM));
+            root.ChildrenNode.Add(new XmlTreeNode("SQCZ_DM",search.SQCZ_DM));
+            root.ChildrenNode.Add(new XmlTreeNode("CBCXJM_SFZJHM", search.CBCXJM_SFZJHM));
             HttpCommon.SetReport(uploadFiles, root);
             // The request is sent without checking uploadFiles.Result.
             using (HttpHelper help = new HttpHelper("通过虚拟户登记序号获取该虚拟户下所关联参保的城乡居民信息及参保信息", uploadFiles))

@@ -75,10 +75,10 @@ namespace MelraFen
        {
            UpLoadFiles postReq = UpLoadFactory.CreateQUERY_SBF_DJXXModel();
 
-           IxbeRio root = new IxbeRio("ROOT");
-           root.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
+           XmlTreeNode root = new XmlTreeNode("ROOT");
+           root.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
            // CBRLX is always "2", the same as the other variants.
-           root.ChildrenNode.Add(new IxbeRio("CBRLX", "2"));
+           root.ChildrenNode.Add(new XmlTreeNode("CBRLX", "2"));
 
            HttpCommon.SetReport(postReq, root);
            if (postReq.Result)

@@ -318,11 +318,11 @@ namespace MelraFen
         {
 
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_CXJMSBMXModel();
-            IxbeRio root = new IxbeRio("ROOT");
-            root.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            root.ChildrenNode.Add(new IxbeRio("ZSXM_DM", query.ZSXM_DM));
-            root.ChildrenNode.Add(new IxbeRio("NDQ", query.NDQ));
-            root.ChildrenNode.Add(new IxbeRio("NDZ", query.NDZ));
+            XmlTreeNode root = new XmlTreeNode("ROOT");
+            root.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            root.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", query.ZSXM_DM));
+            root.ChildrenNode.Add(new XmlTreeNode("NDQ", query.NDQ));
+            root.ChildrenNode.Add(new XmlTreeNode("NDZ", query.NDZ));
             // The request is built as XML with a ROOT element holding NSRSBH, ZSXM_DM, NDQ and
             // NDZ. The server is called only if SetReport sets Result. The upload is returned
             // either way, so the caller must check Result.
@@ -344,11 +344,11 @@ namespace MelraFen
         {
 
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_XNHHZSBXXModel();
-            IxbeRio root = new IxbeRio("ROOT");
-            root.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            root.ChildrenNode.Add(new IxbeRio("ZSXM_DM", query.ZSXM_DM));
-            root.ChildrenNode.Add(new IxbeRio("NDQ", query.NDQ));
-            root.ChildrenNode.Add(new IxbeRio("NDZ", query.NDZ));
+            XmlTreeNode root = new XmlTreeNode("ROOT");
+            root.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            root.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", query.ZSXM_DM));
+            root.ChildrenNode.Add(new XmlTreeNode("NDQ", query.NDQ));
+            root.ChildrenNode.Add(new XmlTreeNode("NDZ", query.NDZ));
             HttpCommon.SetReport(upload, root);
 
             if (upload.Result)

@@ -323,19 +323,19 @@ namespace MelraFen
         {
             //发送申报请求
 
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
             // xnhdjxh and jfnd are empty unless the window came from the four-argument
             // constructor.
-            ixbeRio.ChildrenNode.Add(new IxbeRio("XNHDJXH", xnhdjxh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("XLH", xlh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("JFND", jfnd));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XNHDJXH", xnhdjxh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XLH", xlh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JFND", jfnd));
             UpLoadFiles upload = UpLoadFactory.CreateSBF_LDH_SBBC();
             // The first delegate sends the request. The second reads upload.Result and switches
             // the window from check results to submission results.
             WaitWindowBar win = new WaitWindowBar("正在发送数据,请等待...", new dojob(doing =>
             {
                 (doing as System.ComponentModel.BackgroundWorker).ReportProgress(0, "正在发送数据，请等待...");
-                HttpCommon.SetReport(upload, ixbeRio);
+                HttpCommon.SetReport(upload, xmlTreeNode);
                 (doing as System.ComponentModel.BackgroundWorker).ReportProgress(50, string.Format("正在发送数据，请等待..."));
                 using (var http = new HttpHelper("申报存库", upload))
                 {

@@ -45,10 +45,10 @@ namespace MelraFen
                 return;
             }
             UpLoadFiles upload = UpLoadFactory.CreateSDBS_CXJM_LDH_LSBModel();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("XNHDJXH", xnhdjxh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("JFND", dpStart.SelectedDate.Value.Year.ToString()));
-            HTQueryHelper.Send("六大户零申报处理结果查询", upload, ixbeRio, obj =>
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XNHDJXH", xnhdjxh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JFND", dpStart.SelectedDate.Value.Year.ToString()));
+            HTQueryHelper.Send("六大户零申报处理结果查询", upload, xmlTreeNode, obj =>
             {
                 SDBS_CXJM_LDH_LSB_Respnose response = upload.Result ? CommonFun.GetModelFromXML<SDBS_CXJM_LDH_LSB_Respnose>(upload.ResponseStr) : null;
                 if (response == null)

@@ -589,9 +589,9 @@ namespace MelraFen
 
         private void btnGoOn_Click(object sender, RoutedEventArgs e)
         {
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", "110000000000000000"));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("LS_XLH", "288538"));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", "110000000000000000"));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("LS_XLH", "288538"));
 
             UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
             upload.Nsrsbh = _nsrsbh;
@@ -599,7 +599,7 @@ namespace MelraFen
                      new dojob((obj) =>
                      {
                          (obj as BackgroundWorker).ReportProgress(00, "正在发送数据，请等待...");
-                         HttpCommon.SetReport(upload, ixbeRio);
+                         HttpCommon.SetReport(upload, xmlTreeNode);
                          (obj as BackgroundWorker).ReportProgress(50, string.Format("正在发送数据，请等待..."));
                          using (MelraFen.Common.HttpHelper helper = new MelraFen.Common.HttpHelper("申报存库", upload))
                          {
@@ -1039,20 +1039,20 @@ namespace MelraFen
 
 
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_LDH_SB_YCL();
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
 
-                ixbeRio.ChildrenNode.Add(new IxbeRio("XNHDJXH", xnhdjxh));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", zgswjg_dm));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XNHDJXH", xnhdjxh));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", zgswjg_dm));
                 // The fixed values sent here are JFRLX_DM "5", YZPZZL_DM, SBYWXTBM and XZLX_DM
                 // "390". The remaining values come from the last lookup.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("JFRLX_DM", "5"));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("YZPZZL_DM", "BDA0611049"));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("SBYWXTBM", "1200000101"));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("JFND", jfnd));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("ZSXM_DM", zsxm_dm));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("XZLX_DM", "390"));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("SQCZ_DM", sqcz_dm));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("TCQ_BM", tcq_bm));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JFRLX_DM", "5"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("YZPZZL_DM", "BDA0611049"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBYWXTBM", "1200000101"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JFND", jfnd));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", zsxm_dm));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XZLX_DM", "390"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SQCZ_DM", sqcz_dm));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("TCQ_BM", tcq_bm));
 
                 MyProgress my = new MyProgress("正在提交数据,请等待...",
                      new dojob((obj) =>
@@ -1060,7 +1060,7 @@ namespace MelraFen
                          try
                          {
                              (obj as BackgroundWorker).ReportProgress(0, "正在保存数据，请等待...");
-                             HttpCommon.SetReport(upload, ixbeRio);
+                             HttpCommon.SetReport(upload, xmlTreeNode);
                              using (MelraFen.Common.HttpHelper helper = new MelraFen.Common.HttpHelper("六大户零申报预处理结果", upload))
                              {
                                  helper.GetFromServer();

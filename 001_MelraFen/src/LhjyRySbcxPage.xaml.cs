@@ -187,7 +187,7 @@ namespace MelraFen
                 visited = true;
                 lblNoOne.Visibility = Visibility.Collapsed;
                 var upload = UpLoadFactory.CreateSBF_LHJY_YJFKPZ_HZXXCX();
-                var ixbeRio = new IxbeRio("ROOT");
+                var xmlTreeNode = new XmlTreeNode("ROOT");
                 // Both print dates are required, and the start must not be after the end. Either
                 // failure stops before any request is made.
                 if (!dpStart.SelectedDate.HasValue || !dpEnd.SelectedDate.HasValue)
@@ -202,28 +202,28 @@ namespace MelraFen
                     return;
                 }
                 // Only the date part is sent, as yyyyMMdd, for both ends of the range.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
                 // The batch to fetch. Callers set nowPc before calling, because this reads it.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", nowPc.ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("PC_XH", nowPc.ToString()));
                 // "0" is the "all" choice in every dropdown. It goes to the server as an empty
                 // string, which leaves that filter unset.
                 if (this.txtXZ_LX.cbxJG.SelectedValue != null && this.txtXZ_LX.cbxJG.SelectedValue.ToString() != "0")
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SBLX", this.txtXZ_LX.cbxJG.SelectedValue.ToString()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBLX", this.txtXZ_LX.cbxJG.SelectedValue.ToString()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SBLX", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBLX", ""));
                 }
 
                 if (!string.IsNullOrEmpty(this.txtSearchID.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", this.txtSearchID.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", this.txtSearchID.Text.Trim()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", ""));
                 }
 
                 // Scope depends on the role. SA picks both tax office and agency. A is held to its
@@ -233,47 +233,47 @@ namespace MelraFen
                 {
                     if (this.txtSWJG.cbxJG.SelectedValue != null && this.txtSWJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", this.txtSWJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", this.txtSWJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", ""));
                     }
                     if (this.txtSBJBJG.cbxJG.SelectedValue != null && this.txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", this.txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", this.txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else if (CommonParam.UserInfo.USER_ROLE == "A")
                 {
 
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
                     if (this.txtSBJBJG.cbxJG.SelectedValue != null && this.txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", this.txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", this.txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
 
                 }
                 if (!string.IsNullOrEmpty(this.txtJBR.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", this.txtJBR.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", this.txtJBR.Text.Trim()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", ""));
                 }
 
                 // The first lambda gets the BackgroundWorker and does the request. The second
@@ -285,7 +285,7 @@ namespace MelraFen
                         try
                         {
                             (obj as BackgroundWorker).ReportProgress(0, "正在读取查询信息，请等待...");
-                            HttpCommon.SetReport(upload, ixbeRio);
+                            HttpCommon.SetReport(upload, xmlTreeNode);
 
                             using (HttpHelper httphelper = new HttpHelper("查询社保费用户", upload))
                             {
@@ -789,17 +789,17 @@ namespace MelraFen
                     return;
                 }
                 var upload = UpLoadFactory.CreateSBF_LHJY_YJFKPZ_MXXXCX();
-                var ixbeRio = new IxbeRio("ROOT");
+                var xmlTreeNode = new XmlTreeNode("ROOT");
                 // Details are looked up by the row's PZXH. The row must have that column, or the
                 // indexer throws into the outer catch.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("PZXH", drv["PZXH"].ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("PZXH", drv["PZXH"].ToString()));
                 MyProgress myProgress = new MyProgress("正在读取查询信息,请等待...",
                     obj =>
                     {
                         try
                         {
                             (obj as BackgroundWorker).ReportProgress(0, "正在读取查询信息，请等待...");
-                            HttpCommon.SetReport(upload, ixbeRio);
+                            HttpCommon.SetReport(upload, xmlTreeNode);
 
                             using (HttpHelper httphelper = new HttpHelper("查询社保费用户", upload))
                             {

@@ -160,22 +160,22 @@ namespace MelraFen
                 upload.Version = string.Format("{0:00}.{1:00}.{2:00}{3:00}", Convert.ToInt32(mas[0]), Convert.ToInt32(mas[1]), Convert.ToInt32(mas[2]), Convert.ToInt32(mas[3]));
                 CommonParam.version = upload.Version;
 
-                IxbeRio xn = new IxbeRio("ROOT");
+                XmlTreeNode xn = new XmlTreeNode("ROOT");
                 // Role accounts send ZH_ID/ZH_JG. Every other certificate sends NSRSBH/DJXH, which
                 // the server answers with a different set of tags.
                 if (_role.ToUpper() == "SA" || _role.ToUpper() == "A" || _role.ToUpper() == "U" || _role.ToUpper() == "YH")
                 {
-                    xn.ChildrenNode.Add(new IxbeRio("ZH_ID", txtUser.Text));
-                    xn.ChildrenNode.Add(new IxbeRio("ZH_JG", txtJG.Text));
+                    xn.ChildrenNode.Add(new XmlTreeNode("ZH_ID", txtUser.Text));
+                    xn.ChildrenNode.Add(new XmlTreeNode("ZH_JG", txtJG.Text));
                 }
                 else
                 {
                     // DJXH is read from the key again rather than taken from the text box.
                     string jgdm = CAHelper.getSBJBJGDM();
-                    xn.ChildrenNode.Add(new IxbeRio("NSRSBH", txtUser.Text));
-                    xn.ChildrenNode.Add(new IxbeRio("DJXH", jgdm));
+                    xn.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtUser.Text));
+                    xn.ChildrenNode.Add(new XmlTreeNode("DJXH", jgdm));
                 }
-                xn.ChildrenNode.Add(new IxbeRio("VERSION", Ver));
+                xn.ChildrenNode.Add(new XmlTreeNode("VERSION", Ver));
 
                 BackgroundWorker worker = new BackgroundWorker();
                 worker.WorkerReportsProgress = true;
@@ -228,7 +228,7 @@ namespace MelraFen
                 worker.ReportProgress(10, string.Format("正在收集登录信息，请等待..."));
                 object[] arr = (object[])e.Argument;
                 UpLoadFiles upload = arr[0] as UpLoadFiles;
-                IxbeRio xn = arr[1] as IxbeRio;
+                XmlTreeNode xn = arr[1] as XmlTreeNode;
                 HttpCommon.SetReport(upload, xn);
                 if (upload.Result)
                 {

@@ -188,8 +188,8 @@ namespace MelraFen
             // Builds the upload object for the payment record list, with ROOT holding the NSRSBH
             // field, then sends it to the server.
             UpLoadFiles upLoadFiles = UpLoadFactory.CreateSBF_JK_01Model();      //创建缴款信息列表上传文件对象
-            IxbeRio node = new IxbeRio("ROOT");                           //创建ROOT
-            node.ChildrenNode.Add(new IxbeRio("NSRSBH", "111"));                //社会保险登记证件号码
+            XmlTreeNode node = new XmlTreeNode("ROOT");                           //创建ROOT
+            node.ChildrenNode.Add(new XmlTreeNode("NSRSBH", "111"));                //社会保险登记证件号码
             HttpCommon.SetReport(upLoadFiles, node);                              //加载文件
             using (HttpHelper httpHelper = new HttpHelper("获取缴款信息列表", upLoadFiles))
             {
@@ -200,8 +200,8 @@ namespace MelraFen
         public void JK1()
         {
             UpLoadFiles upLoadFiles = UpLoadFactory.CreateSBF_JK_01Model();      //创建缴款信息列表上传文件对象
-            IxbeRio node = new IxbeRio("ROOT");                           //创建ROOT
-            node.ChildrenNode.Add(new IxbeRio("NSRSBH", "111"));                //社会保险登记证件号码
+            XmlTreeNode node = new XmlTreeNode("ROOT");                           //创建ROOT
+            node.ChildrenNode.Add(new XmlTreeNode("NSRSBH", "111"));                //社会保险登记证件号码
             HttpCommon.SetReport(upLoadFiles, node);                              //加载文件
             using (HttpHelper httpHelper = new HttpHelper("获取缴款信息列表", upLoadFiles))
             {

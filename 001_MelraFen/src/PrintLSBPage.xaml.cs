@@ -55,10 +55,10 @@ namespace MelraFen
                 return;
             }
             UpLoadFiles upload = createQuery();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", pc.ToString()));
-            HTQueryHelper.Send(queryLabel, upload, ixbeRio, obj =>
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("PC_XH", pc.ToString()));
+            HTQueryHelper.Send(queryLabel, upload, xmlTreeNode, obj =>
             {
                 QUERY_CXJM_LSB_FY_Response response = upload.Result ? CommonFun.GetModelFromXML<QUERY_CXJM_LSB_FY_Response>(upload.ResponseStr) : null;
                 pageCount = 0;
@@ -86,9 +86,9 @@ namespace MelraFen
                 return;
             }
             UpLoadFiles upload = UpLoadFactory.CreateSDBS_CXJM_LSBModel();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            HTQueryHelper.Send("零申报处理结果查询", upload, ixbeRio, obj =>
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
+            HTQueryHelper.Send("零申报处理结果查询", upload, xmlTreeNode, obj =>
             {
                 SDBS_CXJM_LSB_Respnose response = upload.Result ? CommonFun.GetModelFromXML<SDBS_CXJM_LSB_Respnose>(upload.ResponseStr) : null;
                 bool has = response != null && response.ROW != null && response.ROW.Length > 0;

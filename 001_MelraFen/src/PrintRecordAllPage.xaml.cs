@@ -168,7 +168,7 @@ namespace MelraFen
                 visited = true;
                 lblNoOne.Visibility = Visibility.Hidden;
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZCX_FY_ALLModel();
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
                 if (!dpStart.SelectedDate.HasValue || !dpEnd.SelectedDate.HasValue)
                 {
                     MessageBox.Show("必须选择打印时间范围", MessageBoxStyle.HTOrange);
@@ -186,70 +186,70 @@ namespace MelraFen
                 }
                 // Query parameters go into a ROOT XML node. Empty filters are still sent as empty
                 // elements, so the request always carries the same set of nodes.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("CBRLX", "1"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1"));
                 if (!string.IsNullOrEmpty(txtSearchID.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", txtSearchID.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", txtSearchID.Text.Trim()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", ""));
                 }
                 // The server expects dates as yyyyMMdd. Both ends come from the pickers, which
                 // were checked for presence and order above.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("XZLX_DM", txtXZ_LX.cbxJG.SelectedValue.ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XZLX_DM", txtXZ_LX.cbxJG.SelectedValue.ToString()));
 
-                ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", nowPc.ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("PC_XH", nowPc.ToString()));
                 // Roles other than "SA" and "A" always send their own office and agency codes,
                 // whatever the hidden pickers hold.
                 if (CommonParam.UserInfo.USER_ROLE == "SA")
                 {
                     if (txtSWJG.cbxJG.SelectedValue != null && txtSWJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", txtSWJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", txtSWJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", ""));
                     }
                     if (txtSBJBJG.cbxJG.SelectedValue != null && txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else if (CommonParam.UserInfo.USER_ROLE == "A")
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
                     if (txtSBJBJG.cbxJG.SelectedValue != null && txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
                 }
                 if (!string.IsNullOrEmpty(txtJBR.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", txtJBR.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", txtJBR.Text.Trim()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", ""));
                 }
                 
-                ixbeRio.ChildrenNode.Add(new IxbeRio("ZH_ID", CommonParam.UserInfo.ID));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZH_ID", CommonParam.UserInfo.ID));
                 MyProgress progress = new MyProgress("正在读取查询信息,请等待...",
                                 delegate(object obj)
                                 {
@@ -259,7 +259,7 @@ namespace MelraFen
                                         // A request failure is only logged here; the completion
                                         // delegate then sees upload.Result as false and shows the
                                         // empty state.
-                                        HttpCommon.SetReport(upload, ixbeRio);
+                                        HttpCommon.SetReport(upload, xmlTreeNode);
                                         using (HttpHelper helper = new HttpHelper("查询社保费用户", upload))
                                         {
                                             helper.GetFromServer();
@@ -896,77 +896,77 @@ namespace MelraFen
             {
                 lblNoOne.Visibility = Visibility.Hidden;
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZCX_FY_ALLModel();
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
 
                 if (!string.IsNullOrEmpty(txtSearchID.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", txtSearchID.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", txtSearchID.Text.Trim()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", ""));
                 }
 
 
                 // The dates are read without a HasValue check. The visited flag means a search has
                 // been attempted since the last export, and that search required both dates.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("CBRLX", "1"));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("XZLX_DM", txtXZ_LX.cbxJG.SelectedValue.ToString()));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", dc_Pc.ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XZLX_DM", txtXZ_LX.cbxJG.SelectedValue.ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("PC_XH", dc_Pc.ToString()));
                 if (CommonParam.UserInfo.USER_ROLE == "SA")
                 {
                     if (txtSWJG.cbxJG.SelectedValue != null && txtSWJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", txtSWJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", txtSWJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", ""));
                     }
                     if (txtSBJBJG.cbxJG.SelectedValue != null && txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else if (CommonParam.UserInfo.USER_ROLE == "A")
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
                     if (txtSBJBJG.cbxJG.SelectedValue != null && txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
                 }
                 if (!string.IsNullOrEmpty(txtJBR.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", txtJBR.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", txtJBR.Text.Trim()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", ""));
                 }
-                ixbeRio.ChildrenNode.Add(new IxbeRio("ZH_ID", CommonParam.UserInfo.ID));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZH_ID", CommonParam.UserInfo.ID));
                 MyProgress progress = new MyProgress("正在读取导出信息,请等待...",
                     delegate(object obj)
                     {
                         try
                         {
                             (obj as System.ComponentModel.BackgroundWorker).ReportProgress(0, "正在读取导出信息，请等待...");
-                            HttpCommon.SetReport(upload, ixbeRio);
+                            HttpCommon.SetReport(upload, xmlTreeNode);
                             using (HttpHelper helper = new HttpHelper("查询社保费用户", upload))
                             {
                                 helper.GetFromServer();

@@ -46,12 +46,12 @@ namespace MelraFen
                 return;
             }
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_XNHHZSBXXModel();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NDQ", dpStart.cbxJG.SelectedItem.ToString()));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NDZ", dpEnd.cbxJG.SelectedItem.ToString()));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("ZSXM_DM", "10212"));
-            HTQueryHelper.Send("查询虚拟户汇总申报信息", upload, ixbeRio, obj => HTQueryHelper.ShowRows(upload, dgUserList, lblNoOne));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDQ", dpStart.cbxJG.SelectedItem.ToString()));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDZ", dpEnd.cbxJG.SelectedItem.ToString()));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", "10212"));
+            HTQueryHelper.Send("查询虚拟户汇总申报信息", upload, xmlTreeNode, obj => HTQueryHelper.ShowRows(upload, dgUserList, lblNoOne));
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
@@ -69,17 +69,17 @@ namespace MelraFen
         private void GetDetail(int pc)
         {
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_XNHMXSBXXModelFY();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("RYBH", ""));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("XM", ""));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("YZPZXH", _row.Row.Table.Columns.Contains("YZPZXH") ? _row["YZPZXH"].ToString() : ""));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("ZSXM_DM", "10212"));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("RYBH", ""));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XM", ""));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("YZPZXH", _row.Row.Table.Columns.Contains("YZPZXH") ? _row["YZPZXH"].ToString() : ""));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", "10212"));
             // 费款所属期为 yyyy-MM，取前四位为年度。
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NDQ", _row["FKSSQQ"].ToString().Substring(0, 4)));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NDZ", _row["FKSSQZ"].ToString().Substring(0, 4)));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", pc.ToString()));
-            HTQueryHelper.Send("查询虚拟户明细申报信息", upload, ixbeRio, obj =>
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDQ", _row["FKSSQQ"].ToString().Substring(0, 4)));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDZ", _row["FKSSQZ"].ToString().Substring(0, 4)));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("PC_XH", pc.ToString()));
+            HTQueryHelper.Send("查询虚拟户明细申报信息", upload, xmlTreeNode, obj =>
             {
                 DataTable dt = new DataTable();
                 pageCount = 0;

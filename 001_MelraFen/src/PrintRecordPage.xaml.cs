@@ -160,7 +160,7 @@ namespace MelraFen
                 lblNoOne.Visibility = Visibility.Collapsed;
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZCX_FYModel();
 
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
                 // Both dates are required, and the start may not be later than the end. Both are
                 // sent as yyyyMMdd, so only the date part counts.
                 if (!dpStart.SelectedDate.HasValue || !dpEnd.SelectedDate.HasValue)
@@ -177,16 +177,16 @@ namespace MelraFen
 
                 // The insured-type filter is always sent as 1. The returned CBRLX values are still
                 // mapped for display below.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("CBRLX", "1"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1"));
                 if (!string.IsNullOrEmpty(txtSearchID.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", txtSearchID.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", txtSearchID.Text.Trim()));
                 }
                 else
-                { ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", "")); }
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", nowPc.ToString()));
+                { xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", "")); }
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("PC_XH", nowPc.ToString()));
 
                 // SA users may pick any office and agency; the "0" entry (all) is sent as empty. A
                 // users are fixed to their own office. Any other role is fixed to both its own
@@ -195,56 +195,56 @@ namespace MelraFen
                 {
                     if (txtSWJG.cbxJG.SelectedValue != null && txtSWJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", txtSWJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", txtSWJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", ""));
                     }
                     if (txtSBJBJG.cbxJG.SelectedValue != null && txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else if (CommonParam.UserInfo.USER_ROLE == "A")
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
                     if (txtSBJBJG.cbxJG.SelectedValue != null && txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
                 }
                 if (!string.IsNullOrEmpty(txtJBR.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", txtJBR.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", txtJBR.Text.Trim()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", ""));
                 }
-                ixbeRio.ChildrenNode.Add(new IxbeRio("ZH_ID", CommonParam.UserInfo.ID));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZH_ID", CommonParam.UserInfo.ID));
                 // One of the two radio buttons must be checked. Initial checks the first one, so
                 // the message below only shows if neither is checked.
                 if (rbDBZC.IsChecked == true)
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("DBZCQCBZ", "Y"));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DBZCQCBZ", "Y"));
                 }
                 else if (rbFDBZC.IsChecked == true)
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("DBZCQCBZ", "N"));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DBZCQCBZ", "N"));
                 }
                 else
                 {
@@ -260,7 +260,7 @@ namespace MelraFen
                     {
                         //获取返回码
                         (obj as BackgroundWorker).ReportProgress(0, "正在读取查询信息，请等待...");
-                        HttpCommon.SetReport(upload, ixbeRio);
+                        HttpCommon.SetReport(upload, xmlTreeNode);
                         using (HttpHelper http = new HttpHelper("查询社保费用户", upload))
                         {
                             http.GetFromServer();
@@ -877,70 +877,70 @@ namespace MelraFen
                 lblNoOne.Visibility = Visibility.Collapsed;
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_CXJM_YJFKPZCX_FYModel();
 
-                IxbeRio ixbeRio = new IxbeRio("ROOT"); if (!string.IsNullOrEmpty(txtSearchID.Text.Trim()))
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT"); if (!string.IsNullOrEmpty(txtSearchID.Text.Trim()))
                 {
 
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", txtSearchID.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", txtSearchID.Text.Trim()));
                 }
                 else
-                { ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", "")); }
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("CBRLX", "1"));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("PC_XH", dc_Pc.ToString()));
+                { xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", "")); }
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Q", dpStart.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DYRQ_Z", dpEnd.SelectedDate.Value.ToString("yyyyMMdd")));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("PC_XH", dc_Pc.ToString()));
 
                 if (CommonParam.UserInfo.USER_ROLE == "SA")
                 {
                     if (txtSWJG.cbxJG.SelectedValue != null && txtSWJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", txtSWJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", txtSWJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", ""));
                     }
                     if (txtSBJBJG.cbxJG.SelectedValue != null && txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else if (CommonParam.UserInfo.USER_ROLE == "A")
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
                     if (txtSBJBJG.cbxJG.SelectedValue != null && txtSBJBJG.cbxJG.SelectedValue.ToString() != "0")
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", txtSBJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     else
                     {
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", ""));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", ""));
                     }
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SBJBJG_DM", CommonParam.UserInfo.SBJBJG_DM));
                 }
                 if (!string.IsNullOrEmpty(txtJBR.Text.Trim()))
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", txtJBR.Text.Trim()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", txtJBR.Text.Trim()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("JBR", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("JBR", ""));
                 }
-                ixbeRio.ChildrenNode.Add(new IxbeRio("ZH_ID", CommonParam.UserInfo.ID));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZH_ID", CommonParam.UserInfo.ID));
                 if (rbDBZC.IsChecked == true)
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("DBZCQCBZ", "Y"));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DBZCQCBZ", "Y"));
                 }
                 else if (rbFDBZC.IsChecked == true)
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("DBZCQCBZ", "N"));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DBZCQCBZ", "N"));
                 }
                 MyProgress progress = new MyProgress("正在读取导出信息,请等待...", new dojob(delegate (object obj)
                 {
@@ -948,7 +948,7 @@ namespace MelraFen
                     {
                         //获取返回码
                         (obj as BackgroundWorker).ReportProgress(0, "正在读取导出信息，请等待...");
-                        HttpCommon.SetReport(upload, ixbeRio);
+                        HttpCommon.SetReport(upload, xmlTreeNode);
                         using (HttpHelper http = new HttpHelper("查询社保费用户", upload))
                         {
                             http.GetFromServer();

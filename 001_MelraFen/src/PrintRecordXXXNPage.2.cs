@@ -70,7 +70,7 @@ namespace MelraFen
                 visited = true;
                 lblNoOne.Visibility = System.Windows.Visibility.Collapsed;
                 UpLoadFiles upload = UpLoadFactory.CreateQUERY_XNHHZSBXXModel();
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
                 if (dpStart.cbxJG.SelectedItem == null || dpEnd.cbxJG.SelectedItem == null)
                 {
                     MessageBox.Show("必须选择所属年度范围", MessageBoxStyle.HTOrange);
@@ -99,12 +99,12 @@ namespace MelraFen
                     MessageBox.Show("必须输入缴费人识别号", MessageBoxStyle.HTOrange);
                     return;
                 }
-                ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("NDQ", dpStart.cbxJG.SelectedItem.ToString()));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("NDZ", dpEnd.cbxJG.SelectedItem.ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDQ", dpStart.cbxJG.SelectedItem.ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDZ", dpEnd.cbxJG.SelectedItem.ToString()));
                 // 10212 is sent as ZSXM_DM. The detail query sends the same code, so both queries
                 // stay on the same levy item.
-                ixbeRio.ChildrenNode.Add(new IxbeRio("ZSXM_DM", "10212"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", "10212"));
                 // The first job runs the HTTP request on the background worker. The second job
                 // runs afterwards and fills the grid from upload.Result and upload.ResponseStr. A
                 // request failure is only logged, so the second job decides what to show from
@@ -114,7 +114,7 @@ namespace MelraFen
                     try
                     {
                         (obj as System.ComponentModel.BackgroundWorker).ReportProgress(0, "正在读取查询信息，请等待...");
-                        HttpCommon.SetReport(upload, ixbeRio);
+                        HttpCommon.SetReport(upload, xmlTreeNode);
                         using (HttpHelper helper = new HttpHelper("查询社保费用户", upload))
                         {
                             helper.GetFromServer();
@@ -339,50 +339,50 @@ namespace MelraFen
                     return;
                 }
                 UpLoadFiles upload = UpLoadFactory.CreateQUERY_XNHMXSBXXModel();
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
-                ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.ToString()));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("RYBH", ""));
-                ixbeRio.ChildrenNode.Add(new IxbeRio("XM", ""));
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.ToString()));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("RYBH", ""));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("XM", ""));
                 // YZPZXH ties the detail query to the clicked record. It is sent empty when the
                 // row lacks that column.
                 if (rowView.Row.Table.Columns.Contains("YZPZXH") && rowView["YZPZXH"] != null)
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("YZPZXH", rowView["YZPZXH"].ToString()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("YZPZXH", rowView["YZPZXH"].ToString()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("YZPZXH", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("YZPZXH", ""));
                 }
                 // These parse the year combos the same way GetTable does. A non-numeric item
                 // throws here and is caught by the outer catch.
                 int startYear = int.Parse(dpStart.cbxJG.SelectedItem.ToString());
                 int endYear = int.Parse(dpEnd.cbxJG.SelectedItem.ToString());
-                ixbeRio.ChildrenNode.Add(new IxbeRio("ZSXM_DM", "10212"));
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", "10212"));
                 IFormatProvider provider = new System.Globalization.CultureInfo("zh-CN", true);
                 if (rowView.Row.Table.Columns.Contains("FKSSQQ") && rowView["FKSSQQ"] != null)
                 {
                     // The row's FKSSQQ was already reformatted to "yyyy年MM月" by GetTable, so only
                     // the year is recovered. For example, 2021年03月 becomes NDQ 2021.
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("NDQ", DateTime.ParseExact(rowView["FKSSQQ"].ToString(), "yyyy年MM月", provider).Year.ToString()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDQ", DateTime.ParseExact(rowView["FKSSQQ"].ToString(), "yyyy年MM月", provider).Year.ToString()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("NDQ", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDQ", ""));
                 }
                 if (rowView.Row.Table.Columns.Contains("FKSSQZ") && rowView["FKSSQZ"] != null)
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("NDZ", DateTime.ParseExact(rowView["FKSSQZ"].ToString(), "yyyy年MM月", provider).Year.ToString()));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDZ", DateTime.ParseExact(rowView["FKSSQZ"].ToString(), "yyyy年MM月", provider).Year.ToString()));
                 }
                 else
                 {
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("NDZ", ""));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NDZ", ""));
                 }
                 MyProgress progress = new MyProgress("正在读取查询信息,请等待...", new dojob(obj =>
                 {
                     try
                     {
                         (obj as System.ComponentModel.BackgroundWorker).ReportProgress(0, "正在读取查询信息，请等待...");
-                        HttpCommon.SetReport(upload, ixbeRio);
+                        HttpCommon.SetReport(upload, xmlTreeNode);
                         using (HttpHelper helper = new HttpHelper("查询社保费用户", upload))
                         {
                             helper.GetFromServer();

@@ -35,9 +35,9 @@ namespace MelraFen
                 return;
             }
             UpLoadFiles upload = UpLoadFactory.CreateSBF_JK_YHDJKPZModel();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            HTQueryHelper.Send("获取银行端缴款凭证打印信息接口", upload, ixbeRio, obj =>
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
+            HTQueryHelper.Send("获取银行端缴款凭证打印信息接口", upload, xmlTreeNode, obj =>
             {
                 SBF_JK_YHDJKPZ_Response response = upload.Result ? CommonFun.GetModelFromXML<SBF_JK_YHDJKPZ_Response>(upload.ResponseStr) : null;
                 bool has = response != null && response.PZXXLIST != null && response.PZXXLIST.Length > 0;
@@ -54,10 +54,10 @@ namespace MelraFen
                 return;
             }
             UpLoadFiles upload = UpLoadFactory.CreateSBF_JK_YHDJKPZDyModel();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("YZPZXH", item.YZPZXH));
-            HTQueryHelper.Send("获取银行端缴款凭证打印信息接口", upload, ixbeRio, obj =>
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("YZPZXH", item.YZPZXH));
+            HTQueryHelper.Send("获取银行端缴款凭证打印信息接口", upload, xmlTreeNode, obj =>
             {
                 SBF_JK_YHDJKPZ_Response response = upload.Result ? CommonFun.GetModelFromXML<SBF_JK_YHDJKPZ_Response>(upload.ResponseStr) : null;
                 if (response == null || response.PZXXLIST == null)

@@ -74,9 +74,9 @@ namespace MelraFen
                         // Replaces the registration result, so from here upload.Result and
                         // ResponseStr reflect the agreement query alone.
                         upload = UpLoadFactory.CreateSBF_SFXY_QUERYModel();
-                        IxbeRio xmlNode = new IxbeRio(@"ROOT");
-                        xmlNode.ChildrenNode.Add(new IxbeRio(@"DJXH", this._djxh));
-                        xmlNode.ChildrenNode.Add(new IxbeRio(@"ZGSWJG_DM", this._zgswjg_dm));
+                        XmlTreeNode xmlNode = new XmlTreeNode(@"ROOT");
+                        xmlNode.ChildrenNode.Add(new XmlTreeNode(@"DJXH", this._djxh));
+                        xmlNode.ChildrenNode.Add(new XmlTreeNode(@"ZGSWJG_DM", this._zgswjg_dm));
 
                         HttpCommon.SetReport(upload, xmlNode);
 

@@ -379,12 +379,12 @@ namespace MelraFen
 
             UpLoadFiles result = UpLoadFactory.CreateQUERY_XNHHZSBXXModel();
 
-            IxbeRio messageBody = new IxbeRio("ROOT");
+            XmlTreeNode messageBody = new XmlTreeNode("ROOT");
 
-            messageBody.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            messageBody.ChildrenNode.Add(new IxbeRio("ZSXM_DM", query.ZSXM_DM));
-            messageBody.ChildrenNode.Add(new IxbeRio("NDQ", query.NDQ));
-            messageBody.ChildrenNode.Add(new IxbeRio("NDZ", query.NDZ));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", query.ZSXM_DM));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("NDQ", query.NDQ));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("NDZ", query.NDZ));
 
 
             HttpCommon.SetReport(result, messageBody);
@@ -493,14 +493,14 @@ namespace MelraFen
 
             UpLoadFiles result = UpLoadFactory.CreateQUERY_XNHMXSBXXModel();
 
-            IxbeRio messageBody = new IxbeRio("ROOT");
+            XmlTreeNode messageBody = new XmlTreeNode("ROOT");
 
-            messageBody.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            messageBody.ChildrenNode.Add(new IxbeRio("RYBH", query.RYBH));
-            messageBody.ChildrenNode.Add(new IxbeRio("XM", query.XM));
-            messageBody.ChildrenNode.Add(new IxbeRio("ZSXM_DM", query.ZSXM_DM));
-            messageBody.ChildrenNode.Add(new IxbeRio("NDQ", query.NDQ));
-            messageBody.ChildrenNode.Add(new IxbeRio("NDZ", query.NDZ));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("RYBH", query.RYBH));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("XM", query.XM));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("ZSXM_DM", query.ZSXM_DM));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("NDQ", query.NDQ));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("NDZ", query.NDZ));
 
             HttpCommon.SetReport(result, messageBody);
 
@@ -587,11 +587,11 @@ namespace MelraFen
 
             UpLoadFiles result = UpLoadFactory.CreateQUERY_XNHHZSBXXModel();
 
-            IxbeRio messageBody = new IxbeRio("ROOT");
+            XmlTreeNode messageBody = new XmlTreeNode("ROOT");
 
             // DJXH is sent from SBDJXH, which the page fills from txtDJXH.
-            messageBody.ChildrenNode.Add(new IxbeRio("DJXH", query.SBDJXH));
-            messageBody.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("DJXH", query.SBDJXH));
+            messageBody.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
 
             HttpCommon.SetReport(result, messageBody);
 

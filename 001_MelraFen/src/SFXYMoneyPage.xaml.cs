@@ -92,8 +92,8 @@ namespace MelraFen
                     return;
                 }
                 var upload = UpLoadFactory.CreateSBF_JK_01Model();
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
-                ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
                 //获取应征明细
                 MyProgress progress1 = new MyProgress("正在读取数据,请等待...",
 
@@ -102,7 +102,7 @@ namespace MelraFen
                         try
                         {
                             (obj as BackgroundWorker).ReportProgress(0, "正在读取数据，请等待...");
-                            HttpCommon.SetReport(upload, ixbeRio);
+                            HttpCommon.SetReport(upload, xmlTreeNode);
                             using (HttpHelper httpHelper = new HttpHelper("用户登录接口", upload))
                             {
                                 httpHelper.GetFromServer();
@@ -460,7 +460,7 @@ namespace MelraFen
                 gridAll.Visibility = Visibility.Hidden;
                 lblNoOne.Visibility = Visibility.Hidden;
                 var upload = UpLoadFactory.CreateSBF_JK_02Model();
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
                 SBF_JK_01_Response sBF_JK_01_Response = new SBF_JK_01_Response();
                 SBF_JK_02_Reqeust sBF_JK_02_Reqeust = new SBF_JK_02_Reqeust();
                 bool flag = false;

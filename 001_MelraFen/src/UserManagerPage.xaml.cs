@@ -141,8 +141,8 @@ namespace MelraFen
         {
             try
             {
-                IxbeRio node = new IxbeRio("ROOT");
-                node.ChildrenNode.Add(new IxbeRio("ZH_ID", CommonParam.UserInfo.ID));
+                XmlTreeNode node = new XmlTreeNode("ROOT");
+                node.ChildrenNode.Add(new XmlTreeNode("ZH_ID", CommonParam.UserInfo.ID));
                 // A role must be chosen first, because every later branch depends on "Y" (bank) or
                 // "N" (non-bank).
                 if(cmbUserRole.cbxJG.SelectedValue == "" || cmbUserRole.cbxJG.SelectedValue == null)
@@ -174,8 +174,8 @@ namespace MelraFen
                         MessageBox.Show("姓名请按照[××银行××网点代办]格式填写", MessageBoxStyle.HTOrange);
                         return;
                     }
-                    node.ChildrenNode.Add(new IxbeRio("BANK_USER", "Y"));
-                    node.ChildrenNode.Add(new IxbeRio("USERNAME", txtUserName.Text.Trim()));
+                    node.ChildrenNode.Add(new XmlTreeNode("BANK_USER", "Y"));
+                    node.ChildrenNode.Add(new XmlTreeNode("USERNAME", txtUserName.Text.Trim()));
                     var db = DBHelper.GetDBS();
                     var model = db.Query<JGCode>().ToList();
                     db.Close();
@@ -200,8 +200,8 @@ namespace MelraFen
                             }
                         }
                     }
-                    node.ChildrenNode.Add(new IxbeRio("ZH_JG",ZH_JG));
-                    node.ChildrenNode.Add(new IxbeRio("XM", txtXM.Text.Trim()));
+                    node.ChildrenNode.Add(new XmlTreeNode("ZH_JG",ZH_JG));
+                    node.ChildrenNode.Add(new XmlTreeNode("XM", txtXM.Text.Trim()));
                 }
                 else if(cmbUserRole.cbxJG.SelectedValue.ToString() == "N")
                 {
@@ -226,16 +226,16 @@ namespace MelraFen
                     }
                     if(cmbJBJG.cbxJG.SelectedValue != null || cmbJBJG.cbxJG.SelectedValue != "")
                     {
-                        node.ChildrenNode.Add(new IxbeRio("ZH_JG", cmbJBJG.cbxJG.SelectedValue.ToString()));
+                        node.ChildrenNode.Add(new XmlTreeNode("ZH_JG", cmbJBJG.cbxJG.SelectedValue.ToString()));
                     }
                     if(string.IsNullOrEmpty(txtXM.Text.Trim()))
                     {
                         MessageBox.Show("请输入姓名", MessageBoxStyle.HTOrange);
                         return;
                     }
-                    node.ChildrenNode.Add(new IxbeRio("BANK_USER", "N"));
-                    node.ChildrenNode.Add(new IxbeRio("USERNAME", txtUserName.Text.Trim()));
-                    node.ChildrenNode.Add(new IxbeRio("XM", txtXM.Text.Trim()));
+                    node.ChildrenNode.Add(new XmlTreeNode("BANK_USER", "N"));
+                    node.ChildrenNode.Add(new XmlTreeNode("USERNAME", txtUserName.Text.Trim()));
+                    node.ChildrenNode.Add(new XmlTreeNode("XM", txtXM.Text.Trim()));
                 }
                 if (string.IsNullOrEmpty(txtSFZ.Text.Trim()))
                 {
@@ -248,7 +248,7 @@ namespace MelraFen
                     MessageBox.Show("请正确输入身份证件号码", MessageBoxStyle.HTOrange);
                     return;
                 }
-                node.ChildrenNode.Add(new IxbeRio("SFZJHM", txtSFZ.Text.Trim()));
+                node.ChildrenNode.Add(new XmlTreeNode("SFZJHM", txtSFZ.Text.Trim()));
                 StringBuilder sbc = new StringBuilder();
                 this.GetValueFromCheck(spQXList, sbc);
                 // The permission string ends with a bar, which is removed, so "A|B|" becomes
@@ -272,7 +272,7 @@ namespace MelraFen
                         return;
                     }
                 }
-                node.ChildrenNode.Add(new IxbeRio("ZH_QX", sbc.ToString()));
+                node.ChildrenNode.Add(new XmlTreeNode("ZH_QX", sbc.ToString()));
                 UpLoadFiles upload = UpLoadFactory.CreateZHGL_01Model();
                 HttpCommon.SetReport(upload, node);
                 // The request runs on a background worker and errors there are only logged. The
@@ -524,7 +524,7 @@ namespace MelraFen
         {
             try
             {
-                IxbeRio node = new IxbeRio("ROOT");
+                XmlTreeNode node = new XmlTreeNode("ROOT");
 
                 if (string.IsNullOrEmpty(txtUserName.Text.Trim()))
                 {
@@ -544,10 +544,10 @@ namespace MelraFen
               
                 // Only name, ID number and permissions are sent. The user name is checked for
                 // emptiness but is not part of the update request.
-                node.ChildrenNode.Add(new IxbeRio("ZH_ID", tbID.Text));
-                node.ChildrenNode.Add(new IxbeRio("YHXX", "Y"));
-                node.ChildrenNode.Add(new IxbeRio("XM", txtXM.Text.Trim()));
-                node.ChildrenNode.Add(new IxbeRio("SFZJHM", txtSFZ.Text.Trim()));
+                node.ChildrenNode.Add(new XmlTreeNode("ZH_ID", tbID.Text));
+                node.ChildrenNode.Add(new XmlTreeNode("YHXX", "Y"));
+                node.ChildrenNode.Add(new XmlTreeNode("XM", txtXM.Text.Trim()));
+                node.ChildrenNode.Add(new XmlTreeNode("SFZJHM", txtSFZ.Text.Trim()));
                 StringBuilder sbc = new StringBuilder();
                 this.GetValueFromCheck(spQXList, sbc);
                 if (sbc.Length > 0)
@@ -570,7 +570,7 @@ namespace MelraFen
                         return;
                     }
                 }
-                node.ChildrenNode.Add(new IxbeRio("QXBZ", qxstr));
+                node.ChildrenNode.Add(new XmlTreeNode("QXBZ", qxstr));
                 UpLoadFiles upload = UpLoadFactory.CreateZHGL_02Model();
                 HttpCommon.SetReport(upload, node);
                 MyProgress progress = new MyProgress("正在请求数据,请等待...", obj =>
@@ -1047,9 +1047,9 @@ namespace MelraFen
                 
                 // The request carries the current user's account and tax-office code, and it is
                 // built inside the worker just before the call.
-                IxbeRio node = new IxbeRio("ROOT");
-                node.ChildrenNode.Add(new IxbeRio("ZH_ID", CommonParam.UserInfo.ID));
-                node.ChildrenNode.Add(new IxbeRio("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
+                XmlTreeNode node = new XmlTreeNode("ROOT");
+                node.ChildrenNode.Add(new XmlTreeNode("ZH_ID", CommonParam.UserInfo.ID));
+                node.ChildrenNode.Add(new XmlTreeNode("ZGSWJG_DM", CommonParam.UserInfo.ZGSWJG_DM));
                 HttpCommon.SetReport(upload, node);
                 using (HttpHelper client = new HttpHelper("查询社保费用户", upload))
                 {
@@ -1204,14 +1204,14 @@ namespace MelraFen
                     MessageBox.Show("不能启用禁用自身", MessageBoxStyle.HTOrange);
                     return;
                 }
-                IxbeRio node = new IxbeRio("ROOT");
-                node.ChildrenNode.Add(new IxbeRio("ZH_ID", account));
+                XmlTreeNode node = new XmlTreeNode("ROOT");
+                node.ChildrenNode.Add(new XmlTreeNode("ZH_ID", account));
                 // YHXX "N" marks this request as a status change on the same interface that Update
                 // calls with YHXX "Y" for name and permission edits.
-                node.ChildrenNode.Add(new IxbeRio("YHXX", "N"));
+                node.ChildrenNode.Add(new XmlTreeNode("YHXX", "N"));
                 // QYBZ carries the new flag: "Y" from the enable button and "N" from the disable
                 // button.
-                node.ChildrenNode.Add(new IxbeRio("QYBZ", code));
+                node.ChildrenNode.Add(new XmlTreeNode("QYBZ", code));
                 UpLoadFiles upload = UpLoadFactory.CreateZHGL_02Model();
                 HttpCommon.SetReport(upload, node);
                 MyProgress progress = new MyProgress("正在请求数据,请等待...", obj =>

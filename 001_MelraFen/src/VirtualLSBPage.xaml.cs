@@ -452,9 +452,9 @@ namespace MelraFen
         #region 零申报
         private void btnGoOn_Click(object sender, RoutedEventArgs e)
         {
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", "000000000000000000"));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("LS_XLH", "288538"));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", "000000000000000000"));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("LS_XLH", "288538"));
 
             UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
             upload.Nsrsbh = _nsrsbh;
@@ -462,7 +462,7 @@ namespace MelraFen
             WaitWindowBar waitWindow = new WaitWindowBar("正在发送数据,请等待...", (obj) =>
             {
                 (obj as System.ComponentModel.BackgroundWorker).ReportProgress(0, "正在发送数据，请等待...");
-                HttpCommon.SetReport(upload, ixbeRio);
+                HttpCommon.SetReport(upload, xmlTreeNode);
                 (obj as System.ComponentModel.BackgroundWorker).ReportProgress(50, string.Format("正在发送数据，请等待..."));
                 using (HttpHelper request = new HttpHelper("申报存库", upload))
                 {
@@ -673,12 +673,12 @@ namespace MelraFen
                         // upload is created inside the worker, so the completion check further
                         // down sees the result of this request.
                         upload = UpLoadFactory.CreateQUERY_XNPLCXJM_DJXXModel();
-                        IxbeRio ixbeRio = new IxbeRio("ROOT");
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("DJXH", this._djxh));
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", this._zgswskfj_dm));
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SQCZ_DM", _sqcz_dm));
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("CBCXJM_SFZJHM", _sfzhms));
-                        HttpCommon.SetReport(upload, ixbeRio);
+                        XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DJXH", this._djxh));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", this._zgswskfj_dm));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SQCZ_DM", _sqcz_dm));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("CBCXJM_SFZJHM", _sfzhms));
+                        HttpCommon.SetReport(upload, xmlTreeNode);
                         using (HttpHelper request = new HttpHelper("通过虚拟户登记序号获取该虚拟户下所关联参保的城乡居民信息及参保信息", upload))
                         {
                             request.GetFromServer();

@@ -1236,9 +1236,9 @@ namespace MelraFen
         //继续写到文件
         private void btnGoOn_Click(object sender, RoutedEventArgs e)
         {
-                IxbeRio node = new IxbeRio("ROOT");
-                node.ChildrenNode.Add(new IxbeRio("NSRSBH", "000000200001010001"));
-                node.ChildrenNode.Add(new IxbeRio("LS_XLH", "288538"));
+                XmlTreeNode node = new XmlTreeNode("ROOT");
+                node.ChildrenNode.Add(new XmlTreeNode("NSRSBH", "000000200001010001"));
+                node.ChildrenNode.Add(new XmlTreeNode("LS_XLH", "288538"));
 
                 UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
                 upload.Nsrsbh = this._nsrsbh;
@@ -1298,10 +1298,10 @@ namespace MelraFen
 
                         upload = UpLoadFactory.CreateQUERY_XNPLCXJM_DJXXModel();
 
-                        IxbeRio node = new IxbeRio("ROOT");
-                        node.ChildrenNode.Add(new IxbeRio("DJXH", query.Djxh));
-                        node.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
-                        node.ChildrenNode.Add(new IxbeRio("CBCXJM_SFZJHM", query.CBCXJM_SFZJHM));
+                        XmlTreeNode node = new XmlTreeNode("ROOT");
+                        node.ChildrenNode.Add(new XmlTreeNode("DJXH", query.Djxh));
+                        node.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
+                        node.ChildrenNode.Add(new XmlTreeNode("CBCXJM_SFZJHM", query.CBCXJM_SFZJHM));
 
                         HttpCommon.SetReport(upload, node);
                         using (HttpHelper http = new HttpHelper("通过虚拟户登记序号获取该虚拟户下所关联参保的城乡居民信息及参保信息", upload))
@@ -1541,10 +1541,10 @@ namespace MelraFen
 
                         upload = UpLoadFactory.CreateQUERY_XNPLCXJM_DJXXModel();
 
-                        IxbeRio node = new IxbeRio("ROOT");
-                        node.ChildrenNode.Add(new IxbeRio("DJXH", query.Djxh));
-                        node.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
-                        node.ChildrenNode.Add(new IxbeRio("CBCXJM_SFZJHM", _sfzhms));
+                        XmlTreeNode node = new XmlTreeNode("ROOT");
+                        node.ChildrenNode.Add(new XmlTreeNode("DJXH", query.Djxh));
+                        node.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
+                        node.ChildrenNode.Add(new XmlTreeNode("CBCXJM_SFZJHM", _sfzhms));
 
                         HttpCommon.SetReport(upload, node);
                         using (HttpHelper http = new HttpHelper("通过虚拟户登记序号获取该虚拟户下所关联参保的城乡居民信息及参保信息", upload))

@@ -461,13 +461,13 @@ namespace MelraFen
                     {
                         (obj as BackgroundWorker).ReportProgress(0, "正在分析数据，请等待...");
                         upload = UpLoadFactory.CreateQUERY_XNPLCXJM_DJXXModel();
-                        IxbeRio root = new IxbeRio("ROOT");
-                        root.ChildrenNode.Add(new IxbeRio("DJXH", _djxh));
-                        root.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", _zgswskfj_dm));
-                        root.ChildrenNode.Add(new IxbeRio("SQCZ_DM", _sqcz_dm));
+                        XmlTreeNode root = new XmlTreeNode("ROOT");
+                        root.ChildrenNode.Add(new XmlTreeNode("DJXH", _djxh));
+                        root.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", _zgswskfj_dm));
+                        root.ChildrenNode.Add(new XmlTreeNode("SQCZ_DM", _sqcz_dm));
                         // All imported IDs go in one request. The service returns linked residents
                         // and, separately, an error list (CWMX).
-                        root.ChildrenNode.Add(new IxbeRio("CBCXJM_SFZJHM", _sfzhms));
+                        root.ChildrenNode.Add(new XmlTreeNode("CBCXJM_SFZJHM", _sfzhms));
                         (obj as BackgroundWorker).ReportProgress(100, "数据请求完成，请等待...");
                         HttpCommon.SetReport(upload, root);
                         using (HttpHelper http = new HttpHelper("通过虚拟户登记序号获取该虚拟户下所关联参保的城乡居民信息及参保信息", upload))
@@ -715,14 +715,14 @@ namespace MelraFen
                 {
                     (obj as BackgroundWorker).ReportProgress(0, "正在请求数据|请等待...");
                     upload = UpLoadFactory.CreateQUERY_LDH_XNPLCXJM_DJXXModel();
-                    IxbeRio root = new IxbeRio("ROOT");
-                    root.ChildrenNode.Add(new IxbeRio("DJXH", query.Djxh));
-                    root.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
-                    root.ChildrenNode.Add(new IxbeRio("SQCZ_DM", _sqcz_dm));
+                    XmlTreeNode root = new XmlTreeNode("ROOT");
+                    root.ChildrenNode.Add(new XmlTreeNode("DJXH", query.Djxh));
+                    root.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
+                    root.ChildrenNode.Add(new XmlTreeNode("SQCZ_DM", _sqcz_dm));
                     // An empty ID list asks for every resident linked to the household. The reply
                     // holds a file number (WJXH) and a file count (NUM) rather than the rows
                     // themselves.
-                    root.ChildrenNode.Add(new IxbeRio("CBCXJM_SFZJHM", ""));
+                    root.ChildrenNode.Add(new XmlTreeNode("CBCXJM_SFZJHM", ""));
                     HttpCommon.SetReport(upload, root);
                     using (HttpHelper http = new HttpHelper("通过虚拟户登记序号获取该虚拟户下所关联参保的城乡居民信息及参保信息", upload))
                     {
@@ -796,10 +796,10 @@ namespace MelraFen
                     {
                         (obj as BackgroundWorker).ReportProgress((index * 100) / count, "正在请求数据|请等待...");
                         upload = UpLoadFactory.CreateQUERY_LDH_XNPLCXJM_DJXX_WJModel();
-                        IxbeRio root = new IxbeRio("ROOT");
-                        root.ChildrenNode.Add(new IxbeRio("DJXH", _djxh));
-                        root.ChildrenNode.Add(new IxbeRio("WJXH", wjxh));
-                        root.ChildrenNode.Add(new IxbeRio("XH", index.ToString()));
+                        XmlTreeNode root = new XmlTreeNode("ROOT");
+                        root.ChildrenNode.Add(new XmlTreeNode("DJXH", _djxh));
+                        root.ChildrenNode.Add(new XmlTreeNode("WJXH", wjxh));
+                        root.ChildrenNode.Add(new XmlTreeNode("XH", index.ToString()));
                         HttpCommon.SetReport(upload, root);
                         using (HttpHelper http = new HttpHelper("获取虚拟户下所关联城乡居民信息及参保信息的数据文件缓存内容", upload))
                         {

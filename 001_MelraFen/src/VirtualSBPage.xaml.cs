@@ -446,15 +446,15 @@ namespace MelraFen
 
         private void btnGoOn_Click(object sender, RoutedEventArgs e)
         {
-            MelraFen.Model.IxbeRio ixbeRio = new MelraFen.Model.IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new MelraFen.Model.IxbeRio("NSRSBH", "000000000000000000"));
-            ixbeRio.ChildrenNode.Add(new MelraFen.Model.IxbeRio("LS_XLH", "288538"));
+            MelraFen.Model.XmlTreeNode xmlTreeNode = new MelraFen.Model.XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new MelraFen.Model.XmlTreeNode("NSRSBH", "000000000000000000"));
+            xmlTreeNode.ChildrenNode.Add(new MelraFen.Model.XmlTreeNode("LS_XLH", "288538"));
             var upload = MelraFen.Common.UpLoadFactory.CreateSBF_SBBCModel();
             upload.Nsrsbh = this._nsrsbh;
             WaitWindowBar waitWindowBar = new WaitWindowBar("正在发送数据,请等待...", (obj) =>
             {
                 (obj as BackgroundWorker).ReportProgress(0, "正在发送数据，请等待...");
-                MelraFen.Common.HttpCommon.SetReport(upload, ixbeRio);
+                MelraFen.Common.HttpCommon.SetReport(upload, xmlTreeNode);
                 (obj as BackgroundWorker).ReportProgress(50, "正在发送数据，请等待...");
                 using (MelraFen.Common.HttpHelper helper = new MelraFen.Common.HttpHelper("申报存库", upload))
                 {
@@ -653,15 +653,15 @@ namespace MelraFen
                         // before this point. The completion's failure message checks for that.
                         upload = MelraFen.Common.UpLoadFactory.CreateQUERY_XNPLCXJM_DJXXModel();
 
-                        IxbeRio ixbeRio = new IxbeRio("ROOT");
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("DJXH", this._djxh));
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", this._zgswskfj_dm));
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("SQCZ_DM", this._sqcz_dm));
+                        XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DJXH", this._djxh));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", this._zgswskfj_dm));
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SQCZ_DM", this._sqcz_dm));
                         // The pipe-joined ID list is sent in one request, so the server checks all
                         // imported people at once and answers with registrations (XNPL_DJXX) and
                         // per-ID errors (CWMX).
-                        ixbeRio.ChildrenNode.Add(new IxbeRio("CBCXJM_SFZJHM", idCardList));
-                        MelraFen.Common.HttpCommon.SetReport(upload, ixbeRio);
+                        xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("CBCXJM_SFZJHM", idCardList));
+                        MelraFen.Common.HttpCommon.SetReport(upload, xmlTreeNode);
 
                         using (MelraFen.Common.HttpHelper helper = new MelraFen.Common.HttpHelper("通过虚拟户登记序号获取该虚拟户下所关联参保的城乡居民信息及参保信息", upload))
                         {

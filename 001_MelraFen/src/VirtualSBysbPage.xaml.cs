@@ -1408,9 +1408,9 @@ namespace MelraFen
             bool flage = false;
             WaitWindowBar wwb;
 
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", "000000000000000000"));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("LS_XLH", "288538"));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", "000000000000000000"));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("LS_XLH", "288538"));
             UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
             upload.Nsrsbh = this._nsrsbh;
             wwb = new WaitWindowBar("正在发送数据,请等待...", (obj) =>
@@ -1418,7 +1418,7 @@ namespace MelraFen
                 ((BackgroundWorker)obj).ReportProgress(0, "正在发送数据，请等待...");
 
                 // The request body is filled in on the worker before the HTTP call.
-                HttpCommon.SetReport(upload, ixbeRio);
+                HttpCommon.SetReport(upload, xmlTreeNode);
                 ((BackgroundWorker)obj).ReportProgress(50, string.Format("正在发送数据，请等待..."));
                 using (HttpHelper http = new HttpHelper("申报存库", upload))
                 {
@@ -1511,11 +1511,11 @@ namespace MelraFen
                     // btnMesssage_Click passes through _geoPage.
                     upload = UpLoadFactory.CreateQUERY_XNPLCXJM_DJXXModel();
                     //登记序号
-                    IxbeRio ixbeRio = new IxbeRio("ROOT");
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("DJXH", query.Djxh));
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
-                    ixbeRio.ChildrenNode.Add(new IxbeRio("CBCXJM_SFZJHM", query.CBCXJM_SFZJHM));
-                    HttpCommon.SetReport(upload, ixbeRio);
+                    XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("DJXH", query.Djxh));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("ZGSWSKFJ_DM", query.ZGSWSKFJ_DM));
+                    xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("CBCXJM_SFZJHM", query.CBCXJM_SFZJHM));
+                    HttpCommon.SetReport(upload, xmlTreeNode);
                     using (HttpHelper http = new HttpHelper("通过虚拟户登记序号获取该虚拟户下所关联参保的城乡居民信息及参保信息", upload))
                     {
                         http.GetFromServer();

@@ -25,9 +25,9 @@ namespace MelraFen
                 return;
             }
             UpLoadFiles upload = UpLoadFactory.CreateSBF_XNH_SLJGCX();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", txtNSRSBH.Text.Trim()));
-            HTQueryHelper.Send("虚拟户受理结果查询", upload, ixbeRio, obj => HTQueryHelper.ShowRows(upload, dgList, lblNoOne));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", txtNSRSBH.Text.Trim()));
+            HTQueryHelper.Send("虚拟户受理结果查询", upload, xmlTreeNode, obj => HTQueryHelper.ShowRows(upload, dgList, lblNoOne));
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)

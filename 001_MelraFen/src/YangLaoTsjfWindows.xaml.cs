@@ -103,19 +103,19 @@ namespace MelraFen
             }
 
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_SBF_TSJF_CXJMYL_DJXX();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("FKSQ_QR", this.dpStart.SelectedDate.Value.ToString("yyyy-MM")));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("FKSQ_ZR", this.dpEnd.SelectedDate.Value.ToString("yyyy-MM")));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJLX_DM", query.Sfzjlx_dm));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", query.Sfzjhm));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("FKSQ_QR", this.dpStart.SelectedDate.Value.ToString("yyyy-MM")));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("FKSQ_ZR", this.dpEnd.SelectedDate.Value.ToString("yyyy-MM")));
             MyProgress pro = new MyProgress("正在读取数据,请等待...",
                 (obj) =>
                 {
                     try
                     {
                         (obj as BackgroundWorker).ReportProgress(0, "正在读取数据，请等待...");
-                        HttpCommon.SetReport(upload, ixbeRio);
+                        HttpCommon.SetReport(upload, xmlTreeNode);
                         using (HttpHelper http = new HttpHelper("查询城乡居民养老特殊缴费登记信息", upload))
                         {
                             http.GetFromServer();

@@ -139,14 +139,14 @@ namespace MelraFen
             }
 
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_SBF_TSJF_LHJYYB_DJXX();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJLX_DM", query.Sfzjlx_dm));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("SFZJHM", query.Sfzjhm));
             // Only year and month are sent, so the day picked in the calendar is ignored. For
             // example, 2024-03-15 to 2024-05-02 becomes FKSQ_QR "2024-03" and FKSQ_ZR "2024-05".
-            ixbeRio.ChildrenNode.Add(new IxbeRio("FKSQ_QR", this.dpStart.SelectedDate.Value.ToString("yyyy-MM")));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("FKSQ_ZR", this.dpEnd.SelectedDate.Value.ToString("yyyy-MM")));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("FKSQ_QR", this.dpStart.SelectedDate.Value.ToString("yyyy-MM")));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("FKSQ_ZR", this.dpEnd.SelectedDate.Value.ToString("yyyy-MM")));
             // The first delegate sends the request, and its errors are only logged. The second
             // delegate then decides from upload.Result what to show, so a failed send ends as
             // "无有效信息" or the upload error.
@@ -157,7 +157,7 @@ namespace MelraFen
                     try
                     {
                         (obj as BackgroundWorker).ReportProgress(0, "正在读取数据，请等待...");
-                        HttpCommon.SetReport(upload, ixbeRio);
+                        HttpCommon.SetReport(upload, xmlTreeNode);
                         using (HttpHelper http = new HttpHelper("用户登录接口", upload))
                         {
                             http.GetFromServer();
@@ -479,7 +479,7 @@ namespace MelraFen
 
             // The save request goes out through this XML file under the application folder.
             // SetReport below is called without a node, unlike the query, which builds its body
-            // from IxbeRio.
+            // from XmlTreeNode.
             CommonFun.CreateXMLFile(request, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
             CommonFun.SetXmlFile(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + upload.Filename);
             //loading

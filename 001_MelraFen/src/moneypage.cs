@@ -46,9 +46,9 @@ namespace MelraFen
                 //更新进度条
                 (obj as BackgroundWorker).ReportProgress(0, "正在读取数据，请等待...");
 
-                IxbeRio ixbeRio = new IxbeRio("ROOT");
-                ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", Nsrsbh));
-                HttpCommon.SetReport(item, ixbeRio);
+                XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+                xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", Nsrsbh));
+                HttpCommon.SetReport(item, xmlTreeNode);
 
                 using (HttpHelper help = new HttpHelper("用户登录接口", item))
                 {
@@ -177,8 +177,8 @@ namespace MelraFen
             var hyperlink = sender as Hyperlink;
             var dr = hyperlink.Tag as DataRowView;
             var item = UpLoadFactory.CreateSBF_JK_EWMBWModel();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            HttpCommon.SetReport(item, ixbeRio);
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            HttpCommon.SetReport(item, xmlTreeNode);
             MyProgress dialog = new MyProgress("正在读取数据,请等待...", delegate(object obj)
             {
                 //更新进度条
@@ -247,13 +247,13 @@ namespace MelraFen
         {
             Nsrsbh = txtSFZHM.Text;
             var item = UpLoadFactory.CreateSBF_JK_YHDJKPZModel();
-            var ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", Nsrsbh));
+            var xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", Nsrsbh));
             MyProgress dialog = new MyProgress("正在读取数据,请等待...", delegate(object obj)
             {
                 // Unlike the other handlers, this one sets up the report inside the worker rather
                 // than before it starts.
-                HttpCommon.SetReport(item, ixbeRio);
+                HttpCommon.SetReport(item, xmlTreeNode);
                 using (HttpHelper help = new HttpHelper("获取银行端缴款凭证打印信息接口", item))
                 {
                     help.GetFromServer();

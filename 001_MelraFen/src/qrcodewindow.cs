@@ -64,7 +64,7 @@ namespace MelraFen
         [System.Runtime.InteropServices.DllImport("gdi32.dll")]
         private static extern bool DeleteObject(IntPtr hObject);
 
-        public QRCodeWindow(IxbeRio ixbeRio)
+        public QRCodeWindow(XmlTreeNode xmlTreeNode)
         {
             InitializeComponent();
         }

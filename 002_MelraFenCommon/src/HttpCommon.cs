@@ -36,7 +36,7 @@ namespace MelraFen.Common
         /// <summary>
         /// 生成申报数据
         /// </summary>
-        public static void SetReport(UpLoadFiles upload, IxbeRio ixbeRio)
+        public static void SetReport(UpLoadFiles upload, XmlTreeNode xmlTreeNode)
         {
             //生成XML文件
             if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + upload.DirName))
@@ -46,7 +46,7 @@ namespace MelraFen.Common
             // All working files are named from Filename by replacing ".xml". For example, "a.xml"
             // gives "a.zip", "a_dec.xml" and "a.dat", all in BaseDirectory + DirName.
             string Name = upload.Filename;
-            PriviRel.CreateXMLCommon(ixbeRio, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + Name);
+            PriviRel.CreateXMLCommon(xmlTreeNode, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + Name);
             //压缩文件
             ArrayList Files = new ArrayList();
             Files.Add(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + Name);

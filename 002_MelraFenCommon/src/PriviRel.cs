@@ -9,21 +9,21 @@ namespace MelraFen.Common
     {
 
         /// <summary>
-        /// Writes the IxbeRio tree to filename with the root element named after ixbeRio.Name.
+        /// Writes the XmlTreeNode tree to filename with the root element named after xmlTreeNode.Name.
         /// The root's own Value is never written; only descendants carry text. Save with a path
         /// uses the GBK encoding declared here.
         /// </summary>
-        public static void CreateXMLCommon(IxbeRio ixbeRio, string filename)
+        public static void CreateXMLCommon(XmlTreeNode xmlTreeNode, string filename)
         {
             XmlDocument doc = new XmlDocument();
             XmlNode node = doc.CreateXmlDeclaration("1.0", "GBK", null);
             doc.AppendChild(node);
-            XmlElement root = doc.CreateElement(ixbeRio.Name);
+            XmlElement root = doc.CreateElement(xmlTreeNode.Name);
             doc.AppendChild(root);
 
-            if (ixbeRio.ChildrenNode.Count > 0)
+            if (xmlTreeNode.ChildrenNode.Count > 0)
             {
-                foreach (var item in ixbeRio.ChildrenNode)
+                foreach (var item in xmlTreeNode.ChildrenNode)
                 {
                     root.AppendChild(CreateElement(doc, item));
                 }
@@ -35,24 +35,24 @@ namespace MelraFen.Common
         }
 
         /// <summary>
-        /// Recursive, so the depth follows the IxbeRio tree. Children are appended before the
+        /// Recursive, so the depth follows the XmlTreeNode tree. Children are appended before the
         /// text. Setting InnerText replaces all child nodes, so a node with both children and a
         /// non-empty Value ends up with text only.
         /// </summary>
-        private static XmlElement CreateElement(XmlDocument doc,IxbeRio ixbeRio)
+        private static XmlElement CreateElement(XmlDocument doc,XmlTreeNode xmlTreeNode)
         {
-            XmlElement root = doc.CreateElement(ixbeRio.Name);
-            if (ixbeRio.ChildrenNode.Count > 0)
+            XmlElement root = doc.CreateElement(xmlTreeNode.Name);
+            if (xmlTreeNode.ChildrenNode.Count > 0)
             {
-                foreach (var item in ixbeRio.ChildrenNode)
+                foreach (var item in xmlTreeNode.ChildrenNode)
                 {
                     root.AppendChild(CreateElement(doc,item));
                 }
             }
             // A null or empty Value keeps the children, or leaves the element empty.
-            if (!string.IsNullOrEmpty(ixbeRio.Value))
+            if (!string.IsNullOrEmpty(xmlTreeNode.Value))
             {
-                root.InnerText = ixbeRio.Value;
+                root.InnerText = xmlTreeNode.Value;
             }
             return root;
         }

@@ -44,10 +44,10 @@ namespace MelraFen.Tests
             string[] mas = typeof(HTMultSheet).Assembly.GetName().Version.ToString().Split('.');
             upload.Version = string.Format("{0:00}.{1:00}.{2:00}{3:00}", Convert.ToInt32(mas[0]), Convert.ToInt32(mas[1]), Convert.ToInt32(mas[2]), Convert.ToInt32(mas[3]));
             Assert.Equal("01.00.0217", upload.Version);
-            IxbeRio xn = new IxbeRio("ROOT");
-            xn.ChildrenNode.Add(new IxbeRio("ZH_ID", CommonParam.UserInfo.ID));
-            xn.ChildrenNode.Add(new IxbeRio("ZH_JG", CommonParam.UserInfo.SBJBJG_DM));
-            xn.ChildrenNode.Add(new IxbeRio("VERSION", "1.0.2.17"));
+            XmlTreeNode xn = new XmlTreeNode("ROOT");
+            xn.ChildrenNode.Add(new XmlTreeNode("ZH_ID", CommonParam.UserInfo.ID));
+            xn.ChildrenNode.Add(new XmlTreeNode("ZH_JG", CommonParam.UserInfo.SBJBJG_DM));
+            xn.ChildrenNode.Add(new XmlTreeNode("VERSION", "1.0.2.17"));
             Serve(post => Reply(post, req => "<ROOT><RESULT>true</RESULT><USER_NAME>" + Node(req, "ZH_ID") + "</USER_NAME><SBJBJG_DM>" + Node(req, "ZH_JG") + "</SBJBJG_DM><FWQSJ>20240501093000</FWQSJ></ROOT>", ServerCert));
 
             Send("用户登录接口", upload, xn);
@@ -65,12 +65,12 @@ namespace MelraFen.Tests
             // 同 DeclareInfoWindow 申报存库：NSRSBH、LS_XLH，应答的 SBB 行读成表
             UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
             upload.Nsrsbh = "91120101MA05T2XX1K";
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", upload.Nsrsbh));
-            ixbeRio.ChildrenNode.Add(new IxbeRio("LS_XLH", "202405010001"));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", upload.Nsrsbh));
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("LS_XLH", "202405010001"));
             Serve(post => Reply(post, req => "<ROOT><SBB><NSRSBH>" + Node(req, "NSRSBH") + "</NSRSBH><SBJG>00</SBJG><SSSQ_Q>20240101</SSSQ_Q><SSSQ_Z>20241231</SSSQ_Z><SFSKBZ>Y</SFSKBZ></SBB></ROOT>", ServerCert));
 
-            Send("申报存库", upload, ixbeRio);
+            Send("申报存库", upload, xmlTreeNode);
 
             Assert.True(upload.Result, upload.Error);
             Assert.Equal("202405010001", Node(received, "LS_XLH"));
@@ -85,7 +85,7 @@ namespace MelraFen.Tests
             UpLoadFiles upload = UpLoadFactory.CreateSBF_SBBCModel();
             Serve(post => Tuple.Create(500, "{\"time\":\"2024-05-01 09:30:00\",\"returnCode\":\"E99\",\"returnMessage\":\"服务内部错误\"}"));
 
-            Send("申报存库", upload, new IxbeRio("ROOT"));
+            Send("申报存库", upload, new XmlTreeNode("ROOT"));
 
             Assert.False(upload.Result);
             Assert.Equal("发生一般错误，Time:2024-05-01 09:30:00 ID:E99 Message:服务内部错误", upload.Error);
@@ -98,7 +98,7 @@ namespace MelraFen.Tests
             Serve(post => Tuple.Create(500, "服务内部错误"));
             string err = null;
 
-            Send("申报存库", upload, new IxbeRio("ROOT"), http => http.analysisInterfaceJson = (data, e) => err = e);
+            Send("申报存库", upload, new XmlTreeNode("ROOT"), http => http.analysisInterfaceJson = (data, e) => err = e);
 
             Assert.False(upload.Result);
             Assert.Contains("500", err);
@@ -113,7 +113,7 @@ namespace MelraFen.Tests
             CommonParam.InterfaceAddress = "";
             int calls = 0;
 
-            Send("申报存库", upload, new IxbeRio("ROOT"), http => http.analysisInterfaceUpload = u => calls++);
+            Send("申报存库", upload, new XmlTreeNode("ROOT"), http => http.analysisInterfaceUpload = u => calls++);
 
             Assert.Equal(1, calls);
             Assert.False(upload.Result);
@@ -127,7 +127,7 @@ namespace MelraFen.Tests
             // 应答不是用服务器证书签的
             Serve(post => Reply(post, req => "<ROOT><SBB><SBJG>00</SBJG></SBB></ROOT>", Node(post, "SignPublicKey")));
 
-            Send("申报存库", upload, new IxbeRio("ROOT"));
+            Send("申报存库", upload, new XmlTreeNode("ROOT"));
 
             Assert.False(upload.Result);
             Assert.Equal("验签失败", upload.Error);
@@ -145,7 +145,7 @@ namespace MelraFen.Tests
         /// <summary>
         /// 页面的做法：开 CA，打包，挂上回调（callbacks 给出时），发送
         /// </summary>
-        internal static void Send(string label, UpLoadFiles upload, IxbeRio tree, Action<HttpHelper> callbacks = null)
+        internal static void Send(string label, UpLoadFiles upload, XmlTreeNode tree, Action<HttpHelper> callbacks = null)
         {
             HttpCommon.StartCA();
             HttpCommon.SetReport(upload, tree);

@@ -165,10 +165,10 @@ namespace MelraFen.Tests
         {
             // 同 MoneyPage 查询：输入的识别号送 SBF_JK_01，JKXXMX 行进列表
             UpLoadFiles list = UpLoadFactory.CreateSBF_JK_01Model();
-            IxbeRio ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", "91120101MA05T2XX1K"));
+            XmlTreeNode xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", "91120101MA05T2XX1K"));
             Answer(req => "<ROOT><NSRSBH>" + Node(req, "NSRSBH") + "</NSRSBH><JKXXMX><YZPZXH>Z1</YZPZXH><QFJE>300.00</QFJE></JKXXMX><JKXXMX><YZPZXH>Z2</YZPZXH><QFJE>50.00</QFJE></JKXXMX></ROOT>");
-            ExchangeTests.Send("用户登录接口", list, ixbeRio);
+            ExchangeTests.Send("用户登录接口", list, xmlTreeNode);
             DataTable dt = CommonFun.GetDTFromXml(list.ResponseStr, "JKXXMX");
 
             // 同 MoneyPage 缴款：列表每行一个 YZMX，写 XML、去根属性、导入模式打包
@@ -198,12 +198,12 @@ namespace MelraFen.Tests
         {
             // 同 MoneyPage 银行端打印凭证：SBF_JK_YHDJKPZ 的应答读成 PrintBankWindow 显示的对象
             UpLoadFiles item = UpLoadFactory.CreateSBF_JK_YHDJKPZModel();
-            var ixbeRio = new IxbeRio("ROOT");
-            ixbeRio.ChildrenNode.Add(new IxbeRio("NSRSBH", "91120101MA05T2XX1K"));
+            var xmlTreeNode = new XmlTreeNode("ROOT");
+            xmlTreeNode.ChildrenNode.Add(new XmlTreeNode("NSRSBH", "91120101MA05T2XX1K"));
             Answer(req => "<ROOT><DYSJ>20240501093000</DYSJ><PZXXLIST><DZSPHM>332024050100001</DZSPHM><NSRSBH>" + Node(req, "NSRSBH")
                 + "</NSRSBH><NSRMC>天津某单位</NSRMC><JKQX>20240531</JKQX><SJFE>350.5</SJFE></PZXXLIST></ROOT>");
 
-            ExchangeTests.Send("获取银行端缴款凭证打印信息接口", item, ixbeRio);
+            ExchangeTests.Send("获取银行端缴款凭证打印信息接口", item, xmlTreeNode);
 
             var response = CommonFun.GetModelFromXML<SBF_JK_YHDJKPZ_Response>(item.ResponseStr);
             Assert.Equal("20240501093000", response.DYSJ);
@@ -218,9 +218,9 @@ namespace MelraFen.Tests
             var djxx = CommonFun.GetModelFromXML<QUERY_CXJM_Response_V1_0>("<ROOT><SBDJ_SBF_CODE>00000</SBDJ_SBF_CODE><DJ_SBF><DJXH>10012010000000001</DJXH></DJ_SBF>"
                 + "<CXJM_BZ>Y</CXJM_BZ><CXJM_RDXX><CBXX><ZGSWJG_DM>11201030000</ZGSWJG_DM></CBXX></CXJM_RDXX></ROOT>");
             UpLoadFiles upload = UpLoadFactory.CreateSBF_SFXY_QUERYModel();
-            IxbeRio xmlNode = new IxbeRio(@"ROOT");
-            xmlNode.ChildrenNode.Add(new IxbeRio(@"DJXH", djxx.DJ_SBF.DJXH));
-            xmlNode.ChildrenNode.Add(new IxbeRio(@"ZGSWJG_DM", djxx.CXJM_RDXX.CBXX[0].ZGSWJG_DM));
+            XmlTreeNode xmlNode = new XmlTreeNode(@"ROOT");
+            xmlNode.ChildrenNode.Add(new XmlTreeNode(@"DJXH", djxx.DJ_SBF.DJXH));
+            xmlNode.ChildrenNode.Add(new XmlTreeNode(@"ZGSWJG_DM", djxx.CXJM_RDXX.CBXX[0].ZGSWJG_DM));
             Answer(req => "<ROOT><SFXYXXLIST><DJXH>" + Node(req, "DJXH") + "</DJXH><SFXYDJUUID>U1</SFXYDJUUID><SKSSSWJG_DM>" + Node(req, "ZGSWJG_DM")
                 + "</SKSSSWJG_DM><SFXYH>X1</SFXYH><SFXYZT_DM>02</SFXYZT_DM><PKBZ>Y</PKBZ></SFXYXXLIST></ROOT>");
             ExchangeTests.Send("查询三方协议", upload, xmlNode);

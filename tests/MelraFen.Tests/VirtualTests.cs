@@ -24,12 +24,12 @@ namespace MelraFen.Tests
         const string Nsrsbh = "91120103MA06VIRT01";
         static readonly string Base = AppDomain.CurrentDomain.BaseDirectory;
 
-        static IxbeRio Root(params string[] pairs)
+        static XmlTreeNode Root(params string[] pairs)
         {
-            IxbeRio root = new IxbeRio("ROOT");
+            XmlTreeNode root = new XmlTreeNode("ROOT");
             for (int i = 0; i < pairs.Length; i += 2)
             {
-                root.ChildrenNode.Add(new IxbeRio(pairs[i], pairs[i + 1]));
+                root.ChildrenNode.Add(new XmlTreeNode(pairs[i], pairs[i + 1]));
             }
             return root;
         }
@@ -37,7 +37,7 @@ namespace MelraFen.Tests
         /// <summary>
         /// 页面的发送前半：经 UKey 替身打包，返回包里的请求 XML
         /// </summary>
-        static XmlDocument Sent(UpLoadFiles upload, IxbeRio tree)
+        static XmlDocument Sent(UpLoadFiles upload, XmlTreeNode tree)
         {
             HttpCommon.StartCA();
             HttpCommon.SetReport(upload, tree);

@@ -299,15 +299,15 @@ namespace MelraFen.BaseSheet
         {
             UpLoadFiles upload = UpLoadFactory.CreateQUERY_SBF_DJXXModel();
 
-            IxbeRio require = new IxbeRio("ROOT");
-            require.ChildrenNode.Add(new IxbeRio("NSRSBH", query.Nsrsbh));
+            XmlTreeNode require = new XmlTreeNode("ROOT");
+            require.ChildrenNode.Add(new XmlTreeNode("NSRSBH", query.Nsrsbh));
             // CBRLX is fixed to "1" because this query type is the one that returns contribution
             // tiers.
-            require.ChildrenNode.Add(new IxbeRio("CBRLX", "1"));//默认个人包括两险一金用这个接口类型，因为要查缴费档次
-            require.ChildrenNode.Add(new IxbeRio("SFZJLX_DM", query.Sfzjlx_dm));
-            require.ChildrenNode.Add(new IxbeRio("SFZJHM", query.Sfzjhm));
+            require.ChildrenNode.Add(new XmlTreeNode("CBRLX", "1"));//默认个人包括两险一金用这个接口类型，因为要查缴费档次
+            require.ChildrenNode.Add(new XmlTreeNode("SFZJLX_DM", query.Sfzjlx_dm));
+            require.ChildrenNode.Add(new XmlTreeNode("SFZJHM", query.Sfzjhm));
             // The item code is fixed, so this sheet only queries the one insurance item.
-            require.ChildrenNode.Add(new IxbeRio("ZSXMDM", "10210"));//默认养老保险
+            require.ChildrenNode.Add(new XmlTreeNode("ZSXMDM", "10210"));//默认养老保险
             HttpCommon.SetReport(upload, require);
 
             if (upload.Result)
@@ -622,10 +622,10 @@ namespace MelraFen.BaseSheet
         {
             try
             {
-                MelraFen.Model.IxbeRio require = new MelraFen.Model.IxbeRio("ROOT");
-                require.ChildrenNode.Add(new MelraFen.Model.IxbeRio("SBJBJG_DM", sbjbjgdm));
-                require.ChildrenNode.Add(new MelraFen.Model.IxbeRio("ZGSWJG_DM", zgswjgdm));
-                require.ChildrenNode.Add(new MelraFen.Model.IxbeRio("ND", nd));
+                MelraFen.Model.XmlTreeNode require = new MelraFen.Model.XmlTreeNode("ROOT");
+                require.ChildrenNode.Add(new MelraFen.Model.XmlTreeNode("SBJBJG_DM", sbjbjgdm));
+                require.ChildrenNode.Add(new MelraFen.Model.XmlTreeNode("ZGSWJG_DM", zgswjgdm));
+                require.ChildrenNode.Add(new MelraFen.Model.XmlTreeNode("ND", nd));
                 MelraFen.Model.UpLoadFiles upload = MelraFen.Common.UpLoadFactory.CreateQUERY_SBF_XTCSModel();
                 //主要用来传社保经办机构代码和主管税务机构代码
                 upload.Tag = sbjbjgdm + "," + zgswjgdm; ;

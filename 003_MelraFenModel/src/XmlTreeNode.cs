@@ -3,31 +3,31 @@ using System.Xml.Serialization;
 
 namespace MelraFen.Model
 {
-    public class IxbeRio
+    public class XmlTreeNode
     {
-        public IxbeRio()
+        public XmlTreeNode()
         {
-            _childrenNode = new List<IxbeRio>();
+            _childrenNode = new List<XmlTreeNode>();
         }
         /// <summary>
         /// Every constructor creates the child list, so ChildrenNode is non-null unless a caller
         /// sets it to null afterwards.
         /// </summary>
-        public IxbeRio(string name)
+        public XmlTreeNode(string name)
         {
             _name = name;
-            _childrenNode = new List<IxbeRio>();
+            _childrenNode = new List<XmlTreeNode>();
         }
-        public IxbeRio(string name, string value)
+        public XmlTreeNode(string name, string value)
         {
             _name = name;
             _value = value;
-            _childrenNode = new List<IxbeRio>();
+            _childrenNode = new List<XmlTreeNode>();
         }
         #region 成员属性定义
         private string _name;
         private string _value;
-        private List<IxbeRio> _childrenNode;
+        private List<XmlTreeNode> _childrenNode;
          
         public string Name
         {
@@ -42,7 +42,7 @@ namespace MelraFen.Model
             get { return _value; }
             set { _value = value; }
         }
-        public List<IxbeRio> ChildrenNode
+        public List<XmlTreeNode> ChildrenNode
         {
             get { return _childrenNode; }
             set { _childrenNode = value; }
