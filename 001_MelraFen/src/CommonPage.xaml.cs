@@ -248,12 +248,12 @@ namespace MelraFen
         {
             try
             {
-                if (query1 == null || dpStart.SelectedDate == null || dpEnd.SelectedDate == null)
+                if (_registrationQuery == null || dpStart.SelectedDate == null || dpEnd.SelectedDate == null)
                 {
                     MessageBox.Show("请先查询登记信息并选择所属期", MessageBoxStyle.HTOrange);
                     return;
                 }
-                QueryModel query = new QueryModel { Nsrsbh = query1.Nsrsbh, Djxh = query1.Djxh, StartTime = dpStart.SelectedDate.Value, EndTime = dpEnd.SelectedDate.Value };
+                QueryModel query = new QueryModel { Nsrsbh = _registrationQuery.Nsrsbh, Djxh = _registrationQuery.Djxh, StartTime = dpStart.SelectedDate.Value, EndTime = dpEnd.SelectedDate.Value };
                 _geoPage.SelectSheet();
                 _geoPage.Reload();
                 object data = null;
@@ -312,8 +312,8 @@ namespace MelraFen
             try
             {
                 UpLoadFiles upload = UpLoadFactory.CreateUPDATE_LHJY_JFJSModel();
-                upload.Nsrsbh = query1.Nsrsbh;
-                upload.Djxh = query1.Djxh;
+                upload.Nsrsbh = _registrationQuery.Nsrsbh;
+                upload.Djxh = _registrationQuery.Djxh;
                 _geoPage.SelectSheet();
                 MyProgress mp = new MyProgress("正在修改缴费基数,请等待...",
                     (obj) =>

@@ -116,7 +116,7 @@ namespace MelraFen.Tests
         {
             var sht = new MelraFen.BaseSheet.HTPersonalMultBHYLSheet();
             var query = new QueryModel { Nsrsbh = "", Sfzjlx_dm = "201", Sfzjhm = "120116197005050055" };
-            // 滨海新区养老只收征收子目为城乡养老保险的（CommonPage 的 fd.axl 拦截其余）
+            // 滨海新区养老只收征收子目为城乡养老保险的（CommonPage 的 RegistrationLoader 拦截其余）
             var ws = Fill(sht, query, Reply(query.Sfzjhm, "10210", "1021000002120001", "", "20250301", "N"));
 
             Assert.Equal("本年", ws[5, 7]);

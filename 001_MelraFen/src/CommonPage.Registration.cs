@@ -1,9 +1,7 @@
 using MelraFen.Common;
 using MelraFen.Model.PeopleModel.CXJM.Response;
-using MelraFen.Model.PeopleModel.LHJY.Respnose;
 using System;
 using System.Globalization;
-using System.Xml;
 
 namespace MelraFen
 {
@@ -12,8 +10,8 @@ namespace MelraFen
         #region 登记信息
         private DateTime fuwuqitime;
         private DateTime servertime1;
-        private QUERY_CXJM_Response_V1_0 response1;
-        private Model.QueryModel query1;
+        private QUERY_CXJM_Response_V1_0 _registration;
+        private Model.QueryModel _registrationQuery;
         private string _djxh = "";
         private string _nsrsbh = "";
         /// <summary>
@@ -31,28 +29,27 @@ namespace MelraFen
         /// </summary>
         private void FillData(Model.QueryModel query, object data)
         {
-            response1 = null;
-            new fd { axj = this, query = query, data = data }.axl(null);
-            visited = response1 != null;
+            _registration = null;
+            new RegistrationLoader { page = this, query = query, data = data }.ValidateAndLoad();
+            visited = _registration != null;
         }
 
-        private sealed partial class fd
+        private sealed class RegistrationLoader
         {
-            public CommonPage axj;
+            public CommonPage page;
             public Model.QueryModel query;
             public object data;
 
             /// <summary>
-            /// Validates the registration for the selected scheme (axj.SheetName) against the server date,
+            /// Validates the registration for the selected scheme (page.SheetName) against the server date,
             /// then loads it into the sheet. Any failed check shows a message and returns before
             /// anything is assigned or displayed.
             /// </summary>
-            public void axl(object obj)
+            public void ValidateAndLoad()
             {
 
                 try
                 {
-                    XmlDocument xmldoc = new XmlDocument();
                     QUERY_CXJM_Response_V1_0 response = data as QUERY_CXJM_Response_V1_0;
                     if (data != null)
                     {
@@ -66,12 +63,12 @@ namespace MelraFen
                         //得到时间的年份
                         if (time.Year.ToString() == "2020")
                         {
-                            if (!string.IsNullOrEmpty(axj.SheetName))
+                            if (!string.IsNullOrEmpty(page.SheetName))
                             {
                                 #region 城乡居民个人养老
-                                if (axj.SheetName == "城乡居民个人养老")
+                                if (page.SheetName == "城乡居民个人养老")
                                 {
-                                    axj.isYlbz = true;
+                                    page.isYlbz = true;
 
                                     // In 2020 printing is allowed only in three windows, each
                                     // starting at midnight on the 16th. Because the end bound is
@@ -86,7 +83,7 @@ namespace MelraFen
                                     }
                                     // Reached only from a date inside a July to September window,
                                     // so the month is never above 9 and this branch never runs.
-                                    if (int.Parse(time.Month.ToString()) > 9)
+                                    if (time.Month > 9)
                                     {
                                         if (time >= new DateTime(time.Year, 1, 1, 0, 0, 0) && time < new DateTime(time.Year, 12, 20, 0, 0, 0))
                                         {
@@ -99,7 +96,7 @@ namespace MelraFen
                                         }
                                     }
                                 }
-                                else if (axj.SheetName == "")
+                                else if (page.SheetName == "")
                                 {
                                 }
                                 #endregion
@@ -108,10 +105,10 @@ namespace MelraFen
 
                         else
                         {
-                            if (!string.IsNullOrEmpty(axj.SheetName))
+                            if (!string.IsNullOrEmpty(page.SheetName))
                             {
                                 #region 城乡居民个人养老
-                                if (axj.SheetName == "城乡居民个人养老")
+                                if (page.SheetName == "城乡居民个人养老")
                                 {
                                     // In years other than 2020, any time before 20 December 00:00
                                     // passes. For example, 19 December at 23:59 is allowed and 20
@@ -130,7 +127,7 @@ namespace MelraFen
 
 
                                 #region 城乡居民个人养老(滨海新区)
-                                else if (axj.SheetName == "城乡居民个人养老(滨海新区)")
+                                else if (page.SheetName == "城乡居民个人养老(滨海新区)")
                                 {
                                     #region 养老
                                     // response is null when data is not a
@@ -141,13 +138,11 @@ namespace MelraFen
                                         MessageBox.Show("未找到该户社保登记信息", MessageBoxStyle.HTOrange);
                                         return;
                                     }
-                                    // CBXX is read through dynamic, so a wrong member name fails
-                                    // at run time and ends in the catch log. A null CBXX skips the
-                                    // loop and passes the check.
-                                    dynamic obj1 = response.CXJM_RDXX.CBXX;
-                                    for (int i = 0; obj1 != null && i < obj1.Length; i++)
+                                    // A null CBXX skips the loop and passes the check.
+                                    var cbxxList = response.CXJM_RDXX.CBXX;
+                                    for (int i = 0; cbxxList != null && i < cbxxList.Length; i++)
                                     {
-                                        var cbxz = obj1[i].CBXZ;
+                                        var cbxz = cbxxList[i].CBXZ;
 
                                         // A null CBXZ throws here, while an empty one passes. A
                                         // null code or name is not "" and so passes the
@@ -177,7 +172,7 @@ namespace MelraFen
                                 #endregion
 
                                 #region 城乡居民个人医疗(滨海新区)
-                                else if (axj.SheetName == "城乡居民个人医疗(滨海新区)")
+                                else if (page.SheetName == "城乡居民个人医疗(滨海新区)")
                                 {
                                     #region 医疗
                                     if (response.CXJM_RDXX == null)
@@ -185,11 +180,11 @@ namespace MelraFen
                                         MessageBox.Show("未找到该户社保登记信息", MessageBoxStyle.HTOrange);
                                         return;
                                     }
-                                    dynamic obj1 = response.CXJM_RDXX.CBXX;
+                                    var cbxxList = response.CXJM_RDXX.CBXX;
 
-                                    for (int i = 0; obj1 != null && i < obj1.Length; i++)
+                                    for (int i = 0; cbxxList != null && i < cbxxList.Length; i++)
                                     {
-                                        var cbxz = obj1[i].CBXZ;
+                                        var cbxz = cbxxList[i].CBXZ;
 
                                         for (int j = 0; j < cbxz.Length; j++)
                                         {
@@ -233,36 +228,34 @@ namespace MelraFen
 
                         // These are assigned only after every check passes, so a rejected
                         // registration leaves the previous values on the page.
-                        axj.fuwuqitime = time; //QUERY_CXJM_Response_V1_0服务器时间
+                        page.fuwuqitime = time; //QUERY_CXJM_Response_V1_0服务器时间
 
-                        axj.servertime1 = time;
+                        page.servertime1 = time;
 
                         CommonParam.serverTime = time; //CommonParam.serverTime当前查询请求的服务器的时间
 
-                        axj.response1 = response;
+                        page._registration = response;
 
-                        axj.query1 = query;
+                        page._registrationQuery = query;
                         //将json格式转换为表格格式
-                        axj._geoPage.SetDataToSheet(data);
+                        page._geoPage.SetDataToSheet(data);
 
-                        // The cast throws InvalidCastException if the response is not a ZRR, and
-                        // the catch logs it after the sheet is already filled.
-                        if (response != null && ((ZRR)response).DJ_ZRR != null)
+                        if (response != null && response.DJ_ZRR != null)
                         {
-                            axj._djxh = query.Djxh;
-                            axj._nsrsbh = query.Nsrsbh;
-                            axj._sfzjlx_dm = query.Sfzjlx_dm;
-                            axj._sfzjhm = query.Sfzjhm;
-                            axj._xm = ((ZRR)response).DJ_ZRR.XM;
-                            axj._zsxm_dm = query.TaxItemCode;
+                            page._djxh = query.Djxh;
+                            page._nsrsbh = query.Nsrsbh;
+                            page._sfzjlx_dm = query.Sfzjlx_dm;
+                            page._sfzjhm = query.Sfzjhm;
+                            page._xm = response.DJ_ZRR.XM;
+                            page._zsxm_dm = query.TaxItemCode;
 
-                            axj._ylxjrq = query.YLXJRQ;
+                            page._ylxjrq = query.YLXJRQ;
 
 
                             if (response.CXJM_RDXX != null && response.CXJM_RDXX.CBXX != null && response.CXJM_RDXX.CBXX.Length > 0)
                             {
                                 // Only the first CBXX entry supplies the community name.
-                                axj._sqcz_mc = response.CXJM_RDXX.CBXX[0].SQCZ_MC;
+                                page._sqcz_mc = response.CXJM_RDXX.CBXX[0].SQCZ_MC;
                             }
                         }
                     }
@@ -275,11 +268,11 @@ namespace MelraFen
                     }
 
                     //Button Visibility = Hidden
-                    if (axj.Tag != null && axj.Tag.ToString() == "lh-sb")
+                    if (page.Tag != null && page.Tag.ToString() == "lh-sb")
                     {
                         // Pages tagged "lh-sb" hide the buttons and lock the sheet after loading.
-                        axj.SetBtn(false);
-                        axj.ReadOnly();
+                        page.SetBtn(false);
+                        page.ReadOnly();
                     }
                 }
                 catch (Exception ex)
