@@ -989,7 +989,7 @@ namespace MelraFen
 
             // CONTROL.xml is generated from FileItems, so it must come after the certificate names
             // are set and before the zip is made.
-            PriviRel.CreateControl(upload);
+            RequestXmlWriter.CreateControl(upload);
             fls.Add(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + "CONTROL.xml");
 
             String reStr = String.Empty;

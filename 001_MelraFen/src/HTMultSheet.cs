@@ -620,7 +620,7 @@ namespace MelraFen
 
             // CONTROL.xml is built after CertFile is set on every item, so it can list the
             // signature file names.
-            PriviRel.CreateControl(upload);
+            RequestXmlWriter.CreateControl(upload);
 
             files.Add(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + "CONTROL.xml");
 
@@ -679,7 +679,7 @@ namespace MelraFen
             }
             upload.Filename = upload.Filename;
 
-            upload.PostData = PriviRel.CreateXML(upload, data);
+            upload.PostData = RequestXmlWriter.CreateXML(upload, data);
 
 
             upload.Result = true;

@@ -46,7 +46,7 @@ namespace MelraFen.Common
             // All working files are named from Filename by replacing ".xml". For example, "a.xml"
             // gives "a.zip", "a_dec.xml" and "a.dat", all in BaseDirectory + DirName.
             string Name = upload.Filename;
-            PriviRel.CreateXMLCommon(xmlTreeNode, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + Name);
+            RequestXmlWriter.CreateXMLCommon(xmlTreeNode, AppDomain.CurrentDomain.BaseDirectory + upload.DirName + Name);
             //压缩文件
             ArrayList Files = new ArrayList();
             Files.Add(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + Name);
@@ -142,7 +142,7 @@ namespace MelraFen.Common
                 datString = System.Text.Encoding.Default.GetString(b);
             }
             // Result is set true only after every earlier step returned without error.
-            upload.PostData = PriviRel.CreateXML(upload, datString);
+            upload.PostData = RequestXmlWriter.CreateXML(upload, datString);
             upload.Result = true;
         }
 
@@ -380,7 +380,7 @@ namespace MelraFen.Common
                 upload.Result = false;
                 upload.Error = "CA链接失败请重新登录";
             }
-            upload.PostData = PriviRel.CreateXML(upload, datString);
+            upload.PostData = RequestXmlWriter.CreateXML(upload, datString);
             upload.Result = true;
         }
 
@@ -435,7 +435,7 @@ namespace MelraFen.Common
             }
 
             // This runs after the loop, so every item's CertFile is already set.
-            PriviRel.CreateControl(upload);
+            RequestXmlWriter.CreateControl(upload);
 
             Files.Add(AppDomain.CurrentDomain.BaseDirectory + upload.DirName + "CONTROL.xml");
 
@@ -487,7 +487,7 @@ namespace MelraFen.Common
                 upload.Error = "CA链接失败请重新登录";
             }
 
-            upload.PostData = PriviRel.CreateXML(upload, messageData);
+            upload.PostData = RequestXmlWriter.CreateXML(upload, messageData);
             // Filename now points at the .dat file, so the .xml-based names above no longer derive
             // from it.
             upload.Filename = datName;

@@ -5,7 +5,7 @@ using MelraFen.Model;
 
 namespace MelraFen.Common
 {
-    public class PriviRel
+    public class RequestXmlWriter
     {
 
         /// <summary>
