@@ -13,10 +13,10 @@ namespace MelraFen.Tests
     {
         /// <summary>
         /// The base-change request as HTFreeMultSheet.GetXGJSFromSheet writes it: CreateXMLFile, then
-        /// SetXmlFile, then the file read back as GBK. The renamed members keep the wire names.
+        /// SetXmlFile, then the file read back as GBK. The members are written under their wire names.
         /// </summary>
         [Fact]
-        public void RenamedRequestIsWrittenUnderTheWireNames()
+        public void BaseChangeRequestIsWrittenUnderTheWireNames()
         {
             UPDATE_LHJY_JFJS_Request request = new UPDATE_LHJY_JFJS_Request();
             request.DJXH = "10013700000000001";

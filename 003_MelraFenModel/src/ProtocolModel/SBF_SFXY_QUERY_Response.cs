@@ -26,7 +26,7 @@ namespace MelraFen.Model.ProtocolModel
 
         /// <summary>
         /// Properties without an attribute, like this one, are bound to elements named exactly as
-        /// the property. The renamed ones take their names from XmlElement.
+        /// the property. The others take their names from XmlElement.
         /// </summary>
         public string DJXH { get; set; }
 
