@@ -137,10 +137,10 @@ namespace MelraFen
                 // Query-by-example matches on the non-null fields of jgc, here only Code. The
                 // first match becomes JGModel; with no match JGModel keeps its previous value.
                 IObjectContainer cont = DBHelper.GetDBS();
-                var Model = cont.QueryByExample(jgc);
-                if (Model.HasNext())
+                var found = cont.QueryByExample(jgc);
+                if (found.HasNext())
                 {
-                    CommonParam.UserInfo.JGModel = Model.Next() as JGCode;
+                    CommonParam.UserInfo.JGModel = found.Next() as JGCode;
                 }
                 // The container is closed before the worker starts, so the background thread never
                 // holds this database open.
@@ -316,30 +316,30 @@ namespace MelraFen
         {
             if (upload.Result)
             {
-                QUERY_SBF_XTCS_Response QB = CommonFun.GetModelFromXML<QUERY_SBF_XTCS_Response>(upload.ResponseStr);
+                QUERY_SBF_XTCS_Response response = CommonFun.GetModelFromXML<QUERY_SBF_XTCS_Response>(upload.ResponseStr);
 
-                QUERY_SBF_XTCS_Request Model = new QUERY_SBF_XTCS_Request();
-                Model.SBJBJG_DM = CommonParam.UserInfo.SBJBJG_DM;
+                QUERY_SBF_XTCS_Request request = new QUERY_SBF_XTCS_Request();
+                request.SBJBJG_DM = CommonParam.UserInfo.SBJBJG_DM;
                 // JGModel must be set before this runs, or this line throws.
-                Model.ZGSWJG_DM = CommonParam.UserInfo.JGModel.SWJGDM;
-                Model.ND = DateTime.Now.Year.ToString();
+                request.ZGSWJG_DM = CommonParam.UserInfo.JGModel.SWJGDM;
+                request.ND = DateTime.Now.Year.ToString();
                 // Rows are keyed by office code, tax-office code and the current year, so each
                 // year gets its own stored row. An existing row is updated in place; otherwise the
                 // request object itself is stored.
-                IObjectContainer conts = DBHelper.GetDBM();
-                var Models = conts.QueryByExample(Model);
-                if (Models.HasNext())
+                IObjectContainer db = DBHelper.GetDBM();
+                var result = db.QueryByExample(request);
+                if (result.HasNext())
                 {
-                    QUERY_SBF_XTCS_Request Modelss = Models.Next() as QUERY_SBF_XTCS_Request;
-                    Modelss.Response = QB;
-                    conts.Store(Modelss);
+                    QUERY_SBF_XTCS_Request stored = result.Next() as QUERY_SBF_XTCS_Request;
+                    stored.Response = response;
+                    db.Store(stored);
                 }
                 else
                 {
-                    Model.Response = QB;
-                    conts.Store(Model);
+                    request.Response = response;
+                    db.Store(request);
                 }
-                conts.Close();
+                db.Close();
             }
         }
 
