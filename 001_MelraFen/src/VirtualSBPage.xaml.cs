@@ -588,23 +588,23 @@ namespace MelraFen
                         }
                     }
                     //身份证号码
-                    string qwe = string.Empty;
+                    string sfzjhm = string.Empty;
                     // The unique IDs are joined into one pipe-terminated string. Example: rows
                     // holding A, B, A give "A|B|". The first occurrence is kept. Every later
                     // occurrence gets the duplicate message in column 7, and the whole import
                     // fails validation.
                     for (int i = 3; i < this._ryxxdt.Rows.Count; i++)
                     {
-                        qwe = this._ryxxdt.Rows[i][3].ToString().Trim();
+                        sfzjhm = this._ryxxdt.Rows[i][3].ToString().Trim();
                         //身份证号去重
-                        if (string.IsNullOrEmpty(qwe)) continue;
+                        if (string.IsNullOrEmpty(sfzjhm)) continue;
                         // The membership test uses the untrimmed cell, while the list stores the
                         // trimmed value.
                         if (idCardList != null && (!idCardList.ToString().Contains(this._ryxxdt.Rows[i][3].ToString())))
                         {
                             //过滤特殊符号
                             idCardList = idCardList.Replace("\r", "").Replace("\n", "").Replace("\t", "").Trim();
-                            idCardList = idCardList + qwe + "|";
+                            idCardList = idCardList + sfzjhm + "|";
                         }
                         else
                         {
