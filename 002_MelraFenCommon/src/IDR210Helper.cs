@@ -157,10 +157,10 @@ namespace MelraFen.Common
             }
 
             //身份证信息读取
-            byte[] aa = new byte[256];
+            byte[] baseMsg = new byte[256];
 
-            int zz = ReadBaseMsg(aa,ref len);
-            if (zz != 1)
+            int stRead = ReadBaseMsg(baseMsg,ref len);
+            if (stRead != 1)
             {
                 error = "读卡失败";
                 CloseComm();
@@ -168,7 +168,7 @@ namespace MelraFen.Common
             }
 
             // The slice is 0x13 bytes starting at offset 0x7c of the 256-byte buffer.
-            card = Encoding.GetEncoding("GBK").GetString(aa, 0x7c, 0x13).Trim('\0');
+            card = Encoding.GetEncoding("GBK").GetString(baseMsg, 0x7c, 0x13).Trim('\0');
            
             int st9 = CloseComm();
             return true;
