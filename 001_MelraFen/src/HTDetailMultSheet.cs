@@ -715,13 +715,13 @@ namespace MelraFen
                         if (int.TryParse(fixedValues["jfnd"].ToString(), out jfndint))
                         {
                             String fwqsj = string.Empty;
-                            Cell cell_fwqsj = sheet.GetCell(new CellPosition((int)_startAddRow, (int)0));
+                            Cell cell_fwqsj = sheet.GetCell(new CellPosition(_startAddRow, 0));
                             if (cell_fwqsj != null)
                             {
                                 if (cell_fwqsj.Tag != null)
                                 {
-                                    QUERY_XNPLCXJM_DJXX_Respnose_V1_0 QUERY_SBFDJXXTEMP1 = cell_fwqsj.Tag as QUERY_XNPLCXJM_DJXX_Respnose_V1_0;
-                                    fwqsj = QUERY_SBFDJXXTEMP1.FWQSJ;
+                                    QUERY_XNPLCXJM_DJXX_Respnose_V1_0 rowRegistration = cell_fwqsj.Tag as QUERY_XNPLCXJM_DJXX_Respnose_V1_0;
+                                    fwqsj = rowRegistration.FWQSJ;
                                 }
                             }
                             if (!string.IsNullOrEmpty(fwqsj))
@@ -772,18 +772,18 @@ namespace MelraFen
 
                     // A row whose first cell has no Tag stops the declaration with a message, so
                     // sheet rows and DTO order stay lined up.
-                    Cell cell_fwqsj = sheet.GetCell(new CellPosition((int)_startAddRow + i, (int)0));
-                    if (cell_fwqsj == null || cell_fwqsj.Tag == null)
+                    Cell rowTagCell = sheet.GetCell(new CellPosition(_startAddRow + i, 0));
+                    if (rowTagCell == null || rowTagCell.Tag == null)
                     {
                         upload.Result = false;
                         upload.Error = "信息获取出现问题，请重新获取信息";
                         break;
                     }
-                    if (cell_fwqsj != null)
+                    if (rowTagCell != null)
                     {
-                        if (cell_fwqsj.Tag != null)
+                        if (rowTagCell.Tag != null)
                         {
-                            QUERY_XNPLCXJM_DJXX_Respnose_V1_0 QUERY_SBFDJXXTEMP1 = cell_fwqsj.Tag as QUERY_XNPLCXJM_DJXX_Respnose_V1_0;
+                            QUERY_XNPLCXJM_DJXX_Respnose_V1_0 rowRegistration = rowTagCell.Tag as QUERY_XNPLCXJM_DJXX_Respnose_V1_0;
                             item1.jhsx = "00";
                             bool flag = false;
                             // With no category, or one outside the student and newborn groups, the
@@ -792,7 +792,7 @@ namespace MelraFen
                             // category.
                             if (string.IsNullOrEmpty(zszm))
                             {
-                                flag = SetReportValue1(item1, QUERY_SBFDJXXTEMP1.XNPL_DJXX, fixedValues);
+                                flag = SetReportValue1(item1, rowRegistration.XNPL_DJXX, fixedValues);
                             }
                             else
                             {
@@ -800,10 +800,10 @@ namespace MelraFen
                                 // 3 characters.
                                 if (zszm.Trim() == "高中以下学生儿童,一般人员" || zszm.Trim() == "新生儿,一般人员" || zszm.Trim().ToString().Substring(0, 3)=="高中以" || zszm.Trim().ToString().Substring(0, 3)=="新生儿")
                                 {
-                                    flag = SetReportValue1(item1, QUERY_SBFDJXXTEMP1.XNPL_DJXX, fixedValues, zszm);
+                                    flag = SetReportValue1(item1, rowRegistration.XNPL_DJXX, fixedValues, zszm);
                                 }
                                 else {
-                                    flag = SetReportValue1(item1, QUERY_SBFDJXXTEMP1.XNPL_DJXX, fixedValues);
+                                    flag = SetReportValue1(item1, rowRegistration.XNPL_DJXX, fixedValues);
                                 }
                             }
 
@@ -865,7 +865,7 @@ namespace MelraFen
                                     // the stored object is not of that type.
                                     newItem.ZGSWKS_DM = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)response).DJ_SBF.ZGSWSKFJ_DM;
                                     newItem.XZLX_DM = "390";
-                                    flag = SetReportValueLSB(newItem, QUERY_SBFDJXXTEMP1, fixedValues, zszm);
+                                    flag = SetReportValueLSB(newItem, rowRegistration, fixedValues, zszm);
                                     if (!flag)
                                     {
                                         upload.Result = false;
