@@ -861,9 +861,7 @@ namespace MelraFen
                                     newItem.ZSXM_DM = item1.zsxmDm;
                                     newItem.ZSPM_DM = item1.zspmDm;
                                     newItem.ZSZM_DM = item1.zszmDm;
-                                    // The cached response is cast to ZRR here. This cast throws if
-                                    // the stored object is not of that type.
-                                    newItem.ZGSWKS_DM = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)response).DJ_SBF.ZGSWSKFJ_DM;
+                                    newItem.ZGSWKS_DM = response.DJ_SBF.ZGSWSKFJ_DM;
                                     newItem.XZLX_DM = "390";
                                     flag = SetReportValueLSB(newItem, rowRegistration, fixedValues, zszm);
                                     if (!flag)

@@ -68,7 +68,7 @@ namespace MelraFen
                 // taxpayer.
                 respnose = list[0].Data as QUERY_LHJY_Respnose_V1_0;
                 // Copies the cached registration number back onto the caller's query.
-                query.Djxh = ((ZRR)respnose).DJ_SBF.DJXH;
+                query.Djxh = respnose.DJ_SBF.DJXH;
             }
             database.Close();
             return respnose;
@@ -109,7 +109,7 @@ namespace MelraFen
                 IObjectContainer database = DBHelper.GetDBM();
                 query.InterfaceName = "QUERY_SBF_DJXX:LHJY";
                 query.Data = respnose;
-                query.Djxh = ((ZRR)respnose).DJ_SBF.DJXH;
+                query.Djxh = respnose.DJ_SBF.DJXH;
                 query.SaveTime = DateTime.Now;
                 database.Store(query);
                 database.Close();
@@ -137,8 +137,8 @@ namespace MelraFen
                         // Each fixed cell is looked up on the response first, then DJ_ZRR, then
                         // LHJY_RDXX, then CBXX; the first non-null value wins.
                         cell.Data = SaveModelUtil.GetObjectValue(respnose, modelPropName);
-                        if (cell.Data == null && ((ZRR)respnose).DJ_ZRR != null)
-                            cell.Data = SaveModelUtil.GetObjectValue(((ZRR)respnose).DJ_ZRR, modelPropName);
+                        if (cell.Data == null && respnose.DJ_ZRR != null)
+                            cell.Data = SaveModelUtil.GetObjectValue(respnose.DJ_ZRR, modelPropName);
                         if (cell.Data == null && respnose.LHJY_RDXX != null)
                             cell.Data = SaveModelUtil.GetObjectValue(respnose.LHJY_RDXX, modelPropName);
                         if (cell.Data == null && respnose.LHJY_RDXX != null && respnose.LHJY_RDXX.CBXX != null)

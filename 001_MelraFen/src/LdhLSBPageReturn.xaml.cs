@@ -230,7 +230,7 @@ namespace MelraFen
                                          sqcz_dm = result.XNH_RDXX.CBXX[0].CBXZ[0].SQCZ_DM;
                                          tcq_bm = result.XNH_RDXX.CBXX[0].CBXZ[0].TCQ_BM;
                                          if (result.DJ_SBF != null)
-                                             _zgswskfj_dm = ((ZRR)result).DJ_SBF.ZGSWSKFJ_DM;
+                                             _zgswskfj_dm = result.DJ_SBF.ZGSWSKFJ_DM;
 
                                          if (result.XNH_RDXX.CBXX != null && result.XNH_RDXX.CBXX[0].CBXZ != null)
                                          {
@@ -369,7 +369,7 @@ namespace MelraFen
                                      sqcz_dm = result.XNH_RDXX.CBXX[0].CBXZ[0].SQCZ_DM;
                                      tcq_bm = result.XNH_RDXX.CBXX[0].CBXZ[0].TCQ_BM;
                                      if (result.DJ_SBF != null)
-                                         _zgswskfj_dm = ((ZRR)result).DJ_SBF.ZGSWSKFJ_DM;
+                                         _zgswskfj_dm = result.DJ_SBF.ZGSWSKFJ_DM;
 
                                      if (result.XNH_RDXX.CBXX != null && result.XNH_RDXX.CBXX[0].CBXZ != null)
                                      {

@@ -213,7 +213,7 @@ namespace MelraFen
                             if (data1 != null && null != data1.XNH_RDXX && null != data1.XNH_RDXX.CBXX)
                             {
                                 if (data1.DJ_SBF != null)
-                                    _zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)data1).DJ_SBF.ZGSWSKFJ_DM;
+                                    _zgswskfj_dm = data1.DJ_SBF.ZGSWSKFJ_DM;
                                 // The page-wide flags are taken from the first CBXX and its first
                                 // CBXZ only.
                                 _fwqsj = data1.XNH_RDXX.CBXX[0].CBXZ[0].FWQSJ;

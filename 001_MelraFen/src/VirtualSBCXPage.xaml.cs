@@ -232,11 +232,11 @@ namespace MelraFen
                             QUERY_XNH_Respnose_V1_0 respond = data as QUERY_XNH_Respnose_V1_0;
                             if (respond != null && respond.XNH_RDXX != null && respond.XNH_RDXX.CBXX != null)
                             {
-                                // The response is read through its ZRR base type to get the tax
-                                // office code from DJ_SBF. The import and export requests below
-                                // need this code.
+                                // The tax office code comes from DJ_SBF, which the response
+                                // inherits from ZRR. The import and export requests below need
+                                // this code.
                                 if (respond.DJ_SBF != null)
-                                    _zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)respond).DJ_SBF.ZGSWSKFJ_DM;
+                                    _zgswskfj_dm = respond.DJ_SBF.ZGSWSKFJ_DM;
                                 if (respond.XNH_RDXX.CBXX != null && respond.XNH_RDXX.CBXX[0].CBXZ != null)
                                 {
                                     // Only the first insurance entry and its first item supply

@@ -231,7 +231,7 @@ namespace MelraFen
                                     if (respons.XNH_RDXX.CBXX != null)
                                     {
                                         if (respons.DJ_SBF != null)
-                                            this._zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)respons).DJ_SBF.ZGSWSKFJ_DM;
+                                            this._zgswskfj_dm = respons.DJ_SBF.ZGSWSKFJ_DM;
                                         if (respons.XNH_RDXX.CBXX != null)
                                         {
                                             // Only the first CBXX and its first CBXZ supply

@@ -262,7 +262,7 @@ namespace MelraFen
                             if (model != null && model.XNH_RDXX != null && model.XNH_RDXX.CBXX != null)
                             {
                                 if (model.DJ_SBF != null)
-                                    _zgswskfj_dm = ((MelraFen.Model.PeopleModel.LHJY.Respnose.ZRR)model).DJ_SBF.ZGSWSKFJ_DM;
+                                    _zgswskfj_dm = model.DJ_SBF.ZGSWSKFJ_DM;
                                 this._fwqsj = model.XNH_RDXX.CBXX[0].CBXZ[0].FWQSJ;
                                 _cbrytslb_dm = model.XNH_RDXX.CBXX[0].CBXZ[0].CBRYTSLB_DM;
                                 // These three switches only ever set their flags to true. Nothing
