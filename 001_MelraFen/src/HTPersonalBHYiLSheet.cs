@@ -79,8 +79,8 @@ namespace MelraFen
         {
             this.SetControl(sheet);
 
-            // Dynamic rows start at sheet row 5. The mouse handler also hardcodes 5 when clearing
-            // tiers, so the two values must change together.
+            // Dynamic rows start at sheet row 5. The mouse handler clears tiers from _startAddRow,
+            // so it follows this value.
             SetStartAddRow(5);
 
             // The handler is attached before base.Load, so it is in place before the base class
@@ -131,8 +131,8 @@ namespace MelraFen
                     }
 
                     Cell currCell = sheet.GetCell(new CellPosition(e.Cell.Row, 2));
-                    int i = 5;
-                    // Clears tier and amount in columns 8 and 9 from row 5 down to the total row
+                    int i = _startAddRow;
+                    // Clears tier and amount in columns 8 and 9 from _startAddRow to the total row
                     // before a new pick. The comparisons are against the column-2 cell of the
                     // clicked row, so no cell in columns 8 or 9 ever equals it.
                     for (; i < _endAddRow; i++)

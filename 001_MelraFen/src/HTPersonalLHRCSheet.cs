@@ -100,7 +100,7 @@ namespace MelraFen
                     }
 
                     unvell.ReoGrid.Cell cellzs = sheet.GetCell(new unvell.ReoGrid.CellPosition(e.Cell.Row, 2));
-                    int count = 5;
+                    int count = _startAddRow;
 
                     // Clears columns 8 and 9 in every added row from row 5 down, the clicked cell
                     // included, so only one tier stays chosen on the sheet. If the dialog is

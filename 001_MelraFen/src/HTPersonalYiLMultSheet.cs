@@ -99,7 +99,7 @@ namespace MelraFen
                     // amount cell equal to it is left alone.
                     Cell cell = sheet.GetCell(new CellPosition(e.Cell.Row, 2));
                     //清空所有计算结果
-                    for (int i = 5; i < _endAddRow; i++)
+                    for (int i = _startAddRow; i < _endAddRow; i++)
                     {
                         Cell dcCell = sheet.GetCell(new CellPosition(i, 8));
                         Cell jebzCell = sheet.GetCell(new CellPosition(i, 9));
