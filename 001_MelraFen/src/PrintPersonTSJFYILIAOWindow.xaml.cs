@@ -150,10 +150,9 @@ namespace MelraFen
             // Nothing is printed when ShowDialog returns false or null.
             if (pdlg.ShowDialog() == true)
             {
-                System.Windows.Documents.FlowDocument doc = new System.Windows.Documents.FlowDocument();
                 // This is the on-screen document itself, so the page sizes below also change the
                 // viewer.
-                doc = this.fdMain;
+                System.Windows.Documents.FlowDocument doc = this.fdMain;
                 // In 1/96-inch units, 1100 x 768 is about 11.5 x 8 inches, which is a landscape
                 // page. A 1000 column width leaves room for only one column.
                 doc.PageHeight = 768;

@@ -203,10 +203,8 @@ namespace MelraFen
           
             if (dlgResult == true)
             {
-                FlowDocument flowDoc = new FlowDocument();
-                // The new FlowDocument is discarded; the page size set below changes the displayed
-                // fdMain itself.
-                flowDoc = fdMain;
+                // The page size set below changes the displayed fdMain itself.
+                FlowDocument flowDoc = fdMain;
                 //这两行为了适应A4大小而设置的
                 flowDoc.PageHeight = 1000;
                 // Page size is in device-independent units of 1/96 inch; 790 by 1000 is about 209

@@ -189,10 +189,9 @@ namespace MelraFen
            
             if (dlgResult == true)
             {
-                FlowDocument flowDoc = new FlowDocument();
                 // fdMain itself is printed and its page size changed, so the on-screen document is
                 // reformatted too.
-                flowDoc = fdMain;
+                FlowDocument flowDoc = fdMain;
                 //这两行为了适应A4大小而设置的
                 flowDoc.PageHeight = 1000;
                 // 790 by 1000 units at 1/96 inch is roughly 209 by 265 mm, fitting A4; ColumnWidth

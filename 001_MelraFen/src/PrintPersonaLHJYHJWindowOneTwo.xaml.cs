@@ -332,10 +332,9 @@ namespace MelraFen
             if (pdlg.ShowDialog() == true)
             //如果用户点“确定”按钮
             {
-                System.Windows.Documents.FlowDocument fd = new System.Windows.Documents.FlowDocument();
                 // Page size is set on the displayed fdMain itself, so the preview reflows too.
                 // Both tables print, and tbMain2 starts a new page through BreakPageBefore.
-                fd = this.fdMain;
+                System.Windows.Documents.FlowDocument fd = this.fdMain;
                 fd.PageHeight = 1000;
                 fd.PageWidth = 790;
                 fd.ColumnWidth = 790;

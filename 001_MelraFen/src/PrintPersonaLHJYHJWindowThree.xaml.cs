@@ -306,10 +306,9 @@ namespace MelraFen
             // and prints nothing.
             if (nullable.GetValueOrDefault() && nullable.HasValue)
             {
-                FlowDocument callBack = new FlowDocument();
                 // This prints the window's own document, not a copy, so the page size set below
                 // also changes the on-screen document.
-                callBack = this.fdMain;
+                FlowDocument callBack = this.fdMain;
                 callBack.PageHeight = 1000.0;
                 callBack.PageWidth = 790.0;
                 callBack.ColumnWidth = 790.0;

@@ -214,11 +214,8 @@ namespace MelraFen
             PrintDialog pdlg = new PrintDialog();
             if (pdlg.ShowDialog() == true) 
             {
-                FlowDocument document = new FlowDocument();
-
-                // The FlowDocument made above is discarded; the window's own document is resized
-                // and printed.
-                document = fdMain;       
+                // The window's own document is resized and printed.
+                FlowDocument document = fdMain;
                 document.PageHeight = 1000;
                 document.PageWidth = 790;
                 document.ColumnWidth = 790;

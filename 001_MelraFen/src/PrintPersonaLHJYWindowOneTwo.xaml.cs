@@ -338,10 +338,9 @@ namespace MelraFen
             // Nothing happens if the dialog is cancelled or closed.
             if ((bool)pdlg.ShowDialog().GetValueOrDefault())
             {
-                FlowDocument doc1 = new FlowDocument();
-                // doc1 now refers to the displayed document, so the page settings below also
-                // change what the window shows.
-                doc1 = fdMain;
+                // doc1 is the displayed document itself, so the page settings below also change
+                // what the window shows.
+                FlowDocument doc1 = fdMain;
 
                 // These sizes are in WPF device-independent units of 1/96 inch, so 790 × 1000 is
                 // about 8.2 × 10.4 inches.

@@ -287,10 +287,9 @@ namespace MelraFen
             bool? printDialogResult = pageSetup.ShowDialog();
             if (printDialogResult.HasValue && printDialogResult.Value)
             {
-                FlowDocument fd = new FlowDocument();
                 // fd refers to the displayed fdMain itself, so the page size set below also
                 // changes the on-screen document.
-                fd = fdMain;
+                FlowDocument fd = fdMain;
                 // Fixed page size in device-independent units (1/96 inch). ColumnWidth equals
                 // PageWidth, so the content prints in a single column.
                 fd.PageHeight = 1000;

@@ -190,10 +190,9 @@ namespace MelraFen
             PrintDialog printDlg = new PrintDialog();
             if (printDlg.ShowDialog() == true)
             {
-                FlowDocument doc = new FlowDocument();
                 // The window's own document is printed, so the page sizes set below also change
                 // the on-screen layout.
-                doc = this.fdMain;
+                FlowDocument doc = this.fdMain;
 
                 ///设置每一页纸张的大小 210mm=21cm=7res 297mm=29.7cm=9.9res
                 doc.PageHeight = 1000;
