@@ -37,9 +37,9 @@ namespace MelraFen
                 // TZYF, and the year is ignored. For example, "202307" gives 7, and with TZYF "7"
                 // the row goes to booklist, the second table. JFNY needs at least six characters
                 // and TZYF must be numeric, or this throws.
-                dynamic v1 = Convert.ToInt32(request.PZXXLIST[i].JFNY.Substring(4, 2));
-                dynamic v2 = Convert.ToInt32(request.TZYF);
-                if (v1 < v2)
+                int jfny = Convert.ToInt32(request.PZXXLIST[i].JFNY.Substring(4, 2));
+                int tzyf = Convert.ToInt32(request.TZYF);
+                if (jfny < tzyf)
                 {
                     //表（非）负数据
                     bookNOlist.Insert(q, request.PZXXLIST[i]);
@@ -64,12 +64,12 @@ namespace MelraFen
                 // JFJS must parse as a whole number and JFBL as a decimal, or this throws. Each
                 // row is rounded to 2 places before summing, for example 5000 × 0.16 = 800.00. The
                 // total comes from base × rate, while the rows below display YJFE.
-                int v1 = int.Parse(bookNOlist[i].JFJS.ToString());
-                decimal v2 = decimal.Parse(bookNOlist[i].JFBL.ToString());
-                decimal v3 = v1 * v2;
+                int jfjs = int.Parse(bookNOlist[i].JFJS.ToString());
+                decimal jfbl = decimal.Parse(bookNOlist[i].JFBL.ToString());
+                decimal je = jfjs * jfbl;
                 // Math.Round with no mode rounds midpoints to even, so 0.125 gives 0.12.
-                v3 = Math.Round(v3, 2);
-                heji += v3;
+                je = Math.Round(je, 2);
+                heji += je;
             }
             dynamic heji2 = 0;
             for (int i = 0; i < booklist.Count; i++)
@@ -78,11 +78,11 @@ namespace MelraFen
                 {
                     continue;
                 }
-                int v1 = int.Parse(booklist[i].JFJS.ToString());
-                decimal v2 = decimal.Parse(booklist[i].JFBL.ToString());
-                decimal v3 = v1 * v2;
-                v3 = Math.Round(v3, 2);
-                heji2 += v3;
+                int jfjs = int.Parse(booklist[i].JFJS.ToString());
+                decimal jfbl = decimal.Parse(booklist[i].JFBL.ToString());
+                decimal je = jfjs * jfbl;
+                je = Math.Round(je, 2);
+                heji2 += je;
             }
 
             //缴费金额=缴费基数*缴费比例 四舍五入
