@@ -29,60 +29,58 @@ namespace MelraFen
             this.pzxhs = string.Empty;
             this.InitializeComponent();
             this.pzxhs = pzxh1;
-            List<dynamic> list = new List<dynamic>();
-            List<dynamic> list2 = new List<dynamic>();
+            List<dynamic> booklist = new List<dynamic>();
+            List<dynamic> bookNOlist = new List<dynamic>();
             int index = 0;
-            int num3 = 0;
-            while (num3 < request.PZXXLIST.Length)
+            for (int i = 0; i < request.PZXXLIST.Length; i++)
             {
                 // JFNY is read as yyyyMM, so characters 4–5 are its month. Items whose month is
-                // before TZYF go to the first voucher (list2) and the rest go to the second
-                // (list). Only the month digits are compared, not the year. A JFNY shorter than
+                // before TZYF go to the first voucher (bookNOlist) and the rest go to the second
+                // (booklist). Only the month digits are compared, not the year. A JFNY shorter than
                 // six characters, or a non-numeric TZYF, throws here.
-                if (Convert.ToInt32(request.PZXXLIST[num3].JFNY.Substring(4, 2)) < Convert.ToInt32(request.TZYF))
+                if (Convert.ToInt32(request.PZXXLIST[i].JFNY.Substring(4, 2)) < Convert.ToInt32(request.TZYF))
                 {
-                    list2.Add(request.PZXXLIST[num3]);
+                    bookNOlist.Add(request.PZXXLIST[i]);
                 }
                 else
                 {
-                    // index always equals list.Count at this point, so this keeps request order
+                    // index always equals booklist.Count at this point, so this keeps request order
                     // just as Add would.
-                    list.Insert(index, request.PZXXLIST[num3]);
+                    booklist.Insert(index, request.PZXXLIST[i]);
                     index++;
                 }
-                num3++;
             }
             // This starts as an int 0 and becomes decimal after the first addition. With no items
             // it stays int 0, which still formats as "0.00".
-            dynamic p = 0;
-            for (num3 = 0; num3 < list2.Count; num3++)
+            dynamic heji = 0;
+            for (int i = 0; i < bookNOlist.Count; i++)
             {
-                if (object.Equals(list2[num3].ZSZM_DM, CommonParam.dbzczszmDM))
+                if (object.Equals(bookNOlist[i].ZSZM_DM, CommonParam.dbzczszmDM))
                 {
                     continue;
                 }
-                int num6 = Convert.ToInt32(Convert.ToString(list2[num3].JFJS));
-                decimal num4 = Convert.ToDecimal(Convert.ToString(list2[num3].JFBL));
+                int jfjs = Convert.ToInt32(Convert.ToString(bookNOlist[i].JFJS));
+                decimal jfbl = Convert.ToDecimal(Convert.ToString(bookNOlist[i].JFBL));
                 // Each item's amount is rounded to two places before it is added to the total, so
                 // the total is a sum of rounded amounts. Math.Round defaults to banker's rounding.
                 // For example, 3333 × 0.085 = 283.305 rounds to 283.30 and 3000 × 0.16 = 480.00,
                 // giving a total of 763.30.
-                decimal d = num6 * num4;
-                d = Math.Round(d, 2);
-                p = (p + d);
+                decimal je = jfjs * jfbl;
+                je = Math.Round(je, 2);
+                heji = (heji + je);
             }
-            dynamic local = 0;
-            for (num3 = 0; num3 < list.Count; num3++)
+            dynamic heji2 = 0;
+            for (int i = 0; i < booklist.Count; i++)
             {
-                if (object.Equals(list[num3].ZSZM_DM, CommonParam.dbzczszmDM))
+                if (object.Equals(booklist[i].ZSZM_DM, CommonParam.dbzczszmDM))
                 {
                     continue;
                 }
-                int num8 = Convert.ToInt32(Convert.ToString(list[num3].JFJS));
-                decimal num7 = Convert.ToDecimal(Convert.ToString(list[num3].JFBL));
-                decimal num5 = num8 * num7;
-                num5 = Math.Round(num5, 2);
-                local = (local + num5);
+                int jfjs = Convert.ToInt32(Convert.ToString(booklist[i].JFJS));
+                decimal jfbl = Convert.ToDecimal(Convert.ToString(booklist[i].JFBL));
+                decimal je = jfjs * jfbl;
+                je = Math.Round(je, 2);
+                heji2 = (heji2 + je);
             }
             this.xm.Text = request.NSRMC;
             this.zjhm.Text = request.SFZJHM;
@@ -93,8 +91,8 @@ namespace MelraFen
             this.zgswjgmc.Text = request.ZGSWJG_MC;
             // The XAML run already holds the label text, so the figure is appended to it rather
             // than replacing it.
-            this.jehj.Text = this.jehj.Text + Convert.ToDecimal(p).ToString("0.00");
-            this.jehjdx.Text = this.jehjdx.Text + CommonFun.MoneyToUpper(p.ToString());
+            this.jehj.Text = this.jehj.Text + Convert.ToDecimal(heji).ToString("0.00");
+            this.jehjdx.Text = this.jehjdx.Text + CommonFun.MoneyToUpper(heji.ToString());
             this.jbr.Text = this.jbr.Text + CommonParam.UserInfo.XM;
             this.dyrq.Text = "打印日期：" + operTime.ToString("yyyy年MM月dd日 HH:mm:ss");
             System.IFormatProvider provider = new System.Globalization.CultureInfo("zh-CN", true);
@@ -105,55 +103,53 @@ namespace MelraFen
             this.zhu.Text = sbjkyh;
             // When every item's ZSZM_DM matches dbzczszmDM, both total lines of this voucher
             // are rewritten to zero.
-            if ((list2.Count > 0) && list2.TrueForAll(x => object.Equals(x.ZSZM_DM, CommonParam.dbzczszmDM)))
+            if ((bookNOlist.Count > 0) && bookNOlist.TrueForAll(x => object.Equals(x.ZSZM_DM, CommonParam.dbzczszmDM)))
             {
                 this.jehj.Text = "金额合计（小写）：￥0.00";
                 this.jehjdx.Text = "金额合计（大写）：零圆整";
             }
-            num3 = 0;
-            int num11 = 0;
-            while (num3 < list2.Count)
+            for (int i = 0, bg = 0; i < bookNOlist.Count; i++, bg++)
             {
                 TableRow row = new TableRow();
-                Paragraph paragraph = new Paragraph(new Run((string) list2[num3].ZSXM_MC));
+                Paragraph paragraph = new Paragraph(new Run((string) bookNOlist[i].ZSXM_MC));
                 TableCell cell = new TableCell(paragraph);
                 paragraph.FontSize = 15.0;
                 row.Cells.Add(cell);
-                Paragraph paragraph2 = new Paragraph(new Run((string) list2[num3].ZSPM_MC));
+                Paragraph paragraph2 = new Paragraph(new Run((string) bookNOlist[i].ZSPM_MC));
                 TableCell cell2 = new TableCell(paragraph2);
                 paragraph2.FontSize = 15.0;
                 row.Cells.Add(cell2);
-                Paragraph paragraph3 = new Paragraph(new Run((string) list2[num3].ZSZM_MC));
+                Paragraph paragraph3 = new Paragraph(new Run((string) bookNOlist[i].ZSZM_MC));
                 TableCell cell3 = new TableCell(paragraph3);
                 paragraph3.FontSize = 15.0;
                 row.Cells.Add(cell3);
-                Paragraph paragraph4 = new Paragraph(new Run(DateTime.ParseExact(Convert.ToString(list2[num3].JFNY), "yyyyMM", provider).ToString("yyyy年MM月")));
+                Paragraph paragraph4 = new Paragraph(new Run(DateTime.ParseExact(Convert.ToString(bookNOlist[i].JFNY), "yyyyMM", provider).ToString("yyyy年MM月")));
                 TableCell cell4 = new TableCell(paragraph4);
                 paragraph4.FontSize = 15.0;
                 row.Cells.Add(cell4);
-                Paragraph paragraph5 = new Paragraph(new Run(Convert.ToString(list2[num3].JFJS)));
+                Paragraph paragraph5 = new Paragraph(new Run(Convert.ToString(bookNOlist[i].JFJS)));
                 TableCell cell5 = new TableCell(paragraph5);
                 paragraph5.FontSize = 15.0;
                 row.Cells.Add(cell5);
-                string num12 = Convert.ToDecimal(list2[num3].YJFE).ToString("0.00");
+                string yjfe = Convert.ToDecimal(bookNOlist[i].YJFE).ToString("0.00");
                 // This zeroes the displayed amount per row with the same test used for the voucher
                 // totals above.
-                if (object.Equals(list2[num3].ZSZM_DM, CommonParam.dbzczszmDM))
+                if (object.Equals(bookNOlist[i].ZSZM_DM, CommonParam.dbzczszmDM))
                 {
-                    num12 = "0.00";
+                    yjfe = "0.00";
                 }
-                Paragraph paragraph7 = new Paragraph(new Run(num12));
+                Paragraph paragraph7 = new Paragraph(new Run(yjfe));
                 TableCell cell7 = new TableCell(paragraph7);
                 paragraph7.FontSize = 15.0;
                 row.Cells.Add(cell7);
                 // Rows 0–4 of the group are the fixed header, so items are inserted from index 5,
-                // ahead of the totals rows. num11 counts every inserted row, including blank
+                // ahead of the totals rows. bg counts every inserted row, including blank
                 // separators, which keeps later inserts in order.
-                this.tbMain.RowGroups[0].Rows.Insert(5 + num11, row);
+                this.tbMain.RowGroups[0].Rows.Insert(5 + bg, row);
                 // A blank separator is added only where JFNY changes between neighbours, so month
                 // grouping depends on items arriving ordered by JFNY. Equal months that are not
                 // adjacent get separate groups.
-                if (((num3 + 1) < list2.Count) && !object.Equals(list2[num3].JFNY, list2[num3 + 1].JFNY))
+                if (((i + 1) < bookNOlist.Count) && !object.Equals(bookNOlist[i].JFNY, bookNOlist[i + 1].JFNY))
                 {
                     TableRow row2 = new TableRow();
                     Paragraph paragraph8 = new Paragraph(new Run(" "));
@@ -162,11 +158,9 @@ namespace MelraFen
                     row2.Cells.Add(cell8);
                     cell8.ColumnSpan = 6;
                     // The pre-increment places the separator directly after the row just inserted.
-                    // The num11++ below then moves past the separator too.
-                    this.tbMain.RowGroups[0].Rows.Insert(5 + ++num11, row2);
+                    // The loop's bg++ then moves past the separator too.
+                    this.tbMain.RowGroups[0].Rows.Insert(5 + ++bg, row2);
                 }
-                num3++;
-                num11++;
             }
             this.xm2.Text = request.NSRMC;
             this.zjhm2.Text = request.SFZJHM;
@@ -175,8 +169,8 @@ namespace MelraFen
             this.sbbm2.Text = request.LHJYSBBH;
             this.zgswjgdm2.Text = request.ZGSWJG_DM;
             this.zgswjgmc2.Text = request.ZGSWJG_MC;
-            this.jehj2.Text = this.jehj2.Text + Convert.ToDecimal(local).ToString("0.00");
-            this.jehjdx2.Text = this.jehjdx2.Text + CommonFun.MoneyToUpper(local.ToString());
+            this.jehj2.Text = this.jehj2.Text + Convert.ToDecimal(heji2).ToString("0.00");
+            this.jehjdx2.Text = this.jehjdx2.Text + CommonFun.MoneyToUpper(heji2.ToString());
             this.jbr2.Text = this.jbr2.Text + CommonParam.UserInfo.XM;
             this.dyrq2.Text = "打印日期：" + operTime.ToString("yyyy年MM月dd日 HH:mm:ss");
             string str2 = DateTime.ParseExact(request.XJRQ, "yyyyMMdd", provider).ToString("yyyy年MM月dd日");
@@ -184,48 +178,46 @@ namespace MelraFen
             this.zhu2.Text = sbjkyh;
             // This applies the same all-items zero rule as the first voucher, here to the second
             // voucher's totals.
-            if ((list.Count > 0) && list.TrueForAll(x => object.Equals(x.ZSZM_DM, CommonParam.dbzczszmDM)))
+            if ((booklist.Count > 0) && booklist.TrueForAll(x => object.Equals(x.ZSZM_DM, CommonParam.dbzczszmDM)))
             {
                 this.jehj2.Text = "金额合计（小写）：￥0.00";
                 this.jehjdx2.Text = "金额合计（大写）：零圆整";
             }
-            num3 = 0;
-            int num13 = 0;
-            while (num3 < list.Count)
+            for (int i = 0, bg = 0; i < booklist.Count; i++, bg++)
             {
                 TableRow row3 = new TableRow();
-                Paragraph paragraph10 = new Paragraph(new Run((string) list[num3].ZSXM_MC));
+                Paragraph paragraph10 = new Paragraph(new Run((string) booklist[i].ZSXM_MC));
                 TableCell cell10 = new TableCell(paragraph10);
                 paragraph10.FontSize = 15.0;
                 row3.Cells.Add(cell10);
-                Paragraph paragraph11 = new Paragraph(new Run((string) list[num3].ZSPM_MC));
+                Paragraph paragraph11 = new Paragraph(new Run((string) booklist[i].ZSPM_MC));
                 TableCell cell11 = new TableCell(paragraph11);
                 paragraph11.FontSize = 15.0;
                 row3.Cells.Add(cell11);
-                Paragraph paragraph12 = new Paragraph(new Run((string) list[num3].ZSZM_MC));
+                Paragraph paragraph12 = new Paragraph(new Run((string) booklist[i].ZSZM_MC));
                 TableCell cell12 = new TableCell(paragraph12);
                 paragraph12.FontSize = 15.0;
                 row3.Cells.Add(cell12);
-                Paragraph paragraph13 = new Paragraph(new Run(DateTime.ParseExact((string) list[num3].JFNY, "yyyyMM", provider).ToString("yyyy年MM月")));
+                Paragraph paragraph13 = new Paragraph(new Run(DateTime.ParseExact((string) booklist[i].JFNY, "yyyyMM", provider).ToString("yyyy年MM月")));
                 TableCell cell13 = new TableCell(paragraph13);
                 paragraph13.FontSize = 15.0;
                 row3.Cells.Add(cell13);
-                Paragraph paragraph14 = new Paragraph(new Run(Convert.ToString(list[num3].JFJS)));
+                Paragraph paragraph14 = new Paragraph(new Run(Convert.ToString(booklist[i].JFJS)));
                 TableCell cell14 = new TableCell(paragraph14);
                 paragraph14.FontSize = 15.0;
                 row3.Cells.Add(cell14);
-                string num14 = Convert.ToDecimal(list[num3].YJFE).ToString("0.00");
-                if (object.Equals(list[num3].ZSZM_DM, CommonParam.dbzczszmDM))
+                string yjfe = Convert.ToDecimal(booklist[i].YJFE).ToString("0.00");
+                if (object.Equals(booklist[i].ZSZM_DM, CommonParam.dbzczszmDM))
                 {
-                    num14 = "0.00";
+                    yjfe = "0.00";
                 }
-                Paragraph paragraph16 = new Paragraph(new Run(num14));
+                Paragraph paragraph16 = new Paragraph(new Run(yjfe));
                 TableCell cell16 = new TableCell(paragraph16);
                 paragraph16.FontSize = 15.0;
                 row3.Cells.Add(cell16);
                 // The second table has the same five-row header, so the insert offset is again 5.
-                this.tbMain2.RowGroups[0].Rows.Insert(5 + num13, row3);
-                if (((num3 + 1) < list.Count) && !object.Equals(list[num3].JFNY, list[num3 + 1].JFNY))
+                this.tbMain2.RowGroups[0].Rows.Insert(5 + bg, row3);
+                if (((i + 1) < booklist.Count) && !object.Equals(booklist[i].JFNY, booklist[i + 1].JFNY))
                 {
                     TableRow row4 = new TableRow();
                     Paragraph paragraph18 = new Paragraph(new Run(" "));
@@ -233,10 +225,8 @@ namespace MelraFen
                     paragraph18.FontSize = 15.0;
                     row4.Cells.Add(cell18);
                     cell18.ColumnSpan = 6;
-                    this.tbMain2.RowGroups[0].Rows.Insert(5 + ++num13, row4);
+                    this.tbMain2.RowGroups[0].Rows.Insert(5 + ++bg, row4);
                 }
-                num3++;
-                num13++;
             }
         }
 
@@ -301,20 +291,19 @@ namespace MelraFen
             // print this voucher number.
             MelraFen.PaginatorHeaderFooter.pzxh = this.pzxhs;
             System.Windows.Controls.PrintDialog pdlg = new System.Windows.Controls.PrintDialog();
-            System.Nullable<bool> nullable = pdlg.ShowDialog();
             // ShowDialog returns true only when the user confirms. Cancel or close returns false
             // and prints nothing.
-            if (nullable.GetValueOrDefault() && nullable.HasValue)
+            if (pdlg.ShowDialog() == true)
             {
                 // This prints the window's own document, not a copy, so the page size set below
                 // also changes the on-screen document.
-                FlowDocument callBack = this.fdMain;
-                callBack.PageHeight = 1000.0;
-                callBack.PageWidth = 790.0;
-                callBack.ColumnWidth = 790.0;
+                FlowDocument doc = this.fdMain;
+                doc.PageHeight = 1000.0;
+                doc.PageWidth = 790.0;
+                doc.ColumnWidth = 790.0;
                 // Queuing at ApplicationIdle lets layout finish before pagination output is sent.
                 // DoPrint then closes the window.
-                base.Dispatcher.BeginInvoke(new DoPrintMethod(this.DoPrint), DispatcherPriority.ApplicationIdle, new object[] { pdlg, PrintPreviewWindow.GetPaginator(callBack) });
+                base.Dispatcher.BeginInvoke(new DoPrintMethod(this.DoPrint), DispatcherPriority.ApplicationIdle, new object[] { pdlg, PrintPreviewWindow.GetPaginator(doc) });
             }
         }
 
