@@ -29,8 +29,8 @@ namespace MelraFen
             this.pzxhs = string.Empty;
             this.InitializeComponent();
             this.pzxhs = pzxh1;
-            List<dynamic> booklist = new List<dynamic>();
-            List<dynamic> bookNOlist = new List<dynamic>();
+            List<PZXXLIST> booklist = new List<PZXXLIST>();
+            List<PZXXLIST> bookNOlist = new List<PZXXLIST>();
             int index = 0;
             for (int i = 0; i < request.PZXXLIST.Length; i++)
             {
@@ -59,8 +59,8 @@ namespace MelraFen
                 {
                     continue;
                 }
-                int jfjs = Convert.ToInt32(Convert.ToString(bookNOlist[i].JFJS));
-                decimal jfbl = Convert.ToDecimal(Convert.ToString(bookNOlist[i].JFBL));
+                int jfjs = Convert.ToInt32(bookNOlist[i].JFJS);
+                decimal jfbl = Convert.ToDecimal(bookNOlist[i].JFBL);
                 // Each item's amount is rounded to two places before it is added to the total, so
                 // the total is a sum of rounded amounts. Math.Round defaults to banker's rounding.
                 // For example, 3333 × 0.085 = 283.305 rounds to 283.30 and 3000 × 0.16 = 480.00,
@@ -76,8 +76,8 @@ namespace MelraFen
                 {
                     continue;
                 }
-                int jfjs = Convert.ToInt32(Convert.ToString(booklist[i].JFJS));
-                decimal jfbl = Convert.ToDecimal(Convert.ToString(booklist[i].JFBL));
+                int jfjs = Convert.ToInt32(booklist[i].JFJS);
+                decimal jfbl = Convert.ToDecimal(booklist[i].JFBL);
                 decimal je = jfjs * jfbl;
                 je = Math.Round(je, 2);
                 heji2 = (heji2 + je);
@@ -111,23 +111,23 @@ namespace MelraFen
             for (int i = 0, bg = 0; i < bookNOlist.Count; i++, bg++)
             {
                 TableRow row = new TableRow();
-                Paragraph paragraph = new Paragraph(new Run((string) bookNOlist[i].ZSXM_MC));
+                Paragraph paragraph = new Paragraph(new Run(bookNOlist[i].ZSXM_MC));
                 TableCell cell = new TableCell(paragraph);
                 paragraph.FontSize = 15.0;
                 row.Cells.Add(cell);
-                Paragraph paragraph2 = new Paragraph(new Run((string) bookNOlist[i].ZSPM_MC));
+                Paragraph paragraph2 = new Paragraph(new Run(bookNOlist[i].ZSPM_MC));
                 TableCell cell2 = new TableCell(paragraph2);
                 paragraph2.FontSize = 15.0;
                 row.Cells.Add(cell2);
-                Paragraph paragraph3 = new Paragraph(new Run((string) bookNOlist[i].ZSZM_MC));
+                Paragraph paragraph3 = new Paragraph(new Run(bookNOlist[i].ZSZM_MC));
                 TableCell cell3 = new TableCell(paragraph3);
                 paragraph3.FontSize = 15.0;
                 row.Cells.Add(cell3);
-                Paragraph paragraph4 = new Paragraph(new Run(DateTime.ParseExact(Convert.ToString(bookNOlist[i].JFNY), "yyyyMM", provider).ToString("yyyy年MM月")));
+                Paragraph paragraph4 = new Paragraph(new Run(DateTime.ParseExact(bookNOlist[i].JFNY, "yyyyMM", provider).ToString("yyyy年MM月")));
                 TableCell cell4 = new TableCell(paragraph4);
                 paragraph4.FontSize = 15.0;
                 row.Cells.Add(cell4);
-                Paragraph paragraph5 = new Paragraph(new Run(Convert.ToString(bookNOlist[i].JFJS)));
+                Paragraph paragraph5 = new Paragraph(new Run(bookNOlist[i].JFJS));
                 TableCell cell5 = new TableCell(paragraph5);
                 paragraph5.FontSize = 15.0;
                 row.Cells.Add(cell5);
@@ -186,23 +186,23 @@ namespace MelraFen
             for (int i = 0, bg = 0; i < booklist.Count; i++, bg++)
             {
                 TableRow row3 = new TableRow();
-                Paragraph paragraph10 = new Paragraph(new Run((string) booklist[i].ZSXM_MC));
+                Paragraph paragraph10 = new Paragraph(new Run(booklist[i].ZSXM_MC));
                 TableCell cell10 = new TableCell(paragraph10);
                 paragraph10.FontSize = 15.0;
                 row3.Cells.Add(cell10);
-                Paragraph paragraph11 = new Paragraph(new Run((string) booklist[i].ZSPM_MC));
+                Paragraph paragraph11 = new Paragraph(new Run(booklist[i].ZSPM_MC));
                 TableCell cell11 = new TableCell(paragraph11);
                 paragraph11.FontSize = 15.0;
                 row3.Cells.Add(cell11);
-                Paragraph paragraph12 = new Paragraph(new Run((string) booklist[i].ZSZM_MC));
+                Paragraph paragraph12 = new Paragraph(new Run(booklist[i].ZSZM_MC));
                 TableCell cell12 = new TableCell(paragraph12);
                 paragraph12.FontSize = 15.0;
                 row3.Cells.Add(cell12);
-                Paragraph paragraph13 = new Paragraph(new Run(DateTime.ParseExact((string) booklist[i].JFNY, "yyyyMM", provider).ToString("yyyy年MM月")));
+                Paragraph paragraph13 = new Paragraph(new Run(DateTime.ParseExact(booklist[i].JFNY, "yyyyMM", provider).ToString("yyyy年MM月")));
                 TableCell cell13 = new TableCell(paragraph13);
                 paragraph13.FontSize = 15.0;
                 row3.Cells.Add(cell13);
-                Paragraph paragraph14 = new Paragraph(new Run(Convert.ToString(booklist[i].JFJS)));
+                Paragraph paragraph14 = new Paragraph(new Run(booklist[i].JFJS));
                 TableCell cell14 = new TableCell(paragraph14);
                 paragraph14.FontSize = 15.0;
                 row3.Cells.Add(cell14);
