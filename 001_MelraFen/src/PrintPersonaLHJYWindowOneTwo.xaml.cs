@@ -35,8 +35,8 @@ namespace MelraFen
             InitializeComponent();
             pzxhs = pzxh1;
 
-            List<object> jf_list1 = new List<object>();
-            List<object> jf_list2 = new List<object>();
+            List<PZXXLIST> jf_list1 = new List<PZXXLIST>();
+            List<PZXXLIST> jf_list2 = new List<PZXXLIST>();
             int list1_index = 0;
             for (int i = 0; i < request.PZXXLIST.Length; i++)
             {
@@ -60,15 +60,15 @@ namespace MelraFen
             decimal jfrs1 = 0;
             for (int i = 0; i < jf_list2.Count; i++)
             {
-                var dwjfjs = int.Parse((jf_list2[i] as PZXXLIST).JFJS.ToString());
-                var dwjfbl = decimal.Parse((jf_list2[i] as PZXXLIST).JFBL.ToString());
+                var dwjfjs = int.Parse(jf_list2[i].JFJS.ToString());
+                var dwjfbl = decimal.Parse(jf_list2[i].JFBL.ToString());
                 // The total is rebuilt from base times rate, not summed from the YJFE column shown
                 // in the rows.
                 var dwjferje = (decimal)dwjfjs * dwjfbl;
                 // Each row is rounded to cents before adding, so the total matches the sum of the
                 // printed rounded figures. For example, 3333 × 0.16 = 533.28 per row.
                 dwjferje = Math.Round(dwjferje, 2);
-                if ((jf_list2[i] as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM)
+                if (jf_list2[i].ZSZM_DM == CommonParam.dbzczszmDM)
                 {
                     dwjferje = 0;
                 }
@@ -77,11 +77,11 @@ namespace MelraFen
             decimal jfrs2 = 0;
             for (int i = 0; i < jf_list1.Count; i++)
             {
-                var dwjfjs = int.Parse((jf_list1[i] as PZXXLIST).JFJS.ToString());
-                var dwjfbl = decimal.Parse((jf_list1[i] as PZXXLIST).JFBL.ToString());
+                var dwjfjs = int.Parse(jf_list1[i].JFJS.ToString());
+                var dwjfbl = decimal.Parse(jf_list1[i].JFBL.ToString());
                 var dwjferje = (decimal)dwjfjs * dwjfbl;
                 dwjferje = Math.Round(dwjferje, 2);
-                if ((jf_list1[i] as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM)
+                if (jf_list1[i].ZSZM_DM == CommonParam.dbzczszmDM)
                 {
                     dwjferje = 0;
                 }
@@ -111,7 +111,7 @@ namespace MelraFen
             // lines replaced with zero.
             if (jf_list2.Count > 0)
             {
-                if (jf_list2.All(x => (x as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM))
+                if (jf_list2.All(x => x.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     jehj.Text = "金额合计（小写）：￥0.00";
                     jehjdx.Text = "金额合计（大写）：零圆整";
@@ -123,35 +123,35 @@ namespace MelraFen
             for (var i = 0; i < jf_list2.Count; i++, zjcnt++)
             {
                 TableRow TR = new TableRow();
-                Paragraph ZSXM_MC = new Paragraph(new Run((jf_list2[i] as PZXXLIST).ZSXM_MC));
+                Paragraph ZSXM_MC = new Paragraph(new Run(jf_list2[i].ZSXM_MC));
                 TableCell ZSXM_TC = new TableCell(ZSXM_MC);
                 ZSXM_MC.FontSize = 15;
                 TR.Cells.Add(ZSXM_TC);
 
-                Paragraph ZSPM_MC = new Paragraph(new Run((jf_list2[i] as PZXXLIST).ZSPM_MC));
+                Paragraph ZSPM_MC = new Paragraph(new Run(jf_list2[i].ZSPM_MC));
                 TableCell ZSPM_TC = new TableCell(ZSPM_MC);
                 ZSPM_MC.FontSize = 15;
                 TR.Cells.Add(ZSPM_TC);
 
-                Paragraph ZSZM_MC = new Paragraph(new Run((jf_list2[i] as PZXXLIST).ZSZM_MC));
+                Paragraph ZSZM_MC = new Paragraph(new Run(jf_list2[i].ZSZM_MC));
                 TableCell ZSZM_MC_TC = new TableCell(ZSZM_MC);
                 ZSZM_MC.FontSize = 15;
                 TR.Cells.Add(ZSZM_MC_TC);
 
-                Paragraph JFNY = new Paragraph(new Run(DateTime.ParseExact((jf_list2[i] as PZXXLIST).JFNY, "yyyyMM", cif).ToString("yyyy年MM月")));
+                Paragraph JFNY = new Paragraph(new Run(DateTime.ParseExact(jf_list2[i].JFNY, "yyyyMM", cif).ToString("yyyy年MM月")));
                 TableCell JFNY_TC = new TableCell(JFNY);
                 JFNY.FontSize = 15;
                 TR.Cells.Add(JFNY_TC);
 
-                Paragraph JFJS = new Paragraph(new Run((jf_list2[i] as PZXXLIST).JFJS));
+                Paragraph JFJS = new Paragraph(new Run(jf_list2[i].JFJS));
                 TableCell JFJS_TC = new TableCell(JFJS);
                 JFJS.FontSize = 15;
                 TR.Cells.Add(JFJS_TC);
 
-                var DWFE = Convert.ToDecimal((jf_list2[i] as PZXXLIST).YJFE).ToString("0.00");
+                var DWFE = Convert.ToDecimal(jf_list2[i].YJFE).ToString("0.00");
                 // Rows with the dbzczszmDM subitem print a zero amount, matching the zeroed totals
                 // above.
-                if ((jf_list2[i] as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM)
+                if (jf_list2[i].ZSZM_DM == CommonParam.dbzczszmDM)
                 {
                     DWFE = "0.00";
                 }
@@ -171,7 +171,7 @@ namespace MelraFen
                 {
                     // A blank line appears only where JFNY changes between adjacent rows, so the
                     // list is expected to be grouped by month.
-                    if ((jf_list2[i] as PZXXLIST).JFNY != (jf_list2[i + 1] as PZXXLIST).JFNY)
+                    if (jf_list2[i].JFNY != jf_list2[i + 1].JFNY)
                     {
                         //缴费年月不同时插入空行
                         TableRow TR1 = new TableRow();//初始化行
@@ -203,7 +203,7 @@ namespace MelraFen
 
             if (jf_list1.Count > 0)
             {
-                if (jf_list1.All(x => (x as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM))
+                if (jf_list1.All(x => x.ZSZM_DM == CommonParam.dbzczszmDM))
                 {
                     jehj2.Text = "金额合计（小写）：￥0.00";
                     jehjdx2.Text = "金额合计（大写）：零圆整";
@@ -214,33 +214,33 @@ namespace MelraFen
             for (var i = 0; i < jf_list1.Count; i++, zjcnt1++)
             {
                 TableRow TR = new TableRow();
-                Paragraph ZSXM_MC = new Paragraph(new Run((jf_list1[i] as PZXXLIST).ZSXM_MC));
+                Paragraph ZSXM_MC = new Paragraph(new Run(jf_list1[i].ZSXM_MC));
                 TableCell ZSXM_TC = new TableCell(ZSXM_MC);
                 ZSXM_MC.FontSize = 15;
                 TR.Cells.Add(ZSXM_TC);
 
-                Paragraph ZSPM_MC = new Paragraph(new Run((jf_list1[i] as PZXXLIST).ZSPM_MC));
+                Paragraph ZSPM_MC = new Paragraph(new Run(jf_list1[i].ZSPM_MC));
                 TableCell ZSPM_TC = new TableCell(ZSPM_MC);
                 ZSPM_MC.FontSize = 15;
                 TR.Cells.Add(ZSPM_TC);
 
-                Paragraph ZSZM_MC = new Paragraph(new Run((jf_list1[i] as PZXXLIST).ZSZM_MC));
+                Paragraph ZSZM_MC = new Paragraph(new Run(jf_list1[i].ZSZM_MC));
                 TableCell ZSZM_MC_TC = new TableCell(ZSZM_MC);
                 ZSZM_MC.FontSize = 15;
                 TR.Cells.Add(ZSZM_MC_TC);
 
-                Paragraph JFNY = new Paragraph(new Run(DateTime.ParseExact((jf_list1[i] as PZXXLIST).JFNY, "yyyyMM", cif).ToString("yyyy年MM月")));
+                Paragraph JFNY = new Paragraph(new Run(DateTime.ParseExact(jf_list1[i].JFNY, "yyyyMM", cif).ToString("yyyy年MM月")));
                 TableCell JFNY_TC = new TableCell(JFNY);
                 JFNY.FontSize = 15;
                 TR.Cells.Add(JFNY_TC);
 
-                Paragraph JFJS = new Paragraph(new Run((jf_list1[i] as PZXXLIST).JFJS));
+                Paragraph JFJS = new Paragraph(new Run(jf_list1[i].JFJS));
                 TableCell JFJS_TC = new TableCell(JFJS);
                 JFJS.FontSize = 15;
                 TR.Cells.Add(JFJS_TC);
 
-                var DWFE = Convert.ToDecimal((jf_list1[i] as PZXXLIST).YJFE).ToString("0.00");
-                if ((jf_list1[i] as PZXXLIST).ZSZM_DM == CommonParam.dbzczszmDM)
+                var DWFE = Convert.ToDecimal(jf_list1[i].YJFE).ToString("0.00");
+                if (jf_list1[i].ZSZM_DM == CommonParam.dbzczszmDM)
                 {
                     DWFE = "0.00";
                 }
@@ -253,7 +253,7 @@ namespace MelraFen
 
                 if (i + 1 < jf_list1.Count)
                 {
-                    if ((jf_list1[i] as PZXXLIST).JFNY != (jf_list1[i + 1] as PZXXLIST).JFNY)
+                    if (jf_list1[i].JFNY != jf_list1[i + 1].JFNY)
                     {
                         //缴费年月不同时插入空行
                         TableRow TR1 = new TableRow();//初始化行
