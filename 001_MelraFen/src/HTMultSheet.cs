@@ -236,6 +236,21 @@ namespace MelraFen
             _startAddRow = start;
         }
 
+        /// <summary>
+        /// 数据行对应的参保登记：表格按登记顺序为每个险种（CBXZ）占一行，row 为数据行序号（从 0 起）。
+        /// 只有一条登记时每行都属于它，超出末条登记的行也归末条
+        /// </summary>
+        protected static int RecordOfRow(MelraFen.Model.PeopleModel.CXJM.Response.CBXX[] cbxx, int row)
+        {
+            int rec = 0;
+            while (rec < cbxx.Length - 1 && row >= cbxx[rec].CBXZ.Length)
+            {
+                row -= cbxx[rec].CBXZ.Length;
+                rec++;
+            }
+            return rec;
+        }
+
         public virtual void SetHeJi()
         {
             _heji = "合计";

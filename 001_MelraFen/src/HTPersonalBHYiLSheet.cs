@@ -557,13 +557,7 @@ namespace MelraFen
 
             // With a single enrollment record, every row maps to record 0. Otherwise the row index
             // is mapped to the record whose items hold that row, in sheet order.
-            int rec = 0;
-            while (rec < response.CXJM_RDXX.CBXX.Length - 1 && index >= response.CXJM_RDXX.CBXX[rec].CBXZ.Length)//统账
-            {
-                index -= response.CXJM_RDXX.CBXX[rec].CBXZ.Length;
-                rec++;
-            }
-            index = rec;
+            index = RecordOfRow(response.CXJM_RDXX.CBXX, index);//统账
 
 
             request.CBRLX = "1";
@@ -738,13 +732,7 @@ namespace MelraFen
 
             // With a single enrollment record, every row maps to record 0. Otherwise the row index
             // is mapped to the record whose items hold that row, in sheet order.
-            int rec = 0;
-            while (rec < response.CXJM_RDXX.CBXX.Length - 1 && index >= response.CXJM_RDXX.CBXX[rec].CBXZ.Length)//统账
-            {
-                index -= response.CXJM_RDXX.CBXX[rec].CBXZ.Length;
-                rec++;
-            }
-            index = rec;
+            index = RecordOfRow(response.CXJM_RDXX.CBXX, index);//统账
 
 
             request.CBRLX = "1";

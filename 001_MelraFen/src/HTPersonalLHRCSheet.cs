@@ -531,13 +531,7 @@ namespace MelraFen
 
             // With a single registration every row maps to it. Otherwise the row index is mapped
             // to the registration whose items hold that row, in sheet order.
-            int rec = 0;
-            while (rec < map.CXJM_RDXX.CBXX.Length - 1 && index >= map.CXJM_RDXX.CBXX[rec].CBXZ.Length)
-            {
-                index -= map.CXJM_RDXX.CBXX[rec].CBXZ.Length;
-                rec++;
-            }
-            index = rec;
+            index = RecordOfRow(map.CXJM_RDXX.CBXX, index);
 
             curData.CBRLX = "1";
             curData.DJXH = upload.Djxh;
@@ -722,13 +716,7 @@ namespace MelraFen
 
             SBF_CXJM_YJFKPZBC_Request curData = saveModel.GetModel();
 
-            int rec = 0;
-            while (rec < map.CXJM_RDXX.CBXX.Length - 1 && index >= map.CXJM_RDXX.CBXX[rec].CBXZ.Length)
-            {
-                index -= map.CXJM_RDXX.CBXX[rec].CBXZ.Length;
-                rec++;
-            }
-            index = rec;
+            index = RecordOfRow(map.CXJM_RDXX.CBXX, index);
 
             curData.CBRLX = "1";
             curData.DJXH = upload.Djxh;

@@ -443,13 +443,7 @@ namespace MelraFen
             save.SetList(dvalue, "PZXXLIST", false);
             var req = save.GetModel();
 
-            int rec = 0;
-            while (rec < response.CXJM_RDXX.CBXX.Length - 1 && index >= response.CXJM_RDXX.CBXX[rec].CBXZ.Length)
-            {
-                index -= response.CXJM_RDXX.CBXX[rec].CBXZ.Length;
-                rec++;
-            }
-            index = rec;
+            index = RecordOfRow(response.CXJM_RDXX.CBXX, index);
 
             req.CBRLX = "1";
             req.DJXH = upload.Djxh;

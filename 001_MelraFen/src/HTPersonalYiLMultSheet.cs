@@ -1685,13 +1685,7 @@ namespace MelraFen
 
             // The row index is mapped to the detail whose items hold that row, in sheet order, so
             // with a single detail every row submits CBXX[0]'s agency fields.
-            int rec = 0;
-            while (rec < rsp.CXJM_RDXX.CBXX.Length - 1 && index >= rsp.CXJM_RDXX.CBXX[rec].CBXZ.Length)
-            {
-                index -= rsp.CXJM_RDXX.CBXX[rec].CBXZ.Length;
-                rec++;
-            }
-            index = rec;
+            index = RecordOfRow(rsp.CXJM_RDXX.CBXX, index);
 
             model.CBRLX = "1";
             model.DJXH = upload.Djxh;
@@ -1872,13 +1866,7 @@ namespace MelraFen
 
 
 
-            int rec = 0;
-            while (rec < rsp.CXJM_RDXX.CBXX.Length - 1 && index >= rsp.CXJM_RDXX.CBXX[rec].CBXZ.Length)
-            {
-                index -= rsp.CXJM_RDXX.CBXX[rec].CBXZ.Length;
-                rec++;
-            }
-            index = rec;
+            index = RecordOfRow(rsp.CXJM_RDXX.CBXX, index);
 
             model.CBRLX = "1";
             model.DJXH = upload.Djxh;

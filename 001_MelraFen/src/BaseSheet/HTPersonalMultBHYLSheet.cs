@@ -469,13 +469,7 @@ namespace MelraFen.BaseSheet
             SaveModel<SBF_CXJM_YJFKPZBC_Request, PZXXLIST> saveData = new SaveModel<SBF_CXJM_YJFKPZBC_Request, PZXXLIST>();
             saveData.SetList(paramsList, "PZXXLIST", false);
             var save = saveData.GetModel();
-            int rec = 0;
-            while (rec < result.CXJM_RDXX.CBXX.Length - 1 && index >= result.CXJM_RDXX.CBXX[rec].CBXZ.Length)
-            {
-                index -= result.CXJM_RDXX.CBXX[rec].CBXZ.Length;
-                rec++;
-            }
-            index = rec;
+            index = RecordOfRow(result.CXJM_RDXX.CBXX, index);
             save.CBRLX = "1";
             save.DJXH = upload.Djxh;
             save.JBR = CommonParam.UserInfo.XM;
