@@ -585,7 +585,7 @@ namespace MelraFen
         public override UpLoadFiles QueryDataFromWeb(SBQueryModel query)
         {
 
-            UpLoadFiles result = UpLoadFactory.CreateQUERY_XNHHZSBXXModel();
+            UpLoadFiles result = UpLoadFactory.CreateQUERY_XNPLCXJM_DJXXModel();
 
             XmlTreeNode messageBody = new XmlTreeNode("ROOT");
 

@@ -64,6 +64,21 @@ namespace MelraFen.Tests
         }
 
         [Fact]
+        public void LinkedResidentsQueryAsksForTheVirtualAccountsResidents()
+        {
+            // 同 HTSBQueryXNMGLSheet：按虚拟户登记序号查其下关联参保的城乡居民
+            string post = null;
+            server.Serve(p => { post = p; return server.Reply(p, req => "<ROOT/>", ExchangeTests.ServerCert); });
+            HttpCommon.StartCA();
+
+            UpLoadFiles upload = new HTSBQueryXNMGLSheet().QueryDataFromWeb(new SBQueryModel { SBDJXH = "10012010000000001", ZGSWSKFJ_DM = "11201030000" });
+
+            Assert.True(upload.Result, upload.Error);
+            Assert.Equal("QUERY_XNPLCXJM_DJXX", Node(post, "serviceId"));
+            Assert.Equal("10012010000000001", Node(server.received, "DJXH"));
+        }
+
+        [Fact]
         public void CancelListIsFilledAndItsCancellationSent()
         {
             CommonParam.UserInfo.ZH_QX = "LH_JYSB|LH_SBQX";
