@@ -118,8 +118,6 @@ namespace MelraFen.Common
             {
                 CN_data.Append(" ");
             }
-            // Reads through getGsDjxh, the same native call GetDSDJXH uses, so both methods return
-            // the same value.
             int res = getGsDjxh(CERTTYPE, CN_data);
             if (res == 0)
                 str = CN_data.ToString();
@@ -153,7 +151,7 @@ namespace MelraFen.Common
             {
                 CN_data.Append(" ");
             }
-            int res = getGsDjxh(CERTTYPE, CN_data);
+            int res = getDsDjxh(CERTTYPE, CN_data);
             if (res == 0)
                 str = CN_data.ToString();
             return str;

@@ -135,6 +135,14 @@ namespace MelraFen.Tests
         }
 
         [Fact]
+        public void KeyGivesEachRegistrationNumberFromItsOwnField()
+        {
+            // ukey.txt：gsdjxh=12120100000，dsdjxh=12030000002
+            Assert.Equal("12120100000", CAHelper.getSBJBJGDM().Trim());
+            Assert.Equal("12030000002", CAHelper.GetDSDJXH().Trim());
+        }
+
+        [Fact]
         public void CardReaderGivesTheIdNumber()
         {
             string card = null, error = null;
