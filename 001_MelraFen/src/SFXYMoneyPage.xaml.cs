@@ -514,7 +514,7 @@ namespace MelraFen
                                 }
                             }
                             yZMX.YZPZMX = YZPZList.ToArray();
-                            if (!YZList.Contains(yZMX))
+                            if (!YZList.Exists(y => y.YZPZXH == yZMX.YZPZXH))
                             {
                                 YZList.Add(yZMX);
                             }
@@ -850,7 +850,7 @@ namespace MelraFen
         private void cbxItem_Click(object sender, RoutedEventArgs e)
         {
             // Ticking a row adds the current-page rows with the same voucher number to drvList.
-            // Unticking clears drvList completely, which drops every earlier selection.
+            // Unticking removes only that voucher's rows, so the other selections stay.
             int check = 0;
             CheckBox cb = sender as CheckBox;
             if (cb.IsChecked == true)
@@ -887,10 +887,10 @@ namespace MelraFen
                 }
                 else
                 {
-                    drvList.Clear();
+                    drvList.RemoveAll(d => d["YZPZXH"].ToString() == YZPZXH);
                 }
             }
-            if (drvList.Count > 0)
+            if (check == 1 && drvList.Count > 0)
             {
                 string YZPZXH1 = YZPZXH;
                 if (!string.IsNullOrEmpty(YZPZXH1))
