@@ -396,10 +396,13 @@ namespace MelraFen
                             _sfzhms += sfzjhm + "|";
                             continue;
                         }
-                        else if ((_ryxxdt.Rows[i][7] != null && !_ryxxdt.Rows[i][7].ToString().Contains("身份证件号码重复;")))
+                        else
                         {
-                            DataRow dr = _ryxxdt.Rows[i];
-                            dr[7] = dr[7] + "身份证件号码重复;";
+                            if (_ryxxdt.Rows[i][7] != null && !_ryxxdt.Rows[i][7].ToString().Contains("身份证件号码重复;"))
+                            {
+                                DataRow dr = _ryxxdt.Rows[i];
+                                dr[7] = dr[7] + "身份证件号码重复;";
+                            }
                             flag = true;
                         }
                     }
@@ -613,7 +616,7 @@ namespace MelraFen
                 MyProgress mp = new MyProgress("正在组织数据,请等待...", (obj) =>
                 {
                     int num = 0;
-                    foreach (VirtualModel.DJXX item in _response.XNPL_DJXX.DJXX)
+                    foreach (VirtualModel.DJXX item in _response.XNPL_DJXX?.DJXX ?? new VirtualModel.DJXX[0])
                     {
                         // One output row is written per insurance item, so a resident with several
                         // items appears several times.
