@@ -624,7 +624,7 @@ namespace MelraFen
                         {
                             dr["CWXX"] = n.InnerText;
                         }
-                        else
+                        else if (dr.IsNull("CWXX"))
                         {
                             dr["CWXX"] = "";
                         }
@@ -1031,8 +1031,8 @@ namespace MelraFen
         public DataTable GetDTFromXml(string xml, string jdname)
         {
             // The columns come from the children of the first matching node only. A child name
-            // that appears only in later nodes is dropped. Any parse error returns the table as
-            // built so far, possibly with no columns, instead of throwing.
+            // that appears only in later nodes is dropped. A parse error, such as a missing or
+            // malformed reply, is thrown on to the caller, which reports it.
             DataTable dt = new DataTable();
             try
             {
@@ -1079,6 +1079,7 @@ namespace MelraFen
             }
             catch (Exception)
             {
+                throw;
             }
             return dt;
         }
@@ -1215,40 +1216,48 @@ namespace MelraFen
         private void btnOutputReturn_Click(object sender, RoutedEventArgs e)
         {
             // The headers are renamed for the export and restored below, because dgLDHResult1
-            // binds to the code names. If an export throws, the restore lines are not reached.
+            // binds to the code names. A failed export is reported and the names still restored.
             dtReturn.Columns["SFZJLX_DM"].ColumnName = "身份证件类型";
             dtReturn.Columns["SFZJHM"].ColumnName = "身份证件号码";
             dtReturn.Columns["RYMC"].ColumnName = "人员名称";
             dtReturn.Columns["CLJG"].ColumnName = "处理结果";
             dtReturn.Columns["CWXX"].ColumnName = "提示信息";
-            // Same 65536-row .xls limit as the declaration-result export.
-            if (dtReturn.Rows.Count > 65536)
+            try
             {
-                var sfd = new Microsoft.Win32.SaveFileDialog();
-                sfd.FileName = "撤销校验结果";
-                sfd.DefaultExt = ".csv";
-                sfd.Filter = "CSV文件|*.csv";
-                bool? result = sfd.ShowDialog();
-                if (result == true)
+                // Same 65536-row .xls limit as the declaration-result export.
+                if (dtReturn.Rows.Count > 65536)
                 {
-                    ExcelHelper.OutputCSV(dtReturn, sfd.FileName, true);
-                    MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
-                }
+                    var sfd = new Microsoft.Win32.SaveFileDialog();
+                    sfd.FileName = "撤销校验结果";
+                    sfd.DefaultExt = ".csv";
+                    sfd.Filter = "CSV文件|*.csv";
+                    bool? result = sfd.ShowDialog();
+                    if (result == true)
+                    {
+                        ExcelHelper.OutputCSV(dtReturn, sfd.FileName, true);
+                        MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
+                    }
 
+                }
+                else
+                {
+                    var sfd = new Microsoft.Win32.SaveFileDialog();
+                    sfd.FileName = "撤销校验结果";
+                    sfd.DefaultExt = ".xls|.xlsx";
+                    sfd.Filter = "Excel 97-2003工作薄|*.xls|Excel 工作薄|*.xlsx";
+
+                    bool? result = sfd.ShowDialog();
+                    if (result == true)
+                    {
+                        ExcelHelper.TableToExcel(dtReturn, sfd.FileName, true);
+                        MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
+                    }
+                }
             }
-            else
+            catch (Exception ex)
             {
-                var sfd = new Microsoft.Win32.SaveFileDialog();
-                sfd.FileName = "撤销校验结果";
-                sfd.DefaultExt = ".xls|.xlsx";
-                sfd.Filter = "Excel 97-2003工作薄|*.xls|Excel 工作薄|*.xlsx";
-
-                bool? result = sfd.ShowDialog();
-                if (result == true)
-                {
-                    ExcelHelper.TableToExcel(dtReturn, sfd.FileName, true);
-                    MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
-                }
+                CommonFun.Log("DeclareInfoWindow窗口", ex.ToString());
+                MessageBox.Show("导出失败", MessageBoxStyle.HTOrange);
             }
             dtReturn.Columns["身份证件类型"].ColumnName = "SFZJLX_DM";
             dtReturn.Columns["身份证件号码"].ColumnName = "SFZJHM";
@@ -1740,41 +1749,49 @@ namespace MelraFen
             // used as a row number.
             if (codeOutPut == "申报失败")    //JFMXXH在循环和返送之后不再是之前的从1开始自增
             {
-                string errInfo = string.Empty;
-                bool isok = true;
-                // Starts at 1 because row 0 is the summary row that was inserted at index 0 after
-                // sorting.
-                for (int count = 1; count < dtSbjgResult.Rows.Count; count++)
+                try
                 {
-                    // Column 5 is JFMXXH and column 6 is SBYY, in the order the columns were added
-                    // in DoWorkCompleted. Reordering those columns would break these indexes. A
-                    // row with an empty JFMXXH would make int.Parse throw here.
-                    int i = int.Parse(dtSbjgResult.Rows[count][5].ToString());
-                    int indexSbjg = FromXhToIndex(i);
-                    // An index of 0 means the number matched no imported row, and that reason is
-                    // skipped.
-                    if (indexSbjg != 0)
+                    string errInfo = string.Empty;
+                    bool isok = true;
+                    // Starts at 1 because row 0 is the summary row that was inserted at index 0 after
+                    // sorting.
+                    for (int count = 1; count < dtSbjgResult.Rows.Count; count++)
                     {
-                        //填充Excel
-                        if (dt_ryxxdt.Rows[indexSbjg][7] == null)
+                        // Column 5 is JFMXXH and column 6 is SBYY, in the order the columns were added
+                        // in DoWorkCompleted. Reordering those columns would break these indexes. A
+                        // row with an empty JFMXXH would make int.Parse throw here.
+                        int i = int.Parse(dtSbjgResult.Rows[count][5].ToString());
+                        int indexSbjg = FromXhToIndex(i);
+                        // An index of 0 means the number matched no imported row, and that reason is
+                        // skipped.
+                        if (indexSbjg != 0)
                         {
-                            dt_ryxxdt.Rows[indexSbjg][7] += dtSbjgResult.Rows[count][6].ToString();
+                            //填充Excel
+                            if (dt_ryxxdt.Rows[indexSbjg][7] == null)
+                            {
+                                dt_ryxxdt.Rows[indexSbjg][7] += dtSbjgResult.Rows[count][6].ToString();
+                            }
+                            // Column 7 of the imported sheet collects the error text. A reason that is
+                            // already present is not appended again.
+                            if (dt_ryxxdt.Rows[indexSbjg][7] != null && (!dt_ryxxdt.Rows[indexSbjg][7].ToString().Contains(dtSbjgResult.Rows[count][6].ToString())))
+                            {
+                                dt_ryxxdt.Rows[indexSbjg][7] += dtSbjgResult.Rows[count][6].ToString();
+                            }
+                            isok = false;
                         }
-                        // Column 7 of the imported sheet collects the error text. A reason that is
-                        // already present is not appended again.
-                        if (dt_ryxxdt.Rows[indexSbjg][7] != null && (!dt_ryxxdt.Rows[indexSbjg][7].ToString().Contains(dtSbjgResult.Rows[count][6].ToString())))
-                        {
-                            dt_ryxxdt.Rows[indexSbjg][7] += dtSbjgResult.Rows[count][6].ToString();
-                        }
-                        isok = false;
+                    }
+                    if (!isok)
+                    {
+                        // This overwrites the spreadsheet the user imported, not a new file.
+                        ExcelHelper.TableToExcel(dt_ryxxdt, file, false);
+                        MessageBox.Show("填写数据有误，错误信息已写入到您导入的Excel中，请修改后重新导入。", MessageBoxStyle.HTOrange);
+                        isok = true;
                     }
                 }
-                if (!isok)
+                catch (Exception ex)
                 {
-                    // This overwrites the spreadsheet the user imported, not a new file.
-                    ExcelHelper.TableToExcel(dt_ryxxdt, file, false);
-                    MessageBox.Show("填写数据有误，错误信息已写入到您导入的Excel中，请修改后重新导入。", MessageBoxStyle.HTOrange);
-                    isok = true;
+                    CommonFun.Log("DeclareInfoWindow窗口", ex.ToString());
+                    MessageBox.Show("导出失败", MessageBoxStyle.HTOrange);
                 }
             }
             else
@@ -1791,34 +1808,42 @@ namespace MelraFen
                 dtSbjgResult.Columns["JFMXXH"].ColumnName = "缴费明细序号";
                 dtSbjgResult.Columns["SBYY"].ColumnName = "失败原因";
                 dtSbjgResult.Columns["SFZJHM"].ColumnName = "身份证件号码";
-                // The .xls format holds at most 65536 rows per sheet, so larger results go to CSV
-                // instead.
-                if (dtSbjgResult.Rows.Count > 65536)
+                try
                 {
-                    var sfd = new Microsoft.Win32.SaveFileDialog();
-                    sfd.FileName = "申报结果";
-                    sfd.DefaultExt = ".csv";
-                    sfd.Filter = "CSV文件|*.csv";
-                    bool? result = sfd.ShowDialog();
-                    if (result == true)
+                    // The .xls format holds at most 65536 rows per sheet, so larger results go to CSV
+                    // instead.
+                    if (dtSbjgResult.Rows.Count > 65536)
                     {
-                        ExcelHelper.OutputCSV(dtSbjgResult, sfd.FileName, true);
-                        MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
+                        var sfd = new Microsoft.Win32.SaveFileDialog();
+                        sfd.FileName = "申报结果";
+                        sfd.DefaultExt = ".csv";
+                        sfd.Filter = "CSV文件|*.csv";
+                        bool? result = sfd.ShowDialog();
+                        if (result == true)
+                        {
+                            ExcelHelper.OutputCSV(dtSbjgResult, sfd.FileName, true);
+                            MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
+                        }
+                    }
+                    else
+                    {
+                        var sfd = new Microsoft.Win32.SaveFileDialog();
+                        sfd.FileName = "申报结果";
+                        sfd.DefaultExt = ".xls|.xlsx";
+                        sfd.Filter = "Excel 97-2003工作薄|*.xls|Excel 工作薄|*.xlsx";
+
+                        bool? result = sfd.ShowDialog();
+                        if (result == true)
+                        {
+                            ExcelHelper.TableToExcel(dtSbjgResult, sfd.FileName, true);
+                            MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
+                        }
                     }
                 }
-                else
+                catch (Exception ex)
                 {
-                    var sfd = new Microsoft.Win32.SaveFileDialog();
-                    sfd.FileName = "申报结果";
-                    sfd.DefaultExt = ".xls|.xlsx";
-                    sfd.Filter = "Excel 97-2003工作薄|*.xls|Excel 工作薄|*.xlsx";
-
-                    bool? result = sfd.ShowDialog();
-                    if (result == true)
-                    {
-                        ExcelHelper.TableToExcel(dtSbjgResult, sfd.FileName, true);
-                        MessageBox.Show("导出成功", MessageBoxStyle.HTBlue);
-                    }
+                    CommonFun.Log("DeclareInfoWindow窗口", ex.ToString());
+                    MessageBox.Show("导出失败", MessageBoxStyle.HTOrange);
                 }
                 dtSbjgResult.Columns["申报结果"].ColumnName = "CODE";
                 dtSbjgResult.Columns["提示信息"].ColumnName = "MESSAGE";
