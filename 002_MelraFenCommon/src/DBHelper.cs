@@ -80,7 +80,8 @@ namespace MelraFen.Common
                         {
                             object data = null;
 
-                            while (data == null)
+                            // 读取失败时复位后再读一次，仍读不到则跳过该对象
+                            for (int tries = 0; data == null && tries < 2; tries++)
                             {
                                 try
                                 {
@@ -92,7 +93,8 @@ namespace MelraFen.Common
                                 }
                             }
 
-                            listId.Add(data);
+                            if (data != null)
+                                listId.Add(data);
                         }
 
                         foreach (var item1 in listId)
