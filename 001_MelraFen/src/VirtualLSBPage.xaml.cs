@@ -810,13 +810,13 @@ namespace MelraFen
                                     // duoyuCangbao counts the DJXX entries for this ID. A count
                                     // above 1 means the row must name its registration in column
                                     // 4.
-                                    foreach (MelraFen.Model.VirtualModel.DJXX row in _response.XNPL_DJXX.DJXX)
+                                    foreach (MelraFen.Model.VirtualModel.DJXX row in _response.XNPL_DJXX?.DJXX ?? new MelraFen.Model.VirtualModel.DJXX[0])
                                     {
                                         if (sfzhm == row.SFZJHM)
                                             duoyuCangbao++;
                                     }
                                     //遍历匹配
-                                    foreach (MelraFen.Model.VirtualModel.DJXX row in _response.XNPL_DJXX.DJXX)
+                                    foreach (MelraFen.Model.VirtualModel.DJXX row in _response.XNPL_DJXX?.DJXX ?? new MelraFen.Model.VirtualModel.DJXX[0])
                                     {
                                         if (sfzhm == row.SFZJHM)
                                         {

@@ -523,7 +523,7 @@ namespace MelraFen
                     int j = 0;
                     // One output row is written for each CBXZ entry. j counts these rows and
                     // becomes the total written to row 2.
-                    foreach (var item in _response.XNPL_DJXX.DJXX)
+                    foreach (var item in _response.XNPL_DJXX?.DJXX ?? new DJXX[0])
                     {
                         foreach (var item1 in item.CXJM_CBXX.CBXX)
                         {
@@ -1368,7 +1368,7 @@ namespace MelraFen
                                 DataTable dt = ExcelHelper.ExcelToDataTableSheet(filePath, sheetlist[0].ToString(), out error);
 
                                 int j = 0;
-                                foreach (var item in _response.XNPL_DJXX.DJXX)
+                                foreach (var item in _response.XNPL_DJXX?.DJXX ?? new DJXX[0])
                                 {
                                     foreach (var item1 in item.CXJM_CBXX.CBXX)
                                     {

@@ -802,13 +802,13 @@ namespace MelraFen
                                     // registration is checked.
                                     int dsCBRY = 0;
                                     //同一身份证号多条
-                                    foreach (DJXX dJXX in this._response.XNPL_DJXX.DJXX)
+                                    foreach (DJXX dJXX in this._response.XNPL_DJXX?.DJXX ?? new DJXX[0])
                                     {
                                         if (idCardNo == dJXX.SFZJHM)
                                             dsCBRY++;
                                     }
                                     //主表
-                                    foreach (DJXX dJXX in this._response.XNPL_DJXX.DJXX)
+                                    foreach (DJXX dJXX in this._response.XNPL_DJXX?.DJXX ?? new DJXX[0])
                                     {
                                         if (idCardNo == dJXX.SFZJHM)
                                         {

@@ -669,7 +669,7 @@ namespace MelraFen
                     int i = 0;
                     // One template row is written for each insurance entry of each record of each
                     // person. A person with two entries fills two rows.
-                    foreach (DJXX dJXX in _response.XNPL_DJXX.DJXX)
+                    foreach (DJXX dJXX in _response.XNPL_DJXX?.DJXX ?? new DJXX[0])
                     {
                         foreach (CBXX cBXX in dJXX.CXJM_CBXX.CBXX)
                         {
@@ -1582,7 +1582,7 @@ namespace MelraFen
                             int i = 0;
                             // The rows are filled as in btnOutput_Click: one row per insurance
                             // entry, starting at row 4.
-                            foreach (DJXX dJXX in _response.XNPL_DJXX.DJXX)
+                            foreach (DJXX dJXX in _response.XNPL_DJXX?.DJXX ?? new DJXX[0])
                             {
                                 foreach (CBXX cBXX in dJXX.CXJM_CBXX.CBXX)
                                 {
